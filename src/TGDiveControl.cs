@@ -1,0 +1,8 @@
+/*
+ * Declares a component with no fields or behaviour.
+ */
+using UnityEngine;
+
+public class TGDiveControl : MonoBehaviour {
+	
+}

@@ -1,0 +1,7 @@
+/*
+ * Declares a component with no fields or behaviour.
+ */
+using UnityEngine;
+
+public class TGUnderseaEffect : MonoBehaviour {
+}
