@@ -12,6 +12,9 @@ public class AircraftBuilder : MonoBehaviour {
         Fighter,
         Jato,
         WW2,
+        BIPLANO,
+        Comercial,
+        CessnaC172,
     }
 
     /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using CnControls;
 using System;
 using Environment = UnityEngine.Object;
 

@@ -105,7 +105,7 @@ public class ButtonPlay : MonoBehaviour
 		if (buttonFreeFlight.currentState == ButtonFreeFlight.FreeFlightState.FreeFlightVisible) {
 			missionName = menuFreeFlight.selectedFromCity.ToLower ().Trim ();
 			if (!Caching.IsVersionCached (missionName + ".bytes", 1)) {
-				BundlesDownloader.instance.AddCityDownload (missionName);
+				BundlesDownloader.instance.AddCityDownload (missionName, null, null);
 			}
 			missionName = menuFreeFlight.selectedToCity.ToLower ().Trim ();
 		} else {
@@ -116,11 +116,11 @@ public class ButtonPlay : MonoBehaviour
 
 
 		if (!Caching.IsVersionCached (missionName + ".bytes", 1)) {
-			BundlesDownloader.instance.AddCityDownload (missionName);
+			BundlesDownloader.instance.AddCityDownload (missionName, null, null);
 		}
 
 		if (!Caching.IsVersionCached (airplaneName + ".bytes", 1)) {
-			BundlesDownloader.instance.AddAirplaneDownload (airplaneName);
+			BundlesDownloader.instance.AddAirplaneDownload (airplaneName, null);
 		}
 		
 		clicked = true;

@@ -3,7 +3,6 @@
  * Start does nothing.
  */
 using UnityEngine;
-using UnityEditor;
 
 [ExecuteInEditMode]
 public class CityLights : MonoBehaviour {

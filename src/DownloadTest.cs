@@ -5,7 +5,6 @@
 using UnityEngine;
 using System.Collections;
 using System;
-using MiniJSON;
 
 public class DownloadTest : MonoBehaviour
 {

@@ -45,9 +45,9 @@ public class MenuButtonAirplane : MonoBehaviour
 	
 	/// <summary>
 	/// An airplane counts as included when it is on the free list, or on the paid list on any
-	/// platform except FreeVersionWeb, or on the premium list in the full game. Names are compared
+	/// platform except the free edition, or on the premium list in the full game. Names are compared
 	/// in lower case with spaces trimmed, so a name found only on the paid list returns false on
-	/// FreeVersionWeb.
+	/// the free edition.
 	/// </summary>
 	public static bool checkIncludedAirplane (string airplaneName)
 	{
@@ -61,7 +61,7 @@ public class MenuButtonAirplane : MonoBehaviour
 
 
 
-		if (PublishSettingsController.publishingPlatform.platformType != PublishPlatform.PublishingPlatform.FreeVersionWeb) {
+		if (PublishSettingsController.publishingPlatform.platformType != PublishingPlatform.PlatformType.Free) {
 			for (int i = 0; i < PublishSettingsController.paidAirplanesToCopy.Length; i++) {
 				if (PublishSettingsController.paidAirplanesToCopy [i].ToLower ().Trim () == airplaneName)
 					return true;
@@ -160,7 +160,7 @@ public class MenuButtonAirplane : MonoBehaviour
 
 			imagePriceBackground.sprite = menuController.lowerBuyImage;
 
-		} else if (!menuController.downloader.CheckAssetIsCached (airplaneName)) {
+		} else if (!menuController.downloader.CheckAssetIsCached (airplaneName, BundlesDownloader.CurrentBundleVersion)) {
 			definition.price = "DOWNLOAD";
 			definition.downloaded = false;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Voxel_Engine;
 
 /// <summary>
 /// Button for one aircraft group; owns the airplanes container it creates and hands it off to

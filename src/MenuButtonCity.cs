@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Voxel_Engine;
-using UnityEngine.SocialPlatforms.Impl;
 
 /// <summary>
 /// Button for one city, with three states: not owned (price), owned but not cached (DOWNLOAD),

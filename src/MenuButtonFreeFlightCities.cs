@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Voxel_Engine;
-using UnityEngine.SocialPlatforms.Impl;
 
 /// <summary>
 /// Free flight city button; keeps the container's bundle id map pointing at the latest instance for

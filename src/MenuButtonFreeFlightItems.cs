@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Voxel_Engine;
-using UnityEngine.SocialPlatforms.Impl;
 
 /// <summary>
 /// Generic free flight option button; clicks go to the container found in Start.

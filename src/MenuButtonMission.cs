@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using System.Linq;
-using Voxel_Engine;
 
 /// <summary>
 /// Button for one mission; shows airport, route codes, a two digit number and a locked or done

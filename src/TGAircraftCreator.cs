@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System;
 using UnityEngine.UI;
-using AircraftBuilder;
+using static AircraftBuilder;
 
 public class TGAircraftCreator : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityStandardAssets.Effects;
 
 /// <summary>
 /// No effects of its own. The animation and sound in TGExtra still run.

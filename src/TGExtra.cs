@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityStandardAssets.Vehicles.Aeroplane;
 
 public abstract class TGExtra : MonoBehaviour
 {

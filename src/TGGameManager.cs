@@ -678,7 +678,7 @@ public class TGGameManager : MonoBehaviour
         // successor. Other names are expected as prefix_NN_city.
         if (success && !TGGameManager.currentMission.name.StartsWith("Mission_00_"))
         {
-            PlayerPrefsHelper.SetMissionStatus(TGGameManager.currentAirplane.name, TGGameManager.currentMission.name, MissionStatus.Completed);
+            PlayerPrefsHelper.SetMissionStatus(TGGameManager.currentAirplane.name, TGGameManager.currentMission.name, MissionStatus.Done);
             string[] array = TGGameManager.currentMission.name.Split(new char[]
             {
                 '_'

@@ -1,0 +1,24 @@
+// Joins the game's scripts to the engine stand-in: the scenes the scripts load and the assets they ask for.
+using UnityEngine;
+using UnityEngine.Host;
+
+namespace Player
+{
+	public static class Game
+	{
+		/// <summary>Registers the scenes and the asset provider.</summary>
+		public static void Setup()
+		{
+			Loop.RegisterScene("Splash", Scenes.Splash.Build);
+			Loop.RegisterScene("Loading", Scenes.Loading.Build);
+			Loop.AssetProvider = Assets.Provide;
+		}
+
+		/// <summary>Sets up and loads the first scene, as the game starts.</summary>
+		public static void Start()
+		{
+			Setup();
+			Loop.LoadScene("Splash");
+		}
+	}
+}

@@ -1,0 +1,15 @@
+// Stand-in for the Unity engine: the immediate-mode GUI. Nothing is drawn; the box texts are kept for the host,
+// and a button answers true on the frame that the host presses the button with its label.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public static class GUI
+	{
+		/// <summary>The texts that the OnGUI boxes showed this frame, for the host to print.</summary>
+		public static readonly List<string> Shown = new List<string>();
+
+		public static void Box(Rect position, string text) { Shown.Add(text); }
+		public static bool Button(Rect position, string text) { return Host.Loop.PressedGuiLabel == text; }
+	}
+}

@@ -1,0 +1,39 @@
+// Each test starts the engine afresh, with its saved data in a new temporary folder, and the Player's scenes.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine.Host;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+	public abstract class Scene : IDisposable
+	{
+		protected readonly List<string> Log = new List<string>();
+		readonly string folder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
+		protected Scene()
+		{
+			Directory.CreateDirectory(folder);
+			Environment.SetEnvironmentVariable("GAME_DATA_PATH", folder);
+			Loop.Reset();
+			Loop.Log = Log.Add;
+			Player.Game.Setup();
+		}
+
+		/// <summary>Runs frames of 1/60 s until the condition holds, at most that much game time.</summary>
+		protected static bool RunUntil(Func<bool> condition, float seconds)
+		{
+			for (int i = 0; i < seconds * 60f && !condition(); i++) Loop.Frame(1f / 60f);
+			return condition();
+		}
+
+		public void Dispose()
+		{
+			Loop.Reset();
+			Directory.Delete(folder, true);
+		}
+	}
+}
