@@ -1,7 +1,6 @@
 // The Player's asset provider: the prefabs and art that the scripts load by path or from a bundle.
 // Art is blank; a prefab holds just the children and components that the scripts look up.
 using System;
-using UnityEngine;
 
 namespace Player
 {
@@ -9,7 +8,7 @@ namespace Player
 	{
 		public static UnityEngine.Object Provide(string path, Type type)
 		{
-			return null;
+			return Scenes.Menu.Provide(path, type) ?? Scenes.Flight.Provide(path, type);
 		}
 	}
 }

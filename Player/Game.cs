@@ -11,6 +11,8 @@ namespace Player
 		{
 			Loop.RegisterScene("Splash", Scenes.Splash.Build);
 			Loop.RegisterScene("Loading", Scenes.Loading.Build);
+			Loop.RegisterScene("MenuScene", Scenes.Menu.Build);
+			Loop.RegisterScene("GameScene", Scenes.Flight.Build);
 			Loop.AssetProvider = Assets.Provide;
 		}
 
