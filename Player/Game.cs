@@ -16,10 +16,11 @@ namespace Player
 			Loop.AssetProvider = Assets.Provide;
 		}
 
-		/// <summary>Sets up and loads the first scene, as the game starts.</summary>
+		/// <summary>Sets up, starts the download link service stand-in and loads the first scene, as the game starts.</summary>
 		public static void Start()
 		{
 			Setup();
+			DownloadService.Server.Serve();
 			Loop.LoadScene("Splash");
 		}
 	}

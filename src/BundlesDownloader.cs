@@ -578,7 +578,7 @@ public class BundlesDownloader : MonoBehaviour
 
 
         string token = string.Empty;
-        if (info.store == "AndroidGooglePlay")
+        if (info.store == "AndroidGooglePlay" && info.purchaseToken != string.Empty)
         {
             /* Formato do Recibo de compra: JSON com o campo "Payload", que contém o "purchaseToken" escapado */
             token = info.purchaseToken.Substring(info.purchaseToken.IndexOf("purchaseToken\\\":\\\"") + 18);

@@ -311,8 +311,8 @@ public class MenuController : MonoBehaviour
     }
     
     /// <summary>
-    /// Replaces any earlier reminder. The delay in hours equals 10 minus the current gas balance,
-    /// for example 7 gas gives 3 hours or 10800 seconds; with a full tank nothing is scheduled.
+    /// Replaces any earlier reminder. The delay in hours equals 10 minus the current fuel,
+    /// for example 7 fuel gives 3 hours or 10800 seconds; with a full tank nothing is scheduled.
     /// </summary>
     public void setPush() {
         if (PlayerPrefs.GetInt("PUSHCHECK") == 1) {
@@ -321,7 +321,7 @@ public class MenuController : MonoBehaviour
             PlayerPrefs.SetInt("PUSHCHECK", 1);
         }
         
-        PlayerPrefs.SetInt("PUSHGAS", ((int)Unibiller.GetCurrencyBalance(UnibillController.CURRENCY_GAS)-10) * -1);
+        PlayerPrefs.SetInt("PUSHGAS", (PlayerPrefsHelper.GetFuel()-10) * -1);
         
         int pushHours = PlayerPrefs.GetInt("PUSHGAS")*3600;
         

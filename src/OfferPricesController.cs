@@ -108,6 +108,7 @@ public class OfferPricesController : MonoBehaviour {
 				// price string.
 				SavedSymbol = GetSymbol (inAppManager.GetItemPrice(InAppManager.planesCargo[0])).Replace(",",string.Empty);
 
+				ComercialCount = MilitaryCount = SpecialCount = CargoCount = PrivateCount = AllCityesCount = 0;
 				for(int i = 0; i < InAppManager.planesCommercial.Length; i++)
 				{
 					ComercialCount += inAppManager.GetPriceNumber(InAppManager.planesCommercial[i]);

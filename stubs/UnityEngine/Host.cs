@@ -36,8 +36,6 @@ namespace UnityEngine.Host
 		public static Action<string> Log = Console.WriteLine;
 		/// <summary>Gives a non-text asset (a prefab, sprite, clip...) for a Resources path or a bundle's asset name, or null.</summary>
 		public static Func<string, Type, Object> AssetProvider;
-		/// <summary>Runs in each fixed step after FixedUpdate (the physics).</summary>
-		public static Action PhysicsStep;
 		public static readonly List<Exception> Exceptions = new List<Exception>();
 		public static bool QuitRequested;
 		public static string LoadedScene = "";
@@ -88,7 +86,11 @@ namespace UnityEngine.Host
 		/// <summary>Resets the engine's state: every object is gone, time starts again. For tests.</summary>
 		public static void Reset()
 		{
-			foreach (var go in GameObject.all.ToArray()) go.destroyed = true;
+			foreach (var go in GameObject.all.ToArray())
+			{
+				go.destroyed = true;
+				foreach (var c in go.components) c.destroyed = true;
+			}
 			GameObject.all.Clear();
 			behaviours.Clear(); toDestroy.Clear(); deferred.Clear();
 			pendingScene = null; pendingOperation = null; fixedAccumulator = 0f;
@@ -141,7 +143,7 @@ namespace UnityEngine.Host
 				fixedAccumulator -= Time.fixedDeltaTime;
 				Time.inFixedStep = true;
 				foreach (var mb in Running()) Call(mb, "FixedUpdate", null);
-				if (PhysicsStep != null) Guard(PhysicsStep);
+				Guard(() => Physics.Simulate(Time.fixedDeltaTime));
 				Time.inFixedStep = false;
 			}
 			StartPending();

@@ -1,5 +1,6 @@
-// Stand-in for the Heyzap ads plug-in: it records start-up, banner and fetch state but tells no listener an ad is available, so the game shows none; Show after Fetch only reports "show" then "hide".
+// Stand-in for the Heyzap ads plug-in: after Start, Fetch makes an ad available and tells "available"; Show tells "show", then on a later frame the ad's end ("hide"; a rewarded ad first "incentivized_result_complete"). Nothing is drawn.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace Heyzap
@@ -21,15 +22,48 @@ namespace Heyzap
 		public static void HideThirdPartyDebugLogs() { ThirdPartyDebugLogsHidden = true; }
 	}
 
-	// One full-screen ad kind: available after Fetch (not reported yet), used up by Show.
+	// Runs the ads' ends on a later frame; kept across scenes.
+	class HZAdRunner : MonoBehaviour
+	{
+		readonly List<Action> pending = new List<Action>();
+
+		public static void Later(Action end)
+		{
+			var runner = FindObjectOfType<HZAdRunner>();
+			if (runner == null)
+			{
+				runner = new GameObject("HeyzapAds").AddComponent<HZAdRunner>();
+				DontDestroyOnLoad(runner.gameObject);
+			}
+			runner.pending.Add(end);
+		}
+
+		void Update()
+		{
+			var ends = pending.ToArray();
+			pending.Clear();
+			foreach (var end in ends) end();
+		}
+	}
+
+	// One full-screen ad kind: available after Fetch, used up by Show.
 	class HZAdSlot
 	{
 		public Action<string, string> listener;
 		public bool available;
+		readonly string[] ends;
+
+		public HZAdSlot(params string[] ends) { this.ends = ends; }
 
 		public void Fetch()
 		{
+			if (!HeyzapAds.Started)
+			{
+				Notify("fetch_failed");
+				return;
+			}
 			available = true;
+			Notify("available");
 		}
 
 		public void Show()
@@ -41,7 +75,7 @@ namespace Heyzap
 			}
 			available = false;
 			Notify("show");
-			Notify("hide");
+			HZAdRunner.Later(() => { foreach (var end in ends) Notify(end); });
 		}
 
 		void Notify(string state)
@@ -53,7 +87,7 @@ namespace Heyzap
 	public class HZInterstitialAd
 	{
 		public delegate void AdDisplayListener(string adState, string adTag);
-		static HZAdSlot slot = new HZAdSlot();
+		static HZAdSlot slot = new HZAdSlot("hide");
 		public static void Fetch() { slot.Fetch(); }
 		public static void Show() { slot.Show(); }
 		public static void SetDisplayListener(AdDisplayListener listener) { slot.listener = listener == null ? null : new Action<string, string>(listener); }
@@ -62,7 +96,7 @@ namespace Heyzap
 	public class HZVideoAd
 	{
 		public delegate void AdDisplayListener(string adState, string adTag);
-		static HZAdSlot slot = new HZAdSlot();
+		static HZAdSlot slot = new HZAdSlot("hide");
 		public static void Fetch() { slot.Fetch(); }
 		public static void Show() { slot.Show(); }
 		public static void SetDisplayListener(AdDisplayListener listener) { slot.listener = listener == null ? null : new Action<string, string>(listener); }
@@ -71,7 +105,7 @@ namespace Heyzap
 	public class HZIncentivizedAd
 	{
 		public delegate void AdDisplayListener(string adState, string adTag);
-		static HZAdSlot slot = new HZAdSlot();
+		static HZAdSlot slot = new HZAdSlot("incentivized_result_complete", "hide");
 		public static void Fetch() { slot.Fetch(); }
 		public static void Show() { slot.Show(); }
 		public static void SetDisplayListener(AdDisplayListener listener) { slot.listener = listener == null ? null : new Action<string, string>(listener); }
@@ -82,7 +116,7 @@ namespace Heyzap
 		public string Position;
 	}
 
-	// The banner is never drawn: it has no dimensions and reports nothing to its listener.
+	// The banner is not drawn: it keeps whether it is shown and has a phone banner's size.
 	public class HZBannerAd
 	{
 		public delegate void AdDisplayListener(string adState, string adTag);
@@ -101,7 +135,9 @@ namespace Heyzap
 
 		public static bool GetCurrentBannerDimensions(ref Rect banner)
 		{
-			return false;
+			if (!Showing) return false;
+			banner = new Rect(0, 0, 320, 50);
+			return true;
 		}
 	}
 }

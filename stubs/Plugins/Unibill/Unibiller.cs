@@ -1,6 +1,9 @@
-// Stand-in for the Unibill billing plug-in: it knows every product id it is asked about, with no price; nothing is ever paid, so purchases fail and a restore restores nothing.
+// Stand-in for the Unibill billing plug-in: the store's catalogue (full product ids, localized price text, price) is the
+// data file Catalogue.txt beside it; nothing is ever paid, so every purchase fails, a restore restores nothing and the gas balance stays 0.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 using UnityEngine;
 
 public enum UnibillState { SUCCESS, SUCCESS_WITH_ERRORS, CRITICAL_ERROR }
@@ -40,6 +43,21 @@ public static class Unibiller
 	static Dictionary<string, PurchasableItem> items = new Dictionary<string, PurchasableItem>();
 	static UnibillUnityUtil util;
 
+	// Each line of the catalogue: id, tab, localized price text, tab, price.
+	static Unibiller()
+	{
+		using (var reader = new StreamReader(typeof(Unibiller).Assembly.GetManifestResourceStream("Unibill.Catalogue.txt")))
+		{
+			string line;
+			while ((line = reader.ReadLine()) != null)
+			{
+				string[] f = line.Split('\t');
+				if (f.Length < 3) continue;
+				items[f[0]] = new PurchasableItem(f[0]) { localizedPriceString = f[1], priceInLocalCurrency = decimal.Parse(f[2], CultureInfo.InvariantCulture) };
+			}
+		}
+	}
+
 	public static PurchasableItem[] AllPurchasableItems
 	{
 		get { return new List<PurchasableItem>(items.Values).ToArray(); }
@@ -56,14 +74,11 @@ public static class Unibiller
 		if (onBillerReady != null) onBillerReady(UnibillState.SUCCESS);
 	}
 
+	// Null for an id the catalogue does not list.
 	public static PurchasableItem GetPurchasableItemById(string id)
 	{
 		PurchasableItem item;
-		if (!items.TryGetValue(id, out item))
-		{
-			item = new PurchasableItem(id);
-			items.Add(id, item);
-		}
+		items.TryGetValue(id, out item);
 		return item;
 	}
 
@@ -80,6 +95,7 @@ public static class Unibiller
 
 	public static void restoreTransactions()
 	{
+		Debug.Log("Unibill: restore restored nothing");
 		if (onTransactionsRestored != null) onTransactionsRestored(true);
 	}
 }
