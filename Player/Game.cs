@@ -13,15 +13,16 @@ namespace Player
 			Loop.RegisterScene("Loading", Scenes.Loading.Build);
 			Loop.RegisterScene("MenuScene", Scenes.Menu.Build);
 			Loop.RegisterScene("GameScene", Scenes.Flight.Build);
+			Loop.RegisterScene("Tools", Scenes.Tools.Build);
 			Loop.AssetProvider = Assets.Provide;
 		}
 
-		/// <summary>Sets up, starts the download link service stand-in and loads the first scene, as the game starts.</summary>
-		public static void Start()
+		/// <summary>Sets up, starts the download link service stand-in and loads the first scene (Splash as the game starts, or a tool's).</summary>
+		public static void Start(string scene)
 		{
 			Setup();
 			DownloadService.Server.Serve();
-			Loop.LoadScene("Splash");
+			Loop.LoadScene(scene);
 		}
 	}
 }

@@ -31,10 +31,6 @@ public class CameraManager : MonoBehaviour {
 	
 	public void setMainCameraToCameraIndex(int index) {
 		
-		mainCamera.gameObject.transform.parent = order[index].transform;
-		mainCamera.transform.localPosition = Vector3.zero;
-		mainCamera.transform.localEulerAngles = Vector3.zero;
-		
 		// Every camera is disabled first, so the selected one's enable runs after all the others
 		// have restored shared state.
 		for (int i=0; i<order.Length; i++) {
@@ -42,6 +38,10 @@ public class CameraManager : MonoBehaviour {
 			camera.disable();
 			camera.gameObject.SetActive(false);
 		}
+		
+		mainCamera.gameObject.transform.parent = order[index].transform;
+		mainCamera.transform.localPosition = Vector3.zero;
+		mainCamera.transform.localEulerAngles = Vector3.zero;
 		
 		for (int i=0; i<order.Length; i++) {
 			AircraftCamera camera = order[i].GetComponent<AircraftCamera>();

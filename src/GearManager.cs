@@ -98,7 +98,7 @@ public class GearManager : MonoBehaviour {
             gearDown = !gearDown;
             changeState = false;
 
-            planeControl.GearDwn = gearDown;
+            planeControl.GearDwn = !gearDown;
 
             animAircraft.Play(animationName);
 

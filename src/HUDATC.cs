@@ -122,8 +122,8 @@ public class HUDATC : MonoBehaviour {
 
             if (gameManager != null)
             {
-                // The last ring position is used as the destination for the distance and heading
-                // checks.
+                // The last ring position, relative to the terrain, is the destination; the distance
+                // and heading checks add the terrain's offset.
                 finalPosition = gameManager.waypointsGenerator.ringsPositions[
                     gameManager.waypointsGenerator.ringsPositions.Count - 1].position;
             }
@@ -237,7 +237,7 @@ public class HUDATC : MonoBehaviour {
 
     public void checkATCStatus()
     {
-        float dist = Vector3.Distance(planeControl.transform.position, finalPosition);
+        float dist = Vector3.Distance(planeControl.transform.position, gameManager.waypointsGenerator.ringsPositions[gameManager.waypointsGenerator.ringsPositions.Count - 1].position + terrainScript.transform.position);
         if (canAskTakeOff && planeControl.grounded)
         {
             // Only the first grounded check asks for takeoff; the flag stops it from repeating.

@@ -121,6 +121,7 @@ public class HUDLights : HUDScript {
         } else {
           togglePassanger.isOn = true;
         }
+        stateLights[LIGHT_PASSANGER] = togglePassanger.isOn;
       }
       updatePassangerLight();
       updateLandingLight();

@@ -64,8 +64,9 @@ public class PauseScript : MonoBehaviour
 				maphelicopter.GetComponent<RectTransform>().anchoredPosition = new Vector2(-terrainScript.transform.position.x/minimapScale, -terrainScript.transform.position.z/minimapScale);
 				maphelicopter.transform.rotation = Quaternion.Euler (0, 0, -aircraft.gameObject.transform.eulerAngles.y);
 				Vector3 finishPointMap = finishPoint/minimapScale;
-				// The finish point is negated on x and z, the same way as the aircraft icon.
-				mapwaypoint.GetComponent<RectTransform>().anchoredPosition = new Vector2(-finishPointMap.x, -finishPointMap.z);
+				// The finish point is on the terrain as it is; the negated terrain position is the
+				// aircraft's own place on it.
+				mapwaypoint.GetComponent<RectTransform>().anchoredPosition = new Vector2(finishPointMap.x, finishPointMap.z);
 				
 				CenterScrollOnAirplane ();
 				

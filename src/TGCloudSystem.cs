@@ -61,7 +61,7 @@ public class TGCloudSystem : MonoBehaviour {
             // AMPM 0 means morning; otherwise 12 is added, e.g. 3:30 PM gives 15.5.
             sky.Cycle.Hour = hour + ((ampm == 0) ? 0 : 12) + (minute/60f);
             
-            sky.Cycle.Month = month;
+            sky.Cycle.Month = month + 1;
             sky.Cycle.Year = year;
             sky.Cycle.Day = day;
 

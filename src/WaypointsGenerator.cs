@@ -319,7 +319,7 @@ public class WaypointsGenerator : MonoBehaviour
 		{
 			// Arriving from another city, a straight 1000 leg along the current heading is laid
 			// first.
-			Vector3 vector = gameManager.airplaneTransform.position + gameManager.airplaneTransform.rotation * Vector3.forward;
+			Vector3 vector = gameManager.airplaneTransform.position + gameManager.airplaneTransform.rotation * Vector3.forward * 1000f;
 			this.ringsPositions.AddRange(this.GetPointsBetween(gameManager.airplaneTransform.position, Vector3.MoveTowards(gameManager.airplaneTransform.position, vector, 1000f), true));
 		}
 

@@ -1,8 +1,10 @@
-// Base of the flight-model tests (J15–J19): an airplane handed to TGGameManager as ButtonPlay does, then the Player's GameScene.
+// Base of the flight-model tests (J15–J19): an airplane handed to TGGameManager as ButtonPlay does, then the Player's
+// GameScene; the HUD is driven as its buttons and sliders would.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Host;
+using UnityEngine.UI;
 
 namespace Tests
 {
@@ -18,7 +20,7 @@ namespace Tests
 			return list.First(match);
 		}
 
-		/// <summary>Loads GameScene with that airplane on New York's first mission and lets it settle on the runway.</summary>
+		/// <summary>Loads GameScene with that airplane on its first New York mission and lets it settle on the runway.</summary>
 		protected void Fly(string airplane = "cezna_172", string group = "private")
 		{
 			Loop.LoadScene("Splash");
@@ -29,11 +31,35 @@ namespace Tests
 			TGGameManager.currentAirplane = definition;
 			TGGameManager.currentMission = Definition<DefinitionMission>("Menu/Data/Missions/" + airplane + "_newyork_missions", m => m.name == "Mission_01_newyork");
 			Loop.LoadScene("GameScene");
-			Loop.Run(2f);
+			Loop.Run(3f);
 			Plane = Object.FindObjectOfType<TGPlaneControl>();
 			Body = Plane.GetComponent<Rigidbody>();
 		}
 
+		/// <summary>Full throttle from the runway until that altitude.</summary>
+		protected void Climb(float altitude)
+		{
+			Throttle(1f);
+			RunUntil(() => Plane.altimeterAltitude > altitude, 90f);
+		}
+
 		protected static T Hud<T>() where T : Object { return Object.FindObjectOfType<T>(); }
+
+		protected static void Throttle(float value) { Hud<HUDThrottle>().slider.value = value; }
+
+		/// <summary>Opens a HUD panel by its button (camera, light, autopilot, comms, engine, controls).</summary>
+		protected void Open(string panel)
+		{
+			GameObject.Find("Botoes/" + panel).GetComponent<Toggle>().isOn = true;
+			Send("Botoes clicked " + panel);
+		}
+
+		/// <summary>Bank (right positive) and pitch (nose up positive) in degrees.</summary>
+		protected float Bank { get { return -Signed(Plane.transform.eulerAngles.z); } }
+		protected float Pitch { get { return -Signed(Plane.transform.eulerAngles.x); } }
+		protected static float Signed(float angle) { return angle > 180f ? angle - 360f : angle; }
+
+		/// <summary>The lift of all the lifting surfaces' points.</summary>
+		protected float Lift() { return Plane.GetComponentsInChildren<TGActionPoint>().Sum(p => p.SectionLift); }
 	}
 }

@@ -1,35 +1,79 @@
+// J13, the mission start: Play in the menu loads GameScene, which builds the city, places the airplane and lays the rings.
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Host;
+using UnityEngine.UI;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace Tests
 {
 	public class FlightStartTests : MenuScene
 	{
-		readonly ITestOutputHelper output;
-		public FlightStartTests(ITestOutputHelper output) { this.output = output; }
+		static TGGameManager Game { get { return Object.FindObjectOfType<TGGameManager>(); } }
+		static Vector3 Middle(string quad) { return Util.GetQuadMiddle(GameObject.Find(quad)); }
+
+		/// <summary>The definitions of a menu data file, as the menu reads them.</summary>
+		internal static List<T> Data<T>(string file) where T : ObjectDefinition, new()
+		{
+			var list = new List<T>();
+			ObjectDefinition.LoadXmlIntoList(Resources.Load<TextAsset>("Menu/Data/" + file).text, list);
+			return list;
+		}
 
 		[Fact]
-		public void Scratch()
+		public void PlayStartsTheMissionOnTheOriginThresholdWithTheCityRetexturedAndRingsToTheDestinationRunway()
 		{
 			OpenMenu(() => Cache("cezna_172", "cockpit_cessna", "newyork"));
 			Send("ButtonPlay Play");
-			var sw = System.Diagnostics.Stopwatch.StartNew();
-			bool ok = RunUntil(() => Loop.LoadedScene == "GameScene", 5f);
-			output.WriteLine("loaded " + ok + " " + sw.ElapsedMilliseconds);
+			Assert.True(RunUntil(() => Loop.LoadedScene == "GameScene", 5f));
+
+			// The city is the third part of "Mission_01_newyork"; its terrain takes the textures and materials of its table.
+			Assert.Equal(("newyork", "NewYork(Clone)"), (TGGameManager.currentCityDefinition.name, Game.terrain.name));
+			Assert.Equal("Geotypic-Farm", GameObject.Find("newyork_terrain_0").GetComponent<Renderer>().sharedMaterial.GetTexture("_Farm").name);
+			Assert.Equal("Geotypic-Water", GameObject.Find("newyork_water").GetComponent<Renderer>().sharedMaterial.GetTexture("_WaterTexture").name);
+			Assert.Equal("asphalt_01", GameObject.Find("Runway_KJFK_04L_22R").GetComponent<Renderer>().sharedMaterial.name);
+			Assert.Equal("newyork_MiniMap", GameObject.Find("HUD(Clone)/InfoMinimap/Compass/Minimap").GetComponent<RawImage>().texture.name);
+
+			// The airplane stands half a unit under the middle of the origin threshold (KJFK 04L), heading down runway 04.
+			var airplane = TGGameManager.airplane.transform;
+			Assert.Equal(Vector3.zero, Middle("Runway_KJFK_04L_Threshold") - 0.5f * Vector3.up - airplane.position);
+			Assert.Equal(40f, airplane.eulerAngles.y, 1);
+			Assert.Equal((GameObject.Find("Runway_KJFK_04L_Threshold").transform.eulerAngles.y + 90f) % 360f, airplane.eulerAngles.y, 3);
+
+			// Rings: the first down the take-off run, then on through the destination's touchdown marker; five are shown.
+			var rings = Game.waypointsGenerator.ringsPositions;
+			Assert.Equal(Vector3.MoveTowards(airplane.position, Middle("Runway_KJFK_22R_Threshold"), 400f), rings[0].position);
+			Assert.Contains(rings, r => r.position == Middle("Runway_KLGA_04_FDMK"));
+			Assert.Equal(5, Object.FindObjectsOfType<Ring>().Count(r => r.transform.parent == Game.terrain.transform));
+			Assert.True(GameObject.Find("KLGA").GetComponent<FinishMissionCollider>().airport);
+			Assert.True(GameObject.Find("RunwayLights").transform.childCount > 100);
+
 			Loop.Run(60f);
-			output.WriteLine("ran " + sw.ElapsedMilliseconds);
-			foreach (var l in Log.Where(l => !l.StartsWith("Runway")).Take(80)) output.WriteLine(l);
-			var plane = Object.FindObjectOfType<TGPlaneControl>();
-			if (plane != null) output.WriteLine("plane " + plane.transform.position.y.ToString("F4") + " " + plane.transform.eulerAngles + " grounded " + plane.grounded + " IAS " + plane.IAS);
-			var gm = Object.FindObjectOfType<TGGameManager>();
-			output.WriteLine("terrain " + gm.terrain.transform.position + " rings " + gm.waypointsGenerator.ringsPositions.Count + " first " + gm.waypointsGenerator.ringsPositions[0].position + " last " + gm.waypointsGenerator.ringsPositions.Last().position);
-			output.WriteLine("ring objects " + Object.FindObjectsOfType<Ring>().Length + " lights " + GameObject.Find("RunwayLights").transform.childCount);
-			foreach (var n in new[]{"HUD(Clone)", "AircraftShadow(Clone)", "TargetMission(Clone)", "Joystick", "ATCFakeAudios(Clone)"}) output.WriteLine(n + " " + (GameObject.Find(n) != null));
-			output.WriteLine("turbines " + plane.GetComponentsInChildren<TurbineManager>().Length + " blink " + plane.GetComponentsInChildren<LightBlinking>(true).Length + " panels " + plane.GetComponentsInChildren<PainelCockpit>(true).Length + " autopilot " + (plane.GetComponent<TGAutoPilot>() != null) + " lightmgr " + (plane.GetComponent<TGLightManager>() != null));
-			output.WriteLine("objects " + Object.FindObjectsOfType<Transform>().Length + " frames");
+			Assert.Empty(Loop.Exceptions);
+			Assert.True(TGGameManager.airplane.GetComponent<TGPlaneControl>().grounded);
+			Assert.Equal(0f, airplane.position.y, 1);
+		}
+
+		[Fact]
+		public void AMissionToAnotherCityLaysTheRingsToTheTerrainsEdgeTowardThatCity()
+		{
+			OpenMenu(() => Cache("cezna_172", "cockpit_cessna", "newyork"));
+			TGGameManager.currentAirplane = Data<DefinitionAirplane>("Airplanes/private_airplanes").First(a => a.name == "cezna_172");
+			TGGameManager.currentMission = Data<DefinitionMission>("Missions/cezna_172_newyork_missions").First(m => m.name == "Mission_03_newyork");
+			Loop.LoadScene("GameScene");
+
+			var start = TGGameManager.airplane.transform.position;
+			var last = Game.waypointsGenerator.ringsPositions.Last().position;
+			Assert.True(Mathf.Abs(last.x) > 19000f || Mathf.Abs(last.z) > 19000f);
+			var toWashington = new Vector3(-77.2f - -73.9f, 0f, 38.9f - 40.7f).normalized;
+			Assert.True(Vector3.Dot(new Vector3(last.x - start.x, 0f, last.z - start.z).normalized, toWashington) > 0.9f);
+			var finish = GameObject.Find("FinishCityCollider");
+			Assert.Equal(last, finish.transform.position);
+			Assert.True(finish.GetComponent<BoxCollider>().isTrigger);
+			Assert.False(finish.GetComponent<FinishMissionCollider>().airport);
+
+			Loop.Run(5f);
 			Assert.Empty(Loop.Exceptions);
 		}
 	}

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine.Host;
 using Xunit;
 
@@ -21,6 +22,12 @@ namespace Tests
 			Loop.Reset();
 			Loop.Log = Log.Add;
 			Player.Game.Setup();
+			// Static state that outlives the engine's reset, fresh in each run of the game: event subscribers, the started ad network.
+			const BindingFlags hidden = BindingFlags.NonPublic | BindingFlags.Static;
+			typeof(TGMediation).GetField("onRewardedFinish", hidden).SetValue(null, null);
+			typeof(Unibiller).GetField("onPurchaseCompleteEvent", hidden).SetValue(null, null);
+			TGHeyZap.initialized = false;
+			LocalNotification.scheduled.Clear();
 		}
 
 		/// <summary>Runs frames of 1/60 s until the condition holds, at most that much game time.</summary>

@@ -13,15 +13,6 @@ namespace Tests
 	{
 		const BindingFlags Hidden = BindingFlags.NonPublic | BindingFlags.Static;
 
-		public StoreTests()
-		{
-			// Static state that outlives the engine's reset: last tests' subscribers and the started ad network.
-			typeof(TGMediation).GetField("onRewardedFinish", Hidden).SetValue(null, null);
-			typeof(Unibiller).GetField("onPurchaseCompleteEvent", Hidden).SetValue(null, null);
-			TGHeyZap.initialized = false;
-			LocalNotification.scheduled.Clear();
-		}
-
 		static void Paid(string product, string receipt)
 		{
 			var complete = (Action<PurchaseEvent>)typeof(Unibiller).GetField("onPurchaseCompleteEvent", Hidden).GetValue(null);

@@ -36,7 +36,7 @@ namespace Player.Prefabs
 				case Padrao.Jato:
 				case Padrao.Comercial:
 					return new Family { scale = 4.5f, mass = 60000f, power = 9000f, spool = 0.5f, wingArea = 60f, stabArea = 15f, efficiency = 0.8f, size = 40f, eixo = 35f,
-						engine = EngineType.Turbina, engines = new[] { new Vector3(-5f, 1.2f, 2f), new Vector3(5f, 1.2f, 2f) },
+						engine = EngineType.Turbina, engines = new[] { new Vector3(-1.6f, 1.1f, 0.5f), new Vector3(1.6f, 1.1f, 0.5f) },
 						cockpit = JoystickCockpit.JOYSTICK_BOEING, gear = true, spoiler = true, flaps = new[] { 0f, 5f, 15f, 25f, 30f },
 						panels = new[] { "BOEING_ALT_SPEED", "BOEING_COMPASS", "BOEING_ENGINE", "BOEING_RADIO", "BOEING_DIGITAL" } };
 				case Padrao.WW2:
@@ -71,6 +71,7 @@ namespace Player.Prefabs
 				var t = root.transform;
 				var body = root.AddComponent<Rigidbody>();
 				body.mass = m;
+				body.angularDrag = 1.5f;
 				var info = root.AddComponent<AircraftInfo>();
 				var creator = root.AddComponent<TGAircraftCreator>();
 				var plane = root.AddComponent<TGPlaneControl>();
@@ -108,6 +109,13 @@ namespace Player.Prefabs
 				var flapL = part(BuilderVARIABLES.FLAPS_LEFT + "]", new Vector3(-1.8f, 1.8f, -0.9f), new Vector3(2f, 0.1f, 0.3f));
 				var flapR = part(BuilderVARIABLES.FLAPS_RIGHT + "]", new Vector3(1.8f, 1.8f, -0.9f), new Vector3(2f, 0.1f, 0.3f));
 				meshes.AddRange(new[] { aileronL, aileronR, elevatorL, elevatorR, rudder, flapL, flapR });
+				foreach (var aileron in new[] { aileronL, aileronR })
+				{
+					aileron.AddComponent<TGAileron>();
+					var surface = aileron.AddComponent<TGControlSurface>();
+					surface.obj = aileron.transform;
+					surface.maxDeflection = 20f;
+				}
 				GameObject[] spoilersL = new GameObject[0], spoilersR = new GameObject[0];
 				if (f.spoiler)
 				{
@@ -134,7 +142,7 @@ namespace Player.Prefabs
 					return e;
 				}).ToArray();
 
-				// Lights markers, filled with AircraftCreator/Lights/AIRCRAFT_LIGHT by install.
+				// Light markers, filled with AircraftCreator/Lights/AIRCRAFT_LIGHT by install.
 				var lights = new[]
 				{
 					Parts.Obj(BuilderVARIABLES.LIGHT_GREEN + "]", pivot.transform, new Vector3(5.5f, 1.8f, 0f) * s),
@@ -175,7 +183,7 @@ namespace Player.Prefabs
 				Parts.Obj("L_aileronPoint", refs.transform, new Vector3(-4.5f, 1.8f, 0f) * s);
 				Parts.Obj("R_aileronPoint", refs.transform, new Vector3(4.5f, 1.8f, 0f) * s);
 				Parts.Obj("elevatorPoint", refs.transform, new Vector3(0f, 1.6f, -4.4f) * s);
-				Parts.Obj("vertStabPoint", refs.transform, new Vector3(0f, 2.6f, -4.2f) * s);
+				Parts.Obj("vertStabPoint", refs.transform, new Vector3(0f, 3.2f, -4.2f) * s);
 				Parts.Obj("Cog", t, new Vector3(0f, 1.2f, 0f) * s);
 				Parts.Obj("pointer", t);
 
@@ -230,8 +238,8 @@ namespace Player.Prefabs
 				var slatted = Parts.Curve(-90f, 0f, -20f, -0.8f, -14f, -1.15f, 18f, 2f, 24f, 1.2f, 40f, 0.8f, 90f, 0f);
 				var wingR = Surface("rightWingAerodynamics", t, 1f, 1.8f, 0f, new[] { 0.3f, 0.7f, 1f }, 3f, f.wingArea, wingAspect, f.efficiency, s, slatted);
 				Surface("leftWingAerodynamics", t, -1f, 1.8f, 0f, new[] { 0.3f, 0.7f, 1f }, 3f, f.wingArea, wingAspect, f.efficiency, s, slatted);
-				Surface("horizontalStabFixed_right", t, 1f, 1.6f, -4.4f, new[] { 0.4f, 1f }, -4f, f.stabArea, stabAspect, f.efficiency, s, null);
-				Surface("horizontalStabFixed_left", t, -1f, 1.6f, -4.4f, new[] { 0.4f, 1f }, -4f, f.stabArea, stabAspect, f.efficiency, s, null);
+				Surface("horizontalStabFixed_right", t, 1f, 1.6f, -4.4f, new[] { 0.4f, 1f }, -3f, f.stabArea, stabAspect, f.efficiency, s, null);
+				Surface("horizontalStabFixed_left", t, -1f, 1.6f, -4.4f, new[] { 0.4f, 1f }, -3f, f.stabArea, stabAspect, f.efficiency, s, null);
 
 				// Sounds: the airframe's loops and the parts' one-shots, filled by install.
 				var sounds = Parts.Obj("Sounds", t).transform;
@@ -296,12 +304,12 @@ namespace Player.Prefabs
 				creator.cabineLow = cabineLow;
 				creator.materialExtra = cabineLow.GetComponent<MeshRenderer>().sharedMaterial;
 
-				// The engine gives the tensor of the colliders' box (height and length here); yaw and roll take the lifting span.
+				// The engine gives the tensor of the colliders' box (height and length here); yaw and roll take the lifting span, roll only 0.3 of it (the mass sits in the fuselage).
 				float span = 2f * HalfSpan(f.wingArea, wingAspect), height = 1.2f * s, length = 8f * s;
-				plane.inertiaTensors = new Vector3(1f, (span * span + length * length) / (height * height + length * length), (span * span + height * height) / (height * height + length * length));
+				plane.inertiaTensors = new Vector3(1f, (span * span + length * length) / (height * height + length * length), 0.3f * (span * span + height * height) / (height * height + length * length));
 				plane.aileronForce = 1.9f * m;
 				plane.elevatorThreshold = 10;
-				plane.elevatorForce = 0.9f * m;
+				plane.elevatorForce = 0.6f * m;
 				plane.rudderForce = 0.2f * m;
 				plane.vertStabForce = 0.1f * m;
 				plane.aileronDamp = 0.1f * m;
@@ -342,6 +350,8 @@ namespace Player.Prefabs
 				gear.animationName = "Gear";
 				reverse.animationName = "Reverse";
 
+				// The F-15's air brake, an extra that HUDExtra gives a button.
+				if (definition.name.Trim() == "fighter_15") root.AddComponent<TGF15Break>();
 				enginesManager.cameras = Cameras.Rig(t, root, cabine, cabineLow, info, s);
 				foreach (var tr in root.GetComponentsInChildren<Transform>(true)) tr.gameObject.layer = root.layer;
 				return root;

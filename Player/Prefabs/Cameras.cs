@@ -1,5 +1,6 @@
-// The airplane's camera rig: CameraManager with its views in order (cockpit, wing, orbit, fly-by, tower, gear), and
-// the main camera (GameCamera) under the orbit view, with the layer cameras "Main Camera (1)" to "(3)" under it.
+// The airplane's camera rig: CameraManager with its views in order (cockpit, wing, orbit, fly-by, tower, gear, turbine
+// for jets or clear, rudder), and the main camera (GameCamera) under the orbit view, with the layer cameras
+// "Main Camera (1)" to "(3)" under it.
 using UnityEngine;
 
 namespace Player.Prefabs
@@ -33,7 +34,14 @@ namespace Player.Prefabs
 			tower.AddComponent<TGSmoothLookAt>().target = aircraft.transform;
 			var gear = Parts.Obj("Gear", rig.transform, new Vector3(0f, 0.6f, 1.8f) * s);
 			gear.AddComponent<CameraGear>();
-			manager.order = new[] { cockpit, wing, orbit, flyBy.gameObject, tower, gear };
+			// Jets add a passenger's view of the engine, the others a clear view from the cockpit; all add the tail.
+			var jet = info.aircraftType == AircraftBuilder.AircraftPadrao.Jato || info.aircraftType == AircraftBuilder.AircraftPadrao.Comercial;
+			var seventh = Parts.Obj(jet ? "Turbine" : "Clear", rig.transform, (jet ? new Vector3(-1.2f, 1.9f, -1f) : new Vector3(0f, 1.9f, 0.8f)) * s);
+			if (jet) seventh.AddComponent<CameraTurbine>(); else seventh.AddComponent<CameraClear>();
+			seventh.AddComponent<MouseLook>();
+			var rudder = Parts.Obj("Rudder", rig.transform, new Vector3(0f, 3.4f, -4.6f) * s);
+			rudder.AddComponent<CameraRudder>();
+			manager.order = new[] { cockpit, wing, orbit, flyBy.gameObject, tower, gear, seventh, rudder };
 
 			var main = Parts.Obj("Main Camera", orbit.transform);
 			main.tag = "MainCamera";

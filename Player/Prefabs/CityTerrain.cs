@@ -1,5 +1,7 @@
-// A city's terrain bundle, built from the city's data files: the "<city>_terrain" tiles (land and water) over the city's
-// extent, and under each airport object its runways, every runway holding the threshold and FDMK quads of its two ends,
+// A city's terrain bundle, built from the city's data files: the root named by the city's display name without spaces
+// ("NewYork"), the "<city>_terrain" tiles (land and water) over the city's
+// extent, and under each airport object (at the middle of its runway ends, where the maps show the target) its runways,
+// every runway holding the threshold and FDMK quads of its two ends,
 // named as the runway files and missions name them ("Runway_KJFK_04L_Threshold"). The bundle's "<city>_Materials" table
 // and "<city>_MiniMap" texture go with it. Ground and runways are 1 m deep boxes with their top at y 0; a threshold quad
 // lies 0.5 above its runway, so that an airplane placed half a unit under its middle stands on the runway.
@@ -16,10 +18,15 @@ namespace Player.Prefabs
 		const float runwayWidth = 45f;
 		static readonly string[] slots = { "_WaterTexture", "_CityLow", "_CityHigh", "_Barrenlands", "_Wetlands", "_Forest", "_Farm" };
 
+		static List<DefinitionCity> cities;
+
 		public static DefinitionCity Find(string name)
 		{
-			var cities = new List<DefinitionCity>();
-			ObjectDefinition.LoadXmlIntoList(Resources.Load<TextAsset>("Menu/Data/Cities/Cities").text, cities);
+			if (cities == null)
+			{
+				cities = new List<DefinitionCity>();
+				ObjectDefinition.LoadXmlIntoList(Resources.Load<TextAsset>("Menu/Data/Cities/Cities").text, cities);
+			}
 			return cities.FirstOrDefault(c => c.name.ToLower().Trim() == name.ToLower().Trim());
 		}
 
@@ -35,7 +42,7 @@ namespace Player.Prefabs
 		{
 			using (Loop.Assets())
 			{
-				var root = new GameObject(city.name);
+				var root = new GameObject(city.displayName.Replace(" ", ""));
 				var ground = Parts.Obj(city.name + "_terrain", root.transform);
 				float left = city.leftMeters, right = city.rightMeters, bottom = city.bottomMeters, top = city.topMeters;
 				float halfX = (right - left) / 4f, halfZ = (top - bottom) / 4f;
@@ -52,8 +59,8 @@ namespace Player.Prefabs
 				var runways = Load<DefinitionRunway>(city.name, "runways");
 				foreach (var airport in Load<DefinitionAirport>(city.name, "airports"))
 				{
-					var airportObject = Parts.Obj(airport.name, root.transform);
 					var ends = runways.Where(r => r.airport.ToLower().Trim() == airport.name.ToLower().Trim()).ToList();
+					var airportObject = Parts.Obj(airport.name, root.transform, new Vector3(ends.Average(r => r.positionX), 0f, ends.Average(r => r.positionY)));
 					while (ends.Count > 0)
 					{
 						var a = ends[0];
@@ -89,7 +96,7 @@ namespace Player.Prefabs
 			var to = new Vector3(b.positionX, 0f, b.positionY);
 			var along = to - from;
 			float length = along.magnitude, yaw = Mathf.Atan2(along.x, along.z) * Mathf.Rad2Deg - 90f;
-			var runway = Parts.Mesh("Runway_" + a.airport + "_" + Number(a) + "_" + Number(b), airport, (from + to) / 2f, Parts.Quad(length / 2f, runwayWidth / 2f), Parts.Mat(a.type + "_01"));
+			var runway = Parts.Mesh("Runway_" + a.airport + "_" + Number(a) + "_" + Number(b), airport, (from + to) / 2f - airport.localPosition, Parts.Quad(length / 2f, runwayWidth / 2f), Parts.Mat(a.type + "_01"));
 			runway.layer = LayerMask.NameToLayer("Runway");
 			runway.transform.localRotation = Quaternion.Euler(0f, yaw, 0f);
 			Ground(runway, length, runwayWidth);

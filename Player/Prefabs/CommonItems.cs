@@ -98,7 +98,7 @@ namespace Player.Prefabs
 				root.AddComponent<TGShadow>();
 				var camera = Parts.Obj("ShadowCamera", root.transform, new Vector3(0f, 50f, 0f)).AddComponent<Camera>();
 				camera.transform.localRotation = Quaternion.Euler(90f, 0f, 0f);
-				Parts.Mesh("Shadow", root.transform, Vector3.zero, Parts.Quad(0.5f, 0.5f), Parts.Mat("Shadow")).AddComponent<ShadowManager>();
+				Parts.Mesh("Shadow", root.transform, Vector3.zero, Parts.Quad(0.5f, 0.5f), Parts.Mat("Shadow")).AddComponent<ShadowManager>().collisionLayers = 1 | (1 << LayerMask.NameToLayer("Runway"));
 				return root;
 			}
 		}
@@ -178,15 +178,16 @@ namespace Player.Prefabs
 			using (Loop.Assets()) return Parts.Mesh("RunwayLight", null, Vector3.zero, Parts.Box(new Vector3(0.3f, 0.3f, 0.3f)), Parts.Mat("RunwayLight"));
 		}
 
+		/// <summary>A cloud, flat in its local x and y: TGCloudSystem lays it level, turned 90° about x.</summary>
 		public static GameObject Cloud()
 		{
 			using (Loop.Assets())
 			{
-				var root = Parts.Mesh("Cloud", null, Vector3.zero, Parts.Quad(0.5f, 0.5f), Parts.Mat("Cloud"));
+				var root = Parts.Mesh("Cloud", null, Vector3.zero, Parts.Box(new Vector3(1f, 1f, 0.02f)), Parts.Mat("Cloud"));
 				root.AddComponent<TGCloud>();
 				var box = root.AddComponent<BoxCollider>();
 				box.isTrigger = true;
-				box.size = new Vector3(1f, 0.02f, 1f);
+				box.size = new Vector3(1f, 1f, 0.02f);
 				return root;
 			}
 		}

@@ -73,17 +73,21 @@ namespace Player.Scenes
 			return airplane == null ? null : Cached(path, () => Airplane.Prefab(airplane));
 		}
 
-		static IEnumerable<DefinitionAirplane> Airplanes()
+		static List<DefinitionAirplane> airplanes;
+
+		// Every airplane of the groups' data files, read once.
+		static List<DefinitionAirplane> Airplanes()
 		{
+			if (airplanes != null) return airplanes;
+			airplanes = new List<DefinitionAirplane>();
 			var groups = new List<DefinitionAirplaneGroup>();
 			ObjectDefinition.LoadXmlIntoList(Resources.Load<TextAsset>("Menu/Data/Airplanes/Airplane_Groups").text, groups);
 			foreach (var group in groups)
 			{
-				var airplanes = new List<DefinitionAirplane>();
 				var text = Resources.Load<TextAsset>("Menu/Data/Airplanes/" + group.name.ToLower() + "_airplanes");
 				if (text != null) ObjectDefinition.LoadXmlIntoList(text.text, airplanes);
-				foreach (var airplane in airplanes) yield return airplane;
 			}
+			return airplanes;
 		}
 
 		// An asset is made once and kept while the engine's objects live; a reset of the engine makes them afresh.
@@ -102,8 +106,7 @@ namespace Player.Scenes
 		/// <summary>A text asset with that content, as a bundle's text entry.</summary>
 		internal static TextAsset Text(string name, string text)
 		{
-			var ctor = typeof(TextAsset).GetConstructor(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic, null, new[] { typeof(string), typeof(byte[]) }, null);
-			return (TextAsset)ctor.Invoke(new object[] { name, System.Text.Encoding.UTF8.GetBytes(text) });
+			return new TextAsset(text) { name = name };
 		}
 	}
 }

@@ -158,7 +158,7 @@ namespace Player.Scenes
 				menu.missionsContainerTemplate = missions;
 
 				menu.lockedImagePrefab = Image("LockedImage", null).gameObject;
-				menu.downloadsManagerPrefab = Scenes.Build.Add<BundlesDownloader>("BundlesDownloader").gameObject;
+				menu.downloadsManagerPrefab = Scenes.Build.Add<BundlesDownloader>("DownloadsManager").gameObject;
 			}
 		}
 

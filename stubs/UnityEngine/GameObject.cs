@@ -138,20 +138,19 @@ namespace UnityEngine
 				if (t.gameObject.activeInHierarchy) t.gameObject.SendMessage(methodName, null, SendMessageOptions.DontRequireReceiver);
 		}
 
+		// A path ("A/B") matches at any depth; a leading '/' ties its first name to a root object.
 		public static GameObject Find(string name)
 		{
-			if (name.Contains("/"))
-			{
-				var path = name.TrimStart('/');
-				var first = path.Split('/')[0];
-				foreach (var root in all.Where(g => g.inScene && g.transform.parentField == null && g.name == first))
-				{
-					var t = path.Length == first.Length ? root.transform : root.transform.Find(path.Substring(first.Length + 1));
-					if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-				}
-				return null;
-			}
-			return all.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+			if (!name.Contains("/")) return all.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+			var parts = name.TrimStart('/').Split('/');
+			return all.FirstOrDefault(g => g.activeInHierarchy && Matches(g.transform, parts, name.StartsWith("/")));
+		}
+
+		static bool Matches(Transform t, string[] parts, bool fromRoot)
+		{
+			for (int i = parts.Length - 1; i >= 0; i--, t = t.parentField)
+				if (t == null || t.name != parts[i]) return false;
+			return !fromRoot || t == null;
 		}
 		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject FindGameObjectWithTag(string tag) { return all.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }

@@ -108,12 +108,14 @@ namespace UnityEngine
 		public void ReadPixels(Rect source, int destX, int destY)
 		{
 			var rt = RenderTexture.active;
+			int sx = (int)source.x, n = Mathf.Max(0, Mathf.Min((int)source.width, width - destX));
 			for (int y = 0; y < (int)source.height && destY + y < height; y++)
-				for (int x = 0; x < (int)source.width && destX + x < width; x++)
-				{
-					int sx = (int)source.x + x, sy = (int)source.y + y;
-					pixels[(destY + y) * width + destX + x] = rt != null && sx < rt.width && sy < rt.height ? rt.pixels[sy * rt.width + sx] : new Color(0f, 0f, 0f, 1f);
-				}
+			{
+				int sy = (int)source.y + y, row = (destY + y) * width + destX;
+				int copied = rt != null && sy < rt.height ? Mathf.Clamp(rt.width - sx, 0, n) : 0;
+				if (copied > 0) Array.Copy(rt.pixels, sy * rt.width + sx, pixels, row, copied);
+				for (int x = copied; x < n; x++) pixels[row + x] = new Color(0f, 0f, 0f, 1f);
+			}
 		}
 
 		public byte[] EncodeToPNG() { return Png.Encode(width, height, pixels, format != TextureFormat.RGB24); }
@@ -126,20 +128,19 @@ namespace UnityEngine
 
 		internal static byte[] Encode(int width, int height, Color[] pixels, bool alpha)
 		{
-			int channels = alpha ? 4 : 3;
-			var raw = new MemoryStream();
+			var raw = new byte[(width * (alpha ? 4 : 3) + 1) * height];
+			int at = 0;
 			for (int y = height - 1; y >= 0; y--)
 			{
-				raw.WriteByte(0);
-				for (int x = 0; x < width; x++)
+				raw[at++] = 0;
+				for (int i = y * width, end = i + width; i < end; i++)
 				{
-					var c = pixels[y * width + x];
-					raw.WriteByte(Byte(c.r)); raw.WriteByte(Byte(c.g)); raw.WriteByte(Byte(c.b));
-					if (alpha) raw.WriteByte(Byte(c.a));
+					raw[at++] = Byte(pixels[i].r); raw[at++] = Byte(pixels[i].g); raw[at++] = Byte(pixels[i].b);
+					if (alpha) raw[at++] = Byte(pixels[i].a);
 				}
 			}
 			var packed = new MemoryStream();
-			using (var z = new ZLibStream(packed, CompressionLevel.Optimal, true)) z.Write(raw.GetBuffer(), 0, (int)raw.Length);
+			using (var z = new ZLibStream(packed, CompressionLevel.Optimal, true)) z.Write(raw, 0, raw.Length);
 
 			var png = new MemoryStream();
 			png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, 0, 8);
@@ -154,7 +155,7 @@ namespace UnityEngine
 			return png.ToArray();
 		}
 
-		static byte Byte(float v) { return (byte)Mathf.Clamp(Mathf.RoundToInt(v * 255f), 0, 255); }
+		static byte Byte(float v) { return v <= 0f ? (byte)0 : v >= 1f ? (byte)255 : (byte)MathF.Round(v * 255f); }
 
 		static void BigEndian(byte[] b, int at, uint v)
 		{

@@ -1,4 +1,4 @@
-// Stand-in for Unity UI: the controls (Selectable, Button, Toggle, ToggleGroup, Slider, ScrollRect), their values and callbacks as state.
+// Stand-in for Unity UI: the controls (Selectable, Button, Toggle, ToggleGroup, Slider, ScrollRect), their values as state.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.Events;
@@ -19,7 +19,6 @@ namespace UnityEngine.UI
 	{
 		bool m_IsOn = true;
 		ToggleGroup m_Group;
-		public UnityEvent<bool> onValueChanged = new UnityEvent<bool>();
 
 		public bool isOn
 		{
@@ -29,7 +28,6 @@ namespace UnityEngine.UI
 				if (m_IsOn == value) return;
 				m_IsOn = value;
 				if (value && m_Group != null && isActiveAndEnabled) m_Group.NotifyToggleOn(this);
-				onValueChanged.Invoke(value);
 			}
 		}
 
@@ -69,7 +67,6 @@ namespace UnityEngine.UI
 		float m_MinValue;
 		float m_MaxValue = 1f;
 		float m_Value;
-		public UnityEvent<float> onValueChanged = new UnityEvent<float>();
 
 		public float minValue { get { return m_MinValue; } set { m_MinValue = value; this.value = m_Value; } }
 		public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; this.value = m_Value; } }
@@ -78,10 +75,7 @@ namespace UnityEngine.UI
 			get { return m_Value; }
 			set
 			{
-				float v = Mathf.Clamp(value, m_MinValue, m_MaxValue);
-				if (m_Value == v) return;
-				m_Value = v;
-				onValueChanged.Invoke(v);
+				m_Value = Mathf.Clamp(value, m_MinValue, m_MaxValue);
 			}
 		}
 	}

@@ -1,0 +1,75 @@
+using UnityEngine;
+using UnityEngine.Host;
+using Xunit;
+
+namespace Tests
+{
+	public class J16FlightControlsTests : FlightPhysicsScene
+	{
+		void Stick(float x, float y)
+		{
+			Vector2 center = GameObject.Find("Manche").transform.position;
+			Input.touches = x == 0f && y == 0f ? new Touch[0] : new[] { new Touch { position = center + new Vector2(x, y) * 100f, phase = TouchPhase.Moved } };
+		}
+
+		[Fact]
+		public void BankAndPitchFollowTheOnScreenStick()
+		{
+			PlayerPrefs.SetInt("Control", 1);
+			Fly();
+			Climb(80f);
+			Stick(1f, 0f);
+			Loop.Run(2f);
+			float right = Bank;
+			Assert.True(right > 10f);
+			Stick(-1f, 0f);
+			Loop.Run(3f);
+			Assert.True(Bank < right - 10f);
+			Stick(0f, 0f);
+			Loop.Run(1f);
+
+			float pitch = Pitch;
+			Stick(0f, 1f);
+			Loop.Run(1.5f);
+			Assert.True(Pitch > pitch + 5f);
+			pitch = Pitch;
+			Stick(0f, -1f);
+			Loop.Run(1.5f);
+			Assert.True(Pitch < pitch - 5f);
+			Assert.Empty(Loop.Exceptions);
+		}
+
+		// Tilt (Control 0, calibrated to the phone's rest pose), the on-screen stick (Control 1), the keys off mobile.
+		[Theory]
+		[InlineData("tilt")]
+		[InlineData("stick")]
+		[InlineData("keys")]
+		public void EachControlModeReachesTheSurfaces(string mode)
+		{
+			var rest = new Vector3(0f, -0.5f, -0.866f);
+			PlayerPrefs.SetInt("Control", mode == "tilt" ? 0 : 1);
+			if (mode == "tilt") Input.acceleration = rest;
+			if (mode == "keys") Application.platform = RuntimePlatform.WindowsPlayer;
+			try
+			{
+				Fly();
+				var controller = Plane.airplaneController;
+				Loop.Run(1f);
+				Assert.Equal(0f, controller.axisAileron, 2);
+				Assert.Equal(0f, controller.axisElevator, 2);
+
+				if (mode == "tilt") Input.acceleration = Quaternion.Euler(-20f, 0f, 0f) * rest + Vector3.right * 0.3f;
+				if (mode == "stick") Stick(0.7f, 0.7f);
+				if (mode == "keys") { Input.SetAxis("aileron", 0.7f); Input.SetAxis("elevator", 0.7f); }
+				Loop.Run(1f);
+				Assert.True(controller.axisAileron > 0.3f);
+				Assert.True(controller.axisElevator > 0.3f);
+				Assert.True(Signed(controller.aileronsRight[0].transform.localEulerAngles.x) > 5f);
+				Assert.True(Signed(controller.aileronsLeft[0].transform.localEulerAngles.x) < -5f);
+				Assert.True(Signed(controller.elevatorsLeft[0].transform.localEulerAngles.x) > 5f);
+				Assert.Empty(Loop.Exceptions);
+			}
+			finally { Application.platform = RuntimePlatform.Android; }
+		}
+	}
+}

@@ -1,0 +1,104 @@
+using UnityEngine;
+using UnityEngine.Host;
+using Xunit;
+
+namespace Tests
+{
+	public class J17ThrottleFlapsGearTests : FlightPhysicsScene
+	{
+		[Fact]
+		public void FlapsStepThroughTheirDetentsAndRaiseLiftAtTheSameSpeed()
+		{
+			Fly();
+			Open("controls");
+			var animator = Plane.GetComponent<TGControlAnimator>();
+			Body.isKinematic = true;
+			Body.velocity = Plane.transform.forward * 30f;
+			Loop.Run(0.5f);
+			float clean = Lift();
+
+			Hud<HUDControl>().flapSlider.value = 0.6f;
+			Send("PainelControls flapChangeValue");
+			Assert.True(RunUntil(() => animator.flapsIndex == 1, 1f));
+			Assert.True(RunUntil(() => animator.flapsIndex == 2, 1f));
+			Loop.Run(0.5f);
+			Assert.Equal(20f, animator.flapangle);
+			Assert.True(Lift() > 1.3f * clean);
+
+			Hud<HUDControl>().flapSlider.value = 0f;
+			Send("PainelControls flapChangeValue");
+			Loop.Run(1f);
+			Assert.Equal(0, animator.flapsIndex);
+			Assert.Equal(clean, Lift(), 0);
+			Assert.Empty(Loop.Exceptions);
+		}
+
+		[Fact]
+		public void GearStaysDownOnTheGroundAndCyclesUpAndDownInTheAir()
+		{
+			Fly("fighter_15", "military");
+			Open("controls");
+			var gear = Plane.GetComponent<GearManager>();
+			var wheels = Plane.GetComponent<TGWheelsManager>().wheels;
+			Send("PainelControls snapGear");
+			Loop.Run(1f);
+			Assert.Equal(GearManager.GEAR_DOWN, gear.GEAR_STATE);
+
+			Climb(40f);
+			Send("PainelControls snapGear");
+			Assert.Equal(GearManager.GEAR_DOWN_TO_UP, gear.GEAR_STATE);
+			Assert.False(Plane.GearDwn);
+			Assert.True(RunUntil(() => gear.GEAR_STATE == GearManager.GEAR_UP, 15f));
+			Assert.False(wheels[0].gameObject.activeSelf);
+			Loop.Run(0.5f);
+			Assert.Equal(1f, Hud<HUDControl>().gearSlider.value);
+
+			Send("PainelControls snapGear");
+			Assert.Equal(GearManager.GEAR_UP_TO_DOWN, gear.GEAR_STATE);
+			Assert.True(RunUntil(() => gear.GEAR_STATE == GearManager.GEAR_DOWN, 15f));
+			Assert.True(wheels[0].gameObject.activeSelf && Plane.GearDwn);
+			Assert.Empty(Loop.Exceptions);
+		}
+
+		// From 50 knots with the throttle cut: the roll to 45 knots, plain, with the HUD brake, and in reverse.
+		[Fact]
+		public void SpeedBrakeAndReverseShortenTheRoll()
+		{
+			Fly();
+			Open("controls");
+			System.Func<float, bool, float> roll = (throttle, brake) =>
+			{
+				Throttle(1f);
+				RunUntil(() => Plane.IAS >= 50, 30f);
+				Throttle(throttle);
+				Hud<HUDControl>().breakSlider.value = brake ? 0f : 1f;
+				Send("PainelControls breakValueChange");
+				float distance = 0f;
+				while (Plane.IAS > 45 && distance < 3000f) { Loop.Frame(1f / 60f); distance += Plane.Speed / 60f; }
+				return distance;
+			};
+			float plain = roll(0f, false), braked = roll(0f, true), reversed = roll(-0.2f, false);
+			Assert.True(Plane.grounded);
+			Assert.True(braked < 0.9f * plain);
+			Assert.True(reversed < 0.9f * plain);
+			Assert.Empty(Loop.Exceptions);
+		}
+
+		[Fact]
+		public void TrimsAndPedalsOffsetTheSurfacesWithoutTheStick()
+		{
+			Fly();
+			Open("controls");
+			var controller = Plane.airplaneController;
+			Send("PainelControls trimClick 3", "PainelControls trimClick 3");
+			Send("PainelControls rudderRightPressed true");
+			Loop.Run(2f);
+			Assert.Equal(0.4f, controller.hudElevatorTrim, 3);
+			Assert.Equal(0.4f, controller.axisElevator, 2);
+			Assert.True(Signed(controller.elevatorsRight[0].transform.localEulerAngles.x) > 7f);
+			Assert.True(controller.axisRudder > 0.5f);
+			Assert.True(Signed(controller.rudders[0].transform.localEulerAngles.y) > 10f);
+			Assert.Empty(Loop.Exceptions);
+		}
+	}
+}
