@@ -15,9 +15,7 @@ namespace Tests
 
 		static T Definition<T>(string file, System.Func<T, bool> match) where T : ObjectDefinition, new()
 		{
-			var list = new List<T>();
-			ObjectDefinition.LoadXmlIntoList(Resources.Load<TextAsset>(file).text, list);
-			return list.First(match);
+			return Player.Scenes.Build.Data<T>(file).First(match);
 		}
 
 		/// <summary>Loads GameScene with that airplane on its first New York mission and lets it settle on the runway.</summary>

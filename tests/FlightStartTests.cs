@@ -16,9 +16,7 @@ namespace Tests
 		/// <summary>The definitions of a menu data file, as the menu reads them.</summary>
 		internal static List<T> Data<T>(string file) where T : ObjectDefinition, new()
 		{
-			var list = new List<T>();
-			ObjectDefinition.LoadXmlIntoList(Resources.Load<TextAsset>("Menu/Data/" + file).text, list);
-			return list;
+			return Player.Scenes.Build.Data<T>("Menu/Data/" + file);
 		}
 
 		[Fact]

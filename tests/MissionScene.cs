@@ -12,12 +12,7 @@ namespace Tests
 		protected static Transform Terrain { get { return Game.terrain.transform; } }
 		protected static Vector3 Middle(string quad) { return Util.GetQuadMiddle(GameObject.Find(quad)); }
 
-		static List<T> Data<T>(string file) where T : ObjectDefinition, new()
-		{
-			var list = new List<T>();
-			ObjectDefinition.LoadXmlIntoList(Resources.Load<TextAsset>("Menu/Data/" + file).text, list);
-			return list;
-		}
+		static List<T> Data<T>(string file) where T : ObjectDefinition, new() { return FlightStartTests.Data<T>(file); }
 
 		/// <summary>The menu, then GameScene with the Cessna on that mission of its New York list, or on a free flight as ButtonPlay names it.</summary>
 		protected void Start(string mission, string toCity = "newyork")

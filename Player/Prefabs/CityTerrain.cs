@@ -22,20 +22,13 @@ namespace Player.Prefabs
 
 		public static DefinitionCity Find(string name)
 		{
-			if (cities == null)
-			{
-				cities = new List<DefinitionCity>();
-				ObjectDefinition.LoadXmlIntoList(Resources.Load<TextAsset>("Menu/Data/Cities/Cities").text, cities);
-			}
+			if (cities == null) cities = Scenes.Build.Data<DefinitionCity>("Menu/Data/Cities/Cities");
 			return cities.FirstOrDefault(c => c.name.ToLower().Trim() == name.ToLower().Trim());
 		}
 
 		static List<T> Load<T>(string city, string kind) where T : ObjectDefinition, new()
 		{
-			var list = new List<T>();
-			var text = Resources.Load<TextAsset>("Menu/Data/Cities/" + city.ToLower().Trim() + "_" + kind);
-			if (text != null) ObjectDefinition.LoadXmlIntoList(text.text, list);
-			return list;
+			return Scenes.Build.Data<T>("Menu/Data/Cities/" + city.ToLower().Trim() + "_" + kind);
 		}
 
 		public static GameObject Prefab(DefinitionCity city)

@@ -76,17 +76,11 @@ namespace Player.Scenes
 		static List<DefinitionAirplane> airplanes;
 
 		// Every airplane of the groups' data files, read once.
-		static List<DefinitionAirplane> Airplanes()
+		public static List<DefinitionAirplane> Airplanes()
 		{
-			if (airplanes != null) return airplanes;
-			airplanes = new List<DefinitionAirplane>();
-			var groups = new List<DefinitionAirplaneGroup>();
-			ObjectDefinition.LoadXmlIntoList(Resources.Load<TextAsset>("Menu/Data/Airplanes/Airplane_Groups").text, groups);
-			foreach (var group in groups)
-			{
-				var text = Resources.Load<TextAsset>("Menu/Data/Airplanes/" + group.name.ToLower() + "_airplanes");
-				if (text != null) ObjectDefinition.LoadXmlIntoList(text.text, airplanes);
-			}
+			if (airplanes == null)
+				airplanes = Scenes.Build.Data<DefinitionAirplaneGroup>("Menu/Data/Airplanes/Airplane_Groups")
+					.SelectMany(g => Scenes.Build.Data<DefinitionAirplane>("Menu/Data/Airplanes/" + g.name.ToLower() + "_airplanes")).ToList();
 			return airplanes;
 		}
 

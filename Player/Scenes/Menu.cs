@@ -170,12 +170,7 @@ namespace Player.Scenes
 			return null;
 		}
 
-		static List<T> Data<T>(string path) where T : ObjectDefinition, new()
-		{
-			var list = new List<T>();
-			ObjectDefinition.LoadXmlIntoList(Resources.Load<TextAsset>(path).text, list);
-			return list;
-		}
+		static List<T> Data<T>(string path) where T : ObjectDefinition, new() { return Scenes.Build.Data<T>(path); }
 
 		static Sprite Art(string name) { return new Sprite { name = name }; }
 

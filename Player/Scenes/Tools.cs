@@ -22,19 +22,7 @@ namespace Player.Scenes
 			Scenes.Build.Add<SaveScreenShot>("SaveScreenShot");
 			Scenes.Build.Add<SaveScreenShotAvioes>("SaveScreenShotAvioes");
 			Scenes.Build.Add<ScreenShotGenerator>("ScreenShotGenerator").airplanes =
-				Airplanes().Select(name => (GameObject)Assets.Provide(name, typeof(GameObject))).ToArray();
-		}
-
-		static IEnumerable<string> Airplanes()
-		{
-			var groups = new List<DefinitionAirplaneGroup>();
-			ObjectDefinition.LoadXmlIntoList(Resources.Load<TextAsset>("Menu/Data/Airplanes/Airplane_Groups").text, groups);
-			foreach (var group in groups)
-			{
-				var airplanes = new List<DefinitionAirplane>();
-				ObjectDefinition.LoadXmlIntoList(Resources.Load<TextAsset>("Menu/Data/Airplanes/" + group.name.ToLower() + "_airplanes").text, airplanes);
-				foreach (var airplane in airplanes) yield return airplane.name.Trim();
-			}
+				Flight.Airplanes().Select(a => (GameObject)Assets.Provide(a.name.Trim(), typeof(GameObject))).ToArray();
 		}
 	}
 }
