@@ -57,7 +57,7 @@ namespace UnityEngine
 		{
 			if (value == activeSelfField) return;
 			if (value) { activeSelfField = true; Host.Loop.Activate(this); }
-			else { Host.Loop.Deactivate(this); activeSelfField = false; }
+			else { activeSelfField = false; Host.Loop.Deactivated(this); }
 		}
 
 		public bool CompareTag(string t) { return tag == t; }

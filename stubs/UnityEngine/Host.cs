@@ -270,7 +270,6 @@ namespace UnityEngine.Host
 			Refresh(go);
 		}
 
-		internal static void Deactivate(GameObject go) { go.activeSelfField = false; Refresh(go); }
 		internal static void Deactivated(GameObject go) { Refresh(go); }
 		internal static void EnabledChanged(MonoBehaviour mb, bool value) { if (mb.gameObject.inScene && deferDepth == 0) RefreshOne(mb); }
 
