@@ -62,8 +62,34 @@ namespace Player
 		{
 			var go = GameObject.Find(name);
 			if (go == null) { print("no such object: " + name); return; }
-			foreach (var t in go.GetComponentsInChildren<TextMesh>()) print(t.name + ": " + t.text);
-			foreach (var t in go.GetComponentsInChildren<UnityEngine.UI.Text>()) print(t.name + ": " + t.text);
+			Show(go.transform);
 		}
+
+		// What the screen shows of an active object and those under it: texts, images' sprites, HUD numbers,
+		// needles' angles and bars' scales, playing sounds and the GUI boxes its behaviours drew in the last frame.
+		void Show(Transform t)
+		{
+			if (!t.gameObject.activeInHierarchy) return;
+			var digital = t.GetComponent<HUDDigital>();
+			if (digital != null) { print(t.name + ": " + digital.n); return; }
+			var mesh = t.GetComponent<TextMesh>();
+			if (mesh != null) print(t.name + ": " + mesh.text);
+			var text = t.GetComponent<UnityEngine.UI.Text>();
+			if (text != null && text.enabled) print(t.name + ": " + text.text);
+			var image = t.GetComponent<UnityEngine.UI.Image>();
+			if (image != null && image.enabled) print(t.name + ": [" + (image.sprite == null ? "" : image.sprite.name) + "]");
+			if (t is RectTransform)
+			{
+				float angle = t.localEulerAngles.z > 180f ? t.localEulerAngles.z - 360f : t.localEulerAngles.z;
+				if (Mathf.Abs(angle) >= 0.5f) print(t.name + ": turned " + Number(angle) + "°");
+				if (t.localScale.x != 1f) print(t.name + ": scale " + Number(t.localScale.x));
+			}
+			foreach (var audio in t.GetComponents<AudioSource>())
+				if (audio.enabled && audio.isPlaying) print(t.name + ": playing " + audio.clip.name + " volume " + Number(audio.volume) + " pitch " + Number(audio.pitch));
+			foreach (var box in GUI.Shown) if (box.Key != null && box.Key.gameObject == t.gameObject) print(t.name + ": " + box.Value);
+			foreach (Transform child in t) Show(child);
+		}
+
+		static string Number(float value) { return value.ToString("0.##", CultureInfo.InvariantCulture); }
 	}
 }

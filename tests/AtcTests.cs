@@ -41,7 +41,7 @@ namespace Tests
 			Assert.NotNull(Object.FindObjectOfType<ATCManager>().GetComponent<AudioSource>().clip);
 			Open("comms");
 			Send("PainelComms seatBeltOnOff");
-			Assert.True(Plane.GetComponent<TGPlaneSoundControl>().SeatBelt.isPlaying);
+			Assert.Contains(Show(Plane.name), l => l.StartsWith(Plane.GetComponent<TGPlaneSoundControl>().SeatBelt.name + ": playing "));
 			Assert.Empty(Loop.Exceptions);
 		}
 	}

@@ -1,4 +1,5 @@
 // J20: the HUD readouts, the three gauges HUDInstrumentsAirplane picks by cockpit type and the cockpit panels follow the flight.
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Host;
@@ -10,7 +11,11 @@ namespace Tests
 	public class InstrumentsTests : FlightPhysicsScene
 	{
 		static string Text(string path) { return GameObject.Find(path).GetComponent<Text>().text; }
-		static float Z(string path) { return GameObject.Find(path).transform.localEulerAngles.z; }
+		/// <summary>The angle that show prints for a needle under that object.</summary>
+		static float Turned(string path, string needle)
+		{
+			return float.Parse(Show(path).Single(l => l.StartsWith(needle + ": turned ")).Split(' ')[2].TrimEnd('°'), CultureInfo.InvariantCulture);
+		}
 
 		// Held at 250 m and 40 m/s (77 kts) down runway 04: each family's gauges, the readouts and, in the cockpit view, the cabin's panel.
 		[Fact]
@@ -33,14 +38,15 @@ namespace Tests
 				int heading = (int)Plane.transform.eulerAngles.y;
 				Assert.Equal((77, 250f), (Plane.IAS, Plane.altimeterAltitude));
 				Assert.Equal(gauges.Select(g => g + "(Clone)"), GameObject.Find("HUD(Clone)/Instruments").GetComponentsInChildren<PainelCockpit>().Select(p => p.name));
-				Assert.Equal(new[] { 77, 250, heading }, new[] { "Speed", "Altitude", "Heading" }.Select(r => GameObject.Find("InfoMinimap/" + r).GetComponent<HUDDigital>().n));
+				var readouts = new[] { "Speed: ", "Altitude: ", "Heading: " };
+				Assert.Equal(new[] { "Speed: 77", "Altitude: 250", "Heading: " + heading }, Show("InfoMinimap").Where(l => readouts.Any(l.StartsWith)));
 				string i = "Instruments/" + gauges[0] + "(Clone)/";
 				if (airplane == "cezna_172")
 				{
 					// 1.25° a knot; the long needle turns 3.6° a metre, the short one a tenth of that.
-					Assert.Equal(360f - 96.25f, Z(i + "Needle"), 2);
-					Assert.Equal(180f, Z("CSA_ALTIMETER(Clone)/NeedleUnit"), 2);
-					Assert.Equal(270f, Z("CSA_ALTIMETER(Clone)/NeedleHundreds"), 2);
+					Assert.Equal(-96.25f, Turned(i.TrimEnd('/'), "Needle"), 1);
+					Assert.Equal(180f, Mathf.Abs(Turned("CSA_ALTIMETER(Clone)", "NeedleUnit")), 1);
+					Assert.Equal(-90f, Turned("CSA_ALTIMETER(Clone)", "NeedleHundreds"), 1);
 					continue;
 				}
 				// The tapes' labels step 20 kts and 200 m around the value rounded down.

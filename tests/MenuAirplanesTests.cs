@@ -23,14 +23,13 @@ namespace Tests
 			Assert.Equal(new[] { "+2", "+4", "+1", "+1", "+1" }, groups.Select(g => g.transform.GetChild(0).GetComponent<Text>().text));
 
 			// The first group opens with its first airplane: owned and cached.
-			var preview = GameObject.Find("ImageAirplane");
-			Assert.Equal("preview_cezna_172", preview.GetComponent<Image>().sprite.name);
-			Assert.Equal("TG_C172_Stage1", preview.GetComponent<AudioSource>().clip.name);
+			Assert.Equal("ImageAirplane: [preview_cezna_172]", Show("ImageAirplane")[0]);
+			Assert.Equal("TG_C172_Stage1", GameObject.Find("ImageAirplane").GetComponent<AudioSource>().clip.name);
 			Assert.Equal(("", "PlayOwned"), PlayButton());
 
 			// Owned but not in the cache.
 			Send("Airplane_bart_g58 OnClick");
-			Assert.Equal("preview_bart_g58", preview.GetComponent<Image>().sprite.name);
+			Assert.Equal("ImageAirplane: [preview_bart_g58]", Show("ImageAirplane")[0]);
 			Assert.Equal(("DOWNLOAD", "PlayDownload"), PlayButton());
 
 			// Not owned: its store price.
@@ -43,7 +42,8 @@ namespace Tests
 
 		static (string, string) PlayButton()
 		{
-			return (TextOf("TextButtonPlay"), Play.GetComponent<Image>().sprite.name);
+			var shown = Show("ButtonPlay");
+			return (shown[1].Substring("TextButtonPlay: ".Length), shown[0].Substring("ButtonPlay: ".Length).Trim('[', ']'));
 		}
 
 		[Fact]

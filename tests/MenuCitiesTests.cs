@@ -24,8 +24,10 @@ namespace Tests
 			// The last city (none saved: New York) opens its missions for the selected airplane.
 			var missions = new[] { "01", "02", "03" }.Select(n => GameObject.Find("Mission_Mission_" + n + "_newyork").GetComponent<MenuButtonMission>()).ToArray();
 			Assert.Equal(new[] { MissionStatus.Done, MissionStatus.Unlocked, MissionStatus.Locked }, missions.Select(m => m.missionStatus));
-			Assert.Equal("MissionDone", missions[0].transform.Find("AirportImageFrame").GetComponent<Image>().sprite.name);
-			Assert.Equal(new[] { false, false, true }, missions.Select(m => m.transform.Find("LockedImage(Clone)") != null));
+			var shown = Show("CitiesContainer");
+			Assert.Equal(new[] { "AirportImageFrame: [MissionDone]", "AirportImageFrame: []", "AirportImageFrame: []" }, shown.Where(l => l.StartsWith("AirportImageFrame")));
+			Assert.Equal(shown.FindLastIndex(l => l.StartsWith("TextICAOs")) + 1, shown.IndexOf("LockedImage(Clone): []"));
+			Assert.Equal(1, shown.Count(l => l.StartsWith("LockedImage")));
 			Assert.Equal("John F. Kennedy Intl", missions[0].transform.Find("TextAirportName").GetComponent<Text>().text);
 			Assert.Equal("KJFK 04L\nKDCA 01", missions[2].transform.Find("TextICAOs").GetComponent<Text>().text.Replace("\r", ""));
 

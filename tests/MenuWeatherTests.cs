@@ -26,7 +26,7 @@ namespace Tests
 			Assert.Equal("0 kts", TextOf("WeatherManager", "TextWindSpeed"));
 			Assert.Equal("181º", TextOf("WeatherManager", "TextWindDirection"));
 			Assert.Equal("Light", TextOf("WeatherManager", "TextTurbulence"));
-			Assert.Equal("6", GameObject.Find("WeatherManager").transform.Find("DAY/Digits/Unidade").GetComponent<UnityEngine.UI.Image>().sprite.name);
+			Assert.Contains("Unidade: [6]", Show("WeatherManager"));
 			Assert.Equal(12, PlayerPrefs.GetInt("WEATHER_HOUR"));
 
 			Send("WeatherManager DoneAndSave");

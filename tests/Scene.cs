@@ -37,6 +37,14 @@ namespace Tests
 			return condition();
 		}
 
+		/// <summary>The lines that the Player's show command prints for that object.</summary>
+		protected static List<string> Show(string name)
+		{
+			var lines = new List<string>();
+			new Player.Commands(lines.Add).Run("show " + name);
+			return lines;
+		}
+
 		public void Dispose()
 		{
 			Loop.Reset();

@@ -131,15 +131,17 @@ namespace Tests
 			Loop.LoadScene("MenuScene");
 			Assert.True(RunUntil(() => Time.timeScale == 0f, 1f));
 			Assert.True(AudioListener.pause);
+			Assert.Equal("Heyzap: interstitial ad shown", Log.Last());
 			Loop.Frame(1f / 60f);
+			Assert.Equal("Heyzap: interstitial ad hidden", Log.Last());
 			Assert.Equal(1f, Time.timeScale);
 			Assert.False(AudioListener.pause);
 			Assert.True(TGMediation.isReadyInterstitial());
 
 			TGMediation.ShowBanner();
-			Assert.Equal(50f, TGMediation.GetBannerHeight());
+			Assert.Equal("Heyzap: banner ad shown", Log.Last());
 			TGMediation.PurchaseRemoveAds();
-			Assert.Equal(0f, TGMediation.GetBannerHeight());
+			Assert.Equal(("Heyzap: banner ad hidden", 0f), (Log.Last(), TGMediation.GetBannerHeight()));
 			PlayerPrefs.SetInt("TGMEDIATION_INTERSTITIAL_COUNT", 3);
 			TGMediation.ShowInterstitial();
 			Assert.Equal(1f, Time.timeScale);

@@ -34,7 +34,7 @@ namespace Tests
 				Assert.Matches(@"^\d+\.\d ms \(\d+ fps\)", text.text);
 				Assert.True(plane.IAS > 0);
 				Assert.Equal((plane.IAS, 100, (int)aircraft.transform.position.y), (hud.IAS, hud.throttle, hud.altitude));
-				Assert.Contains(GUI.Shown, box => box.StartsWith("INSTRUMENTS \nSpeed: " + plane.IAS + "Kts\nV. Speed: " + hud.vSpeed + "m/s\nThrottle: 100%"));
+				Assert.Contains(Show(aircraft.name), box => box.StartsWith(aircraft.name + ": INSTRUMENTS \nSpeed: " + plane.IAS + "Kts\nV. Speed: " + hud.vSpeed + "m/s\nThrottle: 100%"));
 
 				var objects = new[] { "HUD(Clone)", "Sky Dome", "RunwayLights", "NewYork(Clone)", "Joystick", "ATCFakeAudios(Clone)", "AircraftShadow(Clone)",
 					"TGHeyZapListener", "DownloadsManager(Clone)", "cezna_172(Clone)/_model" }.Select(GameObject.Find)

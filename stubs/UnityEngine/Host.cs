@@ -152,7 +152,11 @@ namespace UnityEngine.Host
 			ResumeCoroutines(false);
 			foreach (var mb in Running()) Call(mb, "LateUpdate", null);
 			GUI.Shown.Clear();
-			foreach (var mb in Running()) Call(mb, "OnGUI", null);
+			foreach (var mb in Running())
+			{
+				GUI.drawing = mb;
+				Call(mb, "OnGUI", null);
+			}
 			PressedGuiLabel = null;
 			ResumeCoroutines(true);
 			EndFrame();

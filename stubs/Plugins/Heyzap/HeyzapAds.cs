@@ -1,4 +1,4 @@
-// Stand-in for the Heyzap ads plug-in: after Start, Fetch makes an ad available and tells "available"; Show tells "show", then on a later frame the ad's end ("hide"; a rewarded ad first "incentivized_result_complete"). Nothing is drawn.
+// Stand-in for the Heyzap ads plug-in: after Start, Fetch makes an ad available and tells "available"; Show tells "show", then on a later frame the ad's end ("hide"; a rewarded ad first "incentivized_result_complete"). Nothing is drawn; each ad shown and hidden is logged with its kind.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -7,19 +7,11 @@ namespace Heyzap
 {
 	public static class HeyzapAds
 	{
-		public static string PublisherId { get; private set; }
 		public static bool Started { get; private set; }
-		public static bool DebugLogsHidden { get; private set; }
-		public static bool ThirdPartyDebugLogsHidden { get; private set; }
 
-		public static void Start(string publisherId, int options)
-		{
-			PublisherId = publisherId;
-			Started = true;
-		}
-
-		public static void HideDebugLogs() { DebugLogsHidden = true; }
-		public static void HideThirdPartyDebugLogs() { ThirdPartyDebugLogsHidden = true; }
+		public static void Start(string publisherId, int options) { Started = true; }
+		public static void HideDebugLogs() { }
+		public static void HideThirdPartyDebugLogs() { }
 	}
 
 	// Runs the ads' ends on a later frame; kept across scenes.
@@ -51,9 +43,10 @@ namespace Heyzap
 	{
 		public Action<string, string> listener;
 		public bool available;
+		readonly string kind;
 		readonly string[] ends;
 
-		public HZAdSlot(params string[] ends) { this.ends = ends; }
+		public HZAdSlot(string kind, params string[] ends) { this.kind = kind; this.ends = ends; }
 
 		public void Fetch()
 		{
@@ -74,8 +67,13 @@ namespace Heyzap
 				return;
 			}
 			available = false;
+			Debug.Log("Heyzap: " + kind + " ad shown");
 			Notify("show");
-			HZAdRunner.Later(() => { foreach (var end in ends) Notify(end); });
+			HZAdRunner.Later(() =>
+			{
+				Debug.Log("Heyzap: " + kind + " ad hidden");
+				foreach (var end in ends) Notify(end);
+			});
 		}
 
 		void Notify(string state)
@@ -87,7 +85,7 @@ namespace Heyzap
 	public class HZInterstitialAd
 	{
 		public delegate void AdDisplayListener(string adState, string adTag);
-		static HZAdSlot slot = new HZAdSlot("hide");
+		static HZAdSlot slot = new HZAdSlot("interstitial", "hide");
 		public static void Fetch() { slot.Fetch(); }
 		public static void Show() { slot.Show(); }
 		public static void SetDisplayListener(AdDisplayListener listener) { slot.listener = listener == null ? null : new Action<string, string>(listener); }
@@ -96,7 +94,7 @@ namespace Heyzap
 	public class HZVideoAd
 	{
 		public delegate void AdDisplayListener(string adState, string adTag);
-		static HZAdSlot slot = new HZAdSlot("hide");
+		static HZAdSlot slot = new HZAdSlot("video", "hide");
 		public static void Fetch() { slot.Fetch(); }
 		public static void Show() { slot.Show(); }
 		public static void SetDisplayListener(AdDisplayListener listener) { slot.listener = listener == null ? null : new Action<string, string>(listener); }
@@ -105,7 +103,7 @@ namespace Heyzap
 	public class HZIncentivizedAd
 	{
 		public delegate void AdDisplayListener(string adState, string adTag);
-		static HZAdSlot slot = new HZAdSlot("incentivized_result_complete", "hide");
+		static HZAdSlot slot = new HZAdSlot("rewarded", "incentivized_result_complete", "hide");
 		public static void Fetch() { slot.Fetch(); }
 		public static void Show() { slot.Show(); }
 		public static void SetDisplayListener(AdDisplayListener listener) { slot.listener = listener == null ? null : new Action<string, string>(listener); }
@@ -121,16 +119,16 @@ namespace Heyzap
 	{
 		public delegate void AdDisplayListener(string adState, string adTag);
 		public static bool Showing { get; private set; }
-		public static string Position { get; private set; }
 
-		public static void ShowWithOptions(HZBannerShowOptions options)
+		public static void ShowWithOptions(HZBannerShowOptions options) { Shown(true); }
+		public static void Hide() { Shown(false); }
+		public static void Destroy() { Shown(false); }
+
+		static void Shown(bool showing)
 		{
-			Showing = true;
-			Position = options.Position;
+			if (showing != Showing) Debug.Log("Heyzap: banner ad " + (showing ? "shown" : "hidden"));
+			Showing = showing;
 		}
-
-		public static void Hide() { Showing = false; }
-		public static void Destroy() { Showing = false; }
 		public static void SetDisplayListener(AdDisplayListener listener) { }
 
 		public static bool GetCurrentBannerDimensions(ref Rect banner)
