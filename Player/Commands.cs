@@ -1,4 +1,4 @@
-// The Player's typed commands: wait, key, gui, show, quit, or "<object name> <method> [argument]".
+// The Player's typed commands: wait, key, tilt, axis, touch, mouse, gui, show, quit, or "<object name> <method> [argument]".
 using System;
 using System.Globalization;
 using System.Linq;
@@ -31,6 +31,13 @@ namespace Player
 					if (parts.Length < 2 || !Enum.TryParse(parts[1], true, out key)) print("unknown key");
 					else { Input.PressKey(key); Loop.Frame(1f / 60f); }
 					return true;
+				case "tilt":
+				case "axis":
+				case "touch":
+				case "mouse":
+					if (!Hold(parts)) print("usage: tilt <x> <y> <z> | axis <name> <value> | touch [<x> <y> [<x2> <y2>]] | mouse <x> <y> [down|up]");
+					else Loop.Frame(1f / 60f);
+					return true;
 				case "gui":
 					Loop.PressGui(line.Trim().Substring(3).Trim());
 					Loop.Frame(1f / 60f);
@@ -40,6 +47,37 @@ namespace Player
 					return true;
 			}
 			return Send(parts);
+		}
+
+		// The device's input, kept until changed: its tilt, an axis, the fingers on the screen (none lifts them), the mouse and its button.
+		static bool Hold(string[] parts)
+		{
+			var words = parts.Skip(parts[0] == "axis" ? 2 : 1).ToList();
+			string button = parts[0] == "mouse" && words.Count == 3 ? words[2] : null;
+			if (button != null) words.RemoveAt(2);
+			float v;
+			if (!words.All(w => float.TryParse(w, NumberStyles.Float, CultureInfo.InvariantCulture, out v))) return false;
+			var n = words.Select(w => float.Parse(w, CultureInfo.InvariantCulture)).ToList();
+			switch (parts[0])
+			{
+				case "tilt":
+					if (n.Count != 3) return false;
+					Input.acceleration = new Vector3(n[0], n[1], n[2]);
+					return true;
+				case "axis":
+					if (parts.Length != 3 || n.Count != 1) return false;
+					Input.SetAxis(parts[1], n[0]);
+					return true;
+				case "touch":
+					if (n.Count != 0 && n.Count != 2 && n.Count != 4) return false;
+					Input.SetTouches(Enumerable.Range(0, n.Count / 2).Select(i => new Vector2(n[2 * i], n[2 * i + 1])).ToArray());
+					return true;
+				default:
+					if (n.Count != 2 || (button != null && button != "down" && button != "up")) return false;
+					Input.mousePosition = new Vector3(n[0], n[1], 0f);
+					if (button != null) Input.SetMouseButton(0, button == "down");
+					return true;
+			}
 		}
 
 		bool Send(string[] parts)

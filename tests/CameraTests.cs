@@ -33,30 +33,24 @@ namespace Tests
 			Loop.Run(0.5f);
 			var panel = Hud<HUDCamera>();
 			Assert.Equal(views.Select((v, i) => (v.name.ToUpper(), "" + (i + 1))), panel.lstCameras.Select(c => (c.Find("Text").GetComponent<Text>().text, c.Find("Number").GetComponent<Text>().text)));
-			panel.lstCameras[6].GetComponent<Toggle>().isOn = true;
-			Send("PainelCameras clicked");
+			Send("PainelCameras/Turbine Click");
 			Loop.Run(0.2f);
 			Assert.Equal(("Turbine", 60f, true, true), (View, Main.fieldOfView, GameCamera.isCameraPassanger, panel.windowLeft.gameObject.activeSelf));
 
-			// The orbit turns with a drag that starts off the HUD and closes in with a pinch.
+			// The orbit turns with a drag that starts off the HUD, a degree a second for each pixel dragged (200 px held for the
+			// move's frame and 0.5 s), and closes in with a pinch (two moves of the fingers 10 px apart).
 			Send("key Alpha3");
 			Loop.Run(0.2f);
 			var orbit = views[2].GetComponent<TGMouseOrbit>();
 			float yaw = orbit.transform.eulerAngles.y, distance = orbit.distance;
-			Send("HUD(Clone) clicked");
-			Input.mousePosition = new Vector3(100f, 100f, 0f);
-			Input.SetMouseButton(0, true);
-			Loop.Frame(1f / 60f);
-			Input.mousePosition = new Vector3(300f, 100f, 0f);
+			Send("HUD(Clone) clicked", "mouse 100 100 down", "mouse 300 100");
 			Loop.Run(0.5f);
-			Input.SetMouseButton(0, false);
-			Assert.Equal(yaw + 100f, orbit.transform.eulerAngles.y, 0);
+			Send("mouse 300 100 up");
+			Assert.Equal(yaw + 200f * (0.5f + 1f / 60f), orbit.transform.eulerAngles.y, 0);
 			float far = (Main.transform.position - Plane.transform.position).magnitude;
-			Input.touches = new[] { new Touch { position = new Vector2(100f, 100f), deltaPosition = new Vector2(-5f, 0f) }, new Touch { position = new Vector2(300f, 100f), deltaPosition = new Vector2(5f, 0f) } };
+			Send("touch 100 100 300 100", "touch 95 100 305 100", "touch 90 100 310 100", "touch");
 			Loop.Run(0.1f);
-			Input.touches = new Touch[0];
-			Loop.Run(0.1f);
-			Assert.Equal(distance - 6f * 2f, orbit.distance, 1);
+			Assert.Equal(distance - 2f * 2f, orbit.distance, 1);
 			Assert.Equal(orbit.distance / distance, (Main.transform.position - Plane.transform.position).magnitude / far, 2);
 			Assert.Empty(Loop.Exceptions);
 		}

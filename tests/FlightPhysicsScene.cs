@@ -1,5 +1,5 @@
 // Base of the flight-model tests (J15–J19): an airplane handed to TGGameManager as ButtonPlay does, then the Player's
-// GameScene; the HUD is driven as its buttons and sliders would.
+// GameScene; the HUD is driven by the Player's commands, as a user presses its tabs and moves its sliders.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -43,13 +43,12 @@ namespace Tests
 
 		protected static T Hud<T>() where T : Object { return Object.FindObjectOfType<T>(); }
 
-		protected static void Throttle(float value) { Hud<HUDThrottle>().slider.value = value; }
+		protected void Throttle(float value) { Send(System.FormattableString.Invariant($"Throttle/Slider Slide {value}")); }
 
-		/// <summary>Opens a HUD panel by its button (camera, light, autopilot, comms, engine, controls).</summary>
+		/// <summary>Opens a HUD panel by pressing its tab (camera, light, autopilot, comms, engine, controls), unless it is open.</summary>
 		protected void Open(string panel)
 		{
-			GameObject.Find("Botoes/" + panel).GetComponent<Toggle>().isOn = true;
-			Send("Botoes clicked " + panel);
+			if (!GameObject.Find("Botoes/" + panel).GetComponent<Toggle>().isOn) Send("Botoes/" + panel + " Click");
 		}
 
 		/// <summary>Bank (right positive) and pitch (nose up positive) in degrees.</summary>

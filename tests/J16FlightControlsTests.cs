@@ -1,15 +1,17 @@
 using UnityEngine;
 using UnityEngine.Host;
 using Xunit;
+using static System.FormattableString;
 
 namespace Tests
 {
 	public class J16FlightControlsTests : FlightPhysicsScene
 	{
+		// A finger on the on-screen stick, that far from its centre in its radii; none lifts it.
 		void Stick(float x, float y)
 		{
-			Vector2 center = GameObject.Find("Manche").transform.position;
-			Input.touches = x == 0f && y == 0f ? new Touch[0] : new[] { new Touch { position = center + new Vector2(x, y) * 100f, phase = TouchPhase.Moved } };
+			Vector2 at = GameObject.Find("Manche").transform.position + new Vector3(x, y) * 100f;
+			Send(x == 0f && y == 0f ? "touch" : Invariant($"touch {at.x} {at.y}"));
 		}
 
 		[Fact]
@@ -48,7 +50,7 @@ namespace Tests
 		{
 			var rest = new Vector3(0f, -0.5f, -0.866f);
 			PlayerPrefs.SetInt("Control", mode == "tilt" ? 0 : 1);
-			if (mode == "tilt") Input.acceleration = rest;
+			if (mode == "tilt") Send(Invariant($"tilt {rest.x} {rest.y} {rest.z}"));
 			if (mode == "keys") Application.platform = RuntimePlatform.WindowsPlayer;
 			try
 			{
@@ -58,9 +60,10 @@ namespace Tests
 				Assert.Equal(0f, controller.axisAileron, 2);
 				Assert.Equal(0f, controller.axisElevator, 2);
 
-				if (mode == "tilt") Input.acceleration = Quaternion.Euler(-20f, 0f, 0f) * rest + Vector3.right * 0.3f;
+				var tilt = Quaternion.Euler(-20f, 0f, 0f) * rest + Vector3.right * 0.3f;
+				if (mode == "tilt") Send(Invariant($"tilt {tilt.x} {tilt.y} {tilt.z}"));
 				if (mode == "stick") Stick(0.7f, 0.7f);
-				if (mode == "keys") { Input.SetAxis("aileron", 0.7f); Input.SetAxis("elevator", 0.7f); }
+				if (mode == "keys") Send("axis aileron 0.7", "axis elevator 0.7");
 				Loop.Run(1f);
 				Assert.True(controller.axisAileron > 0.3f);
 				Assert.True(controller.axisElevator > 0.3f);

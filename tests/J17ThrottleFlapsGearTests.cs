@@ -17,16 +17,14 @@ namespace Tests
 			Loop.Run(0.5f);
 			float clean = Lift();
 
-			Hud<HUDControl>().flapSlider.value = 0.6f;
-			Send("PainelControls flapChangeValue");
+			Send("PainelControls/Flaps Slide 0.6");
 			Assert.True(RunUntil(() => animator.flapsIndex == 1, 1f));
 			Assert.True(RunUntil(() => animator.flapsIndex == 2, 1f));
 			Loop.Run(0.5f);
 			Assert.Equal(20f, animator.flapangle);
 			Assert.True(Lift() > 1.3f * clean);
 
-			Hud<HUDControl>().flapSlider.value = 0f;
-			Send("PainelControls flapChangeValue");
+			Send("PainelControls/Flaps Slide 0");
 			Loop.Run(1f);
 			Assert.Equal(0, animator.flapsIndex);
 			Assert.Equal(clean, Lift(), 0);
@@ -71,8 +69,7 @@ namespace Tests
 				Throttle(1f);
 				RunUntil(() => Plane.IAS >= 50, 30f);
 				Throttle(throttle);
-				Hud<HUDControl>().breakSlider.value = brake ? 0f : 1f;
-				Send("PainelControls breakValueChange");
+				Send("BreakSlider Slide " + (brake ? 0 : 1));
 				float distance = 0f;
 				while (Plane.IAS > 45 && distance < 3000f) { Loop.Frame(1f / 60f); distance += Plane.Speed / 60f; }
 				return distance;

@@ -85,9 +85,12 @@ namespace Tests
 		}
 
 		[Fact]
-		public void APaidPackOwnsItsAirplanesAndMarksItsOfferAndPremiumFillsTheTankAndRemovesAds()
+		public void AnOffersBuyButtonAsksForItsPackAndAPaidPackOwnsItsAirplanesAndMarksItsOfferAndPremiumFillsTheTankAndRemovesAds()
 		{
 			OpenMenu();
+			Send("ButtonOffers openCloseBtn false", "packcargo Click");
+			Assert.Contains("Unibill: purchase of example.studio.game.packcargo failed (unpaid)", Log);
+			Assert.False(Owns(InAppManager.IAP_PACK_CARGO));
 			Paid(InAppManager.IAP_PACK_CARGO, "receipt-2");
 			Assert.True(InAppManager.planesCargo.All(Owns));
 			var cargo = UnityEngine.Object.FindObjectOfType<ButtonOffers>().OfferPlace.transform.Find("Offer_packcargo/Panel/packcargo");

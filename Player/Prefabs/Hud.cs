@@ -1,6 +1,7 @@
 // The flight's HUD prefab: the canvas with the instruments strip, speed/altitude/heading readouts and map, the throttle,
 // the panel buttons and their six panels (cameras, lights, autopilot, comms, engines, controls), ATC, extras, the
-// on-screen stick, the pause menu and the game-over dialog, each with the script and references it binds.
+// on-screen stick, the pause menu and the game-over dialog, each with the script and references it binds; the tabs', the
+// camera list's, the flaps' and the brake's change events bound to their panels' scripts.
 using UnityEngine;
 using UnityEngine.Host;
 using UnityEngine.UI;
@@ -82,6 +83,7 @@ namespace Player.Prefabs
 					var toggle = item.gameObject.AddComponent<Toggle>();
 					toggle.isOn = i == 2;
 					toggle.group = cameras.group;
+					toggle.onValueChanged.AddPersistentListener(cameras, "clicked");
 					Parts.Txt("Text", item);
 					Parts.Txt("Number", item);
 					return item;
@@ -112,6 +114,7 @@ namespace Player.Prefabs
 					return s;
 				};
 				controls.flapSlider = slider("Flaps", 0f);
+				controls.flapSlider.onValueChanged.AddPersistentListener(controls, "flapChangeValue");
 				controls.flapSliderLabels = Parts.UI("FlapLabels", controls.transform);
 				controls.lblsFlap = Parts.Many(5, i => Parts.Txt("Flap" + i, controls.flapSliderLabels));
 				controls.rudderSlider = slider("Rudder", -1f);
@@ -128,15 +131,18 @@ namespace Player.Prefabs
 				controls.objSpoiler = Parts.UI("Spoiler", controls.transform).gameObject;
 				controls.breakSlider = Parts.UI("BreakSlider", controls.objSpoiler.transform, 100f, 300f).gameObject.AddComponent<Slider>();
 				controls.breakSlider.value = 1f;
+				controls.breakSlider.onValueChanged.AddPersistentListener(controls, "breakValueChange");
 				controls.breakName = Parts.Txt("BreakName", controls.objSpoiler.transform);
 
 				var buttons = Parts.UI("Botoes", t, 1200f, 150f).gameObject.AddComponent<HUDBotoes>();
 				var group = buttons.gameObject.AddComponent<ToggleGroup>();
+				group.allowSwitchOff = true;
 				foreach (var name in new[] { "camera", "light", "autopilot", "comms", "engine", "controls" })
 				{
 					var toggle = Parts.UI(name, buttons.transform, 150f, 150f).gameObject.AddComponent<Toggle>();
 					toggle.isOn = false;
 					toggle.group = group;
+					toggle.onValueChanged.AddPersistentListener(buttons, "clicked", name);
 				}
 				buttons.painelCameras = cameras.GetComponent<HUDPainel>();
 				buttons.painelLight = lights.GetComponent<HUDPainel>();

@@ -27,7 +27,6 @@ namespace Player.Scenes
 			Promotion(canvas);
 
 			var weatherButton = Image("ButtonWeather", canvas).gameObject.AddComponent<Button>();
-			weatherButton.gameObject.AddComponent<Press>();
 			var time = Image("ButtonTime", canvas).gameObject.AddComponent<ButtonTime>();
 			time.dawnImage = Art("TimeDawn");
 			time.dayImage = Art("TimeDay");
@@ -54,8 +53,8 @@ namespace Player.Scenes
 			{
 				var offer = UI("Offer_" + product, button.OfferPlace.transform);
 				var content = UI("Panel", offer);
-				var buy = Image(product, content, 300, 120);
-				buy.gameObject.AddComponent<Button>();
+				var buy = Image(product, content, 300, 120).gameObject.AddComponent<Button>();
+				buy.onClick.AddListener(() => button.purchases(buy));
 				var texts = new[] { Text("TextTotal", content), Text("TextPrice", buy.transform) };
 				Image("Purchased", buy.transform);
 				var percent = Text("TextSaving", offer);
@@ -120,12 +119,6 @@ namespace Player.Scenes
 				value.texto = text;
 			}
 			return weather;
-		}
-
-		/// <summary>A UI button whose click the scene wires to another object's script: "&lt;button&gt; Click" presses it.</summary>
-		class Press : MonoBehaviour
-		{
-			public void Click() { GetComponent<Button>().onClick.Invoke(); }
 		}
 	}
 }

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: Input, with the keys, axes, touches and tilt that the host sets.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -40,7 +41,30 @@ namespace UnityEngine
 		public static void SetAxis(string name, float value) { axes[name] = value; }
 		public static void SetMouseButton(int button, bool down) { if (mouse[button] && !down) mouseUp[button] = true; mouse[button] = down; }
 
-		internal static void EndFrame() { pressed.Clear(); buttons.Clear(); Array.Clear(mouseUp, 0, 3); }
+		// The fingers on the screen, first to last: a new one begins, a kept one moves by its change, one left out ends.
+		// At the frame's end the ended ones go and the rest stay still.
+		public static void SetTouches(params Vector2[] positions)
+		{
+			var next = new Touch[Math.Max(positions.Length, touches.Length)];
+			for (int i = 0; i < next.Length; i++)
+			{
+				next[i] = i < touches.Length ? touches[i] : new Touch { fingerId = i, position = positions[i], phase = TouchPhase.Began };
+				if (i >= positions.Length) next[i].phase = TouchPhase.Ended;
+				else if (i < touches.Length)
+				{
+					next[i].deltaPosition = positions[i] - touches[i].position;
+					next[i].position = positions[i];
+					next[i].phase = next[i].deltaPosition == Vector2.zero ? TouchPhase.Stationary : TouchPhase.Moved;
+				}
+			}
+			touches = next;
+		}
+
+		internal static void EndFrame()
+		{
+			pressed.Clear(); buttons.Clear(); Array.Clear(mouseUp, 0, 3);
+			touches = touches.Where(t => t.phase != TouchPhase.Ended).Select(t => new Touch { fingerId = t.fingerId, position = t.position, phase = TouchPhase.Stationary }).ToArray();
+		}
 		internal static void Reset()
 		{
 			EndFrame(); axes.Clear(); Array.Clear(mouse, 0, 3);

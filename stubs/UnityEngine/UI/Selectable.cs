@@ -1,4 +1,5 @@
-// Stand-in for Unity UI: the controls (Selectable, Button, Toggle, ToggleGroup, Slider, ScrollRect), their values as state.
+// Stand-in for Unity UI: the controls (Selectable, Button, Toggle, ToggleGroup, Slider, ScrollRect), their values as state,
+// their change events, and the host's side of a user's press or drag.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.Events;
@@ -13,13 +14,18 @@ namespace UnityEngine.UI
 	public class Button : Selectable
 	{
 		public UnityEvent onClick = new UnityEvent();
+
+		/// <summary>The host's side: a user's press.</summary>
+		public void Click() { if (interactable) onClick.Invoke(); }
 	}
 
 	public class Toggle : Selectable
 	{
 		bool m_IsOn = true;
 		ToggleGroup m_Group;
+		public UnityEvent<bool> onValueChanged = new UnityEvent<bool>();
 
+		// In a group that may not be left with none on, the last toggle on stays on.
 		public bool isOn
 		{
 			get { return m_IsOn; }
@@ -27,9 +33,17 @@ namespace UnityEngine.UI
 			{
 				if (m_IsOn == value) return;
 				m_IsOn = value;
-				if (value && m_Group != null && isActiveAndEnabled) m_Group.NotifyToggleOn(this);
+				if (m_Group != null && isActiveAndEnabled && (m_IsOn || (!m_Group.allowSwitchOff && !m_Group.ActiveToggles().Any())))
+				{
+					m_IsOn = true;
+					m_Group.NotifyToggleOn(this);
+				}
+				onValueChanged.Invoke(m_IsOn);
 			}
 		}
+
+		/// <summary>The host's side: a user's press.</summary>
+		public void Click() { if (interactable) isOn = !isOn; }
 
 		public ToggleGroup group
 		{
@@ -52,6 +66,7 @@ namespace UnityEngine.UI
 	public class ToggleGroup : MonoBehaviour
 	{
 		[Host.NotCopied] internal readonly List<Toggle> toggles = new List<Toggle>();
+		public bool allowSwitchOff;
 
 		internal void NotifyToggleOn(Toggle toggle)
 		{
@@ -67,6 +82,7 @@ namespace UnityEngine.UI
 		float m_MinValue;
 		float m_MaxValue = 1f;
 		float m_Value;
+		public UnityEvent<float> onValueChanged = new UnityEvent<float>();
 
 		public float minValue { get { return m_MinValue; } set { m_MinValue = value; this.value = m_Value; } }
 		public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; this.value = m_Value; } }
@@ -75,9 +91,15 @@ namespace UnityEngine.UI
 			get { return m_Value; }
 			set
 			{
-				m_Value = Mathf.Clamp(value, m_MinValue, m_MaxValue);
+				value = Mathf.Clamp(value, m_MinValue, m_MaxValue);
+				if (m_Value == value) return;
+				m_Value = value;
+				onValueChanged.Invoke(value);
 			}
 		}
+
+		/// <summary>The host's side: a user's drag to that value.</summary>
+		public void Slide(float value) { if (interactable) this.value = value; }
 	}
 
 	[RequireComponent(typeof(RectTransform))]
