@@ -1,12 +1,10 @@
 /*
- * The game's glue to the Unibill billing plug-in: it names the gas currency, starts the plug-in,
+ * The game's glue to the Unibill billing plug-in: it starts the plug-in
  * and hands each completed store purchase to InAppManager.finished with its receipt.
  */
 using UnityEngine;
 
 public class UnibillController : MonoBehaviour {
-	public const string CURRENCY_GAS = "gas";
-
 	void Start () {
 		Unibiller.onPurchaseCompleteEvent += onPurchaseComplete;
 		Unibiller.Initialise();

@@ -58,7 +58,6 @@ namespace UnityEngine
 
 	public class Animation : Behaviour
 	{
-		public AnimationClip clip;
 		public bool playAutomatically = true;
 		List<AnimationState> states = new List<AnimationState>();
 

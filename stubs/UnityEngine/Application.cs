@@ -23,7 +23,6 @@ namespace UnityEngine
 				return path;
 			}
 		}
-		public static string loadedLevelName { get { return Host.Loop.LoadedScene; } }
 
 		public static void LoadLevel(string name) { Host.Loop.RequestScene(name, null); }
 		public static AsyncOperation LoadLevelAsync(string name)
@@ -41,7 +40,7 @@ namespace UnityEngine
 
 	public struct Resolution
 	{
-		public int width, height, refreshRate;
+		public int width, height;
 	}
 
 	public static class SleepTimeout
@@ -55,10 +54,8 @@ namespace UnityEngine
 		public static int width = 1280;
 		public static int height = 720;
 		public static int sleepTimeout = SleepTimeout.SystemSetting;
-		public static bool fullScreen = true;
-		public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
-		public static void SetResolution(int w, int h, bool full, int preferredRefreshRate) { width = w; height = h; fullScreen = full; }
-		public static void SetResolution(int w, int h, bool full) { SetResolution(w, h, full, 0); }
+		public static Resolution currentResolution { get { return new Resolution { width = width, height = height }; } }
+		public static void SetResolution(int w, int h, bool full, int preferredRefreshRate) { width = w; height = h; }
 	}
 
 	public static class SystemInfo

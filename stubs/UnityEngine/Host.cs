@@ -149,7 +149,7 @@ namespace UnityEngine.Host
 			StartPending();
 			foreach (var mb in Running()) Call(mb, "Update", null);
 			foreach (var mb in behaviours.ToArray()) if (!mb.destroyed) RunInvokes(mb);
-			ResumeCoroutines(false);
+			ResumeCoroutines();
 			foreach (var mb in Running()) Call(mb, "LateUpdate", null);
 			GUI.Shown.Clear();
 			foreach (var mb in Running())
@@ -158,7 +158,6 @@ namespace UnityEngine.Host
 				Call(mb, "OnGUI", null);
 			}
 			PressedGuiLabel = null;
-			ResumeCoroutines(true);
 			EndFrame();
 			Input.EndFrame();
 		}
@@ -188,15 +187,15 @@ namespace UnityEngine.Host
 			}
 		}
 
-		static void ResumeCoroutines(bool endOfFrame)
+		static void ResumeCoroutines()
 		{
 			foreach (var mb in behaviours.ToArray())
 			{
 				if (mb.destroyed || mb.coroutines.Count == 0) continue;
 				foreach (var co in mb.coroutines.ToArray())
 				{
-					if (co.done || co.Waiting(endOfFrame) || mb.destroyed) continue;
-					if (!endOfFrame || co.WaitsForEndOfFrame) Guard(co.Step);
+					if (co.done || co.Waiting() || mb.destroyed) continue;
+					Guard(co.Step);
 				}
 				mb.coroutines.RemoveAll(c => c.done);
 			}

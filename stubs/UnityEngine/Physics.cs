@@ -40,9 +40,7 @@ namespace UnityEngine
 			set { inertia = value; inertiaSet = true; }
 		}
 
-		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
 		public void AddForce(Vector3 force, ForceMode mode) { this.force += Effective(force, mode); }
-		public void AddRelativeForce(Vector3 force) { AddRelativeForce(force, ForceMode.Force); }
 		public void AddRelativeForce(Vector3 force, ForceMode mode) { AddForce(transform.TransformDirection(force), mode); }
 		public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForceAtPosition(force, position, ForceMode.Force); }
 		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode)
@@ -97,8 +95,7 @@ namespace UnityEngine
 
 	public class Collider : Component
 	{
-		bool enabledField = true;
-		public bool enabled { get { return enabledField; } set { enabledField = value; } }
+		public bool enabled { get { return true; } }
 		public bool isTrigger;
 		public Collider() { Physics.colliders.Add(this); }
 		public Bounds bounds { get { return Box().Bounds; } }
@@ -192,11 +189,10 @@ namespace UnityEngine
 		}
 
 		// The entry of a ray along the unit direction d; a ray that starts inside hits nothing, as in the engine.
-		internal bool Ray(Vector3 o, Vector3 d, out float t, out Vector3 normal)
+		internal bool Ray(Vector3 o, Vector3 d, out float t)
 		{
 			float near = float.NegativeInfinity, far = float.PositiveInfinity;
 			bool inside = true;
-			normal = Vector3.zero;
 			t = 0f;
 			var p = o - center;
 			for (int i = 0; i < 3; i++)
@@ -207,7 +203,7 @@ namespace UnityEngine
 				if (Mathf.Abs(dd) < 1e-9f) { if (Mathf.Abs(po) > h) return false; continue; }
 				float t1 = (-h - po) / dd, t2 = (h - po) / dd;
 				if (t1 > t2) { var s = t1; t1 = t2; t2 = s; }
-				if (t1 > near) { near = t1; normal = dd > 0f ? -u : u; }
+				if (t1 > near) near = t1;
 				far = Mathf.Min(far, t2);
 			}
 			t = near;
@@ -218,31 +214,26 @@ namespace UnityEngine
 	// A new circle collider sizes its radius from the object's renderer bounds, as the engine does.
 	public class CircleCollider2D : Component
 	{
-		float radiusField = -1f;
 		public float radius
 		{
 			get
 			{
-				if (radiusField >= 0f) return radiusField;
 				var r = GetComponent<Renderer>();
 				if (r == null) return 0.5f;
 				var e = r.bounds.extents; var s = transform.lossyScale;
 				return Mathf.Max(e.x / Mathf.Max(Mathf.Abs(s.x), 1e-6f), e.y / Mathf.Max(Mathf.Abs(s.y), 1e-6f));
 			}
-			set { radiusField = value; }
 		}
 	}
 
 	public class Collision
 	{
 		public Collider collider;
-		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public struct RaycastHit
 	{
-		public Vector3 point, normal;
+		public Vector3 point;
 		public float distance;
 		public Collider collider;
 		public Transform transform
@@ -276,11 +267,11 @@ namespace UnityEngine
 			bool hit = false;
 			foreach (var c in Live())
 			{
-				float t; Vector3 n;
+				float t;
 				if (c.isTrigger || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
-				if (!c.Box().Ray(origin, d, out t, out n) || t > maxDistance || (hit && t >= hitInfo.distance)) continue;
+				if (!c.Box().Ray(origin, d, out t) || t > maxDistance || (hit && t >= hitInfo.distance)) continue;
 				hit = true;
-				hitInfo = new RaycastHit { point = origin + d * t, normal = n, distance = t, collider = c };
+				hitInfo = new RaycastHit { point = origin + d * t, distance = t, collider = c };
 			}
 			return hit;
 		}

@@ -33,7 +33,6 @@ namespace UnityEngine
 			public Color color;
 			public float value;
 			public Texture texture;
-			public Vector2 scale = new Vector2(1f, 1f);
 		}
 
 		List<Property> properties = new List<Property>();
@@ -57,7 +56,7 @@ namespace UnityEngine
 		public float GetFloat(string name) { var p = Get(name, false); return p == null ? 0f : p.value; }
 		public void SetTexture(string name, Texture texture) { Get(name, true).texture = texture; }
 		public Texture GetTexture(string name) { var p = Get(name, false); return p == null ? null : p.texture; }
-		public void SetTextureScale(string name, Vector2 scale) { Get(name, true).scale = scale; }
+		public void SetTextureScale(string name, Vector2 scale) { }
 		public void EnableKeyword(string keyword) { if (!keywords.Contains(keyword)) keywords.Add(keyword); }
 	}
 
@@ -219,7 +218,6 @@ namespace UnityEngine
 		}
 		public Material[] sharedMaterials
 		{
-			get { return (Material[])shared.Clone(); }
 			set { shared = (Material[])value.Clone(); instanced = false; }
 		}
 		public Material material
@@ -229,7 +227,6 @@ namespace UnityEngine
 		}
 		public Material[] materials
 		{
-			get { Instance(); return sharedMaterials; }
 			set { sharedMaterials = value; instanced = true; }
 		}
 

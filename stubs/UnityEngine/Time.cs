@@ -9,17 +9,14 @@ namespace UnityEngine
 		public static float timeScale = 1f;
 		public static float fixedDeltaTime = 0.02f;
 		public static float deltaTime { get { return inFixedStep ? fixedDeltaTime : frameDelta; } }
-		public static float unscaledDeltaTime { get; private set; }
 		public static float time { get; private set; }
 		public static float unscaledTime { get; private set; }
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
 		public static float timeSinceLevelLoad { get; internal set; }
 		public static int frameCount { get; private set; }
 
 		internal static void BeginFrame(float dt)
 		{
 			frameCount++;
-			unscaledDeltaTime = dt;
 			unscaledTime += dt;
 			frameDelta = dt * timeScale;
 			time += frameDelta;
@@ -28,7 +25,7 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			frameDelta = 0f; unscaledDeltaTime = 0f; time = 0f; unscaledTime = 0f; timeSinceLevelLoad = 0f;
+			frameDelta = 0f; time = 0f; unscaledTime = 0f; timeSinceLevelLoad = 0f;
 			timeScale = 1f; fixedDeltaTime = 0.02f; inFixedStep = false;
 		}
 	}

@@ -6,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
-using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -21,7 +20,6 @@ namespace UnityEngine
 	public class WWW : IDisposable, Host.IWaitable
 	{
 		static readonly HttpClient client = new HttpClient();
-		public readonly string url;
 		readonly CancellationTokenSource cancel = new CancellationTokenSource();
 		volatile bool done;
 		volatile float progressField;
@@ -34,7 +32,6 @@ namespace UnityEngine
 
 		WWW(string url, WWWForm form, string cacheFile)
 		{
-			this.url = url;
 			if (url.StartsWith("file://"))
 			{
 				try { End(File.ReadAllBytes(new Uri(url).LocalPath), null, cacheFile); }
@@ -108,7 +105,6 @@ namespace UnityEngine
 		public float progress { get { return progressField; } }
 		public string error { get { return done ? errorField : null; } }
 		public byte[] bytes { get { return data; } }
-		public string text { get { return Encoding.UTF8.GetString(data); } }
 		public int size { get { return data.Length; } }
 		public AssetBundle assetBundle
 		{

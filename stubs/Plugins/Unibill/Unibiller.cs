@@ -1,12 +1,10 @@
 // Stand-in for the Unibill billing plug-in: the store's catalogue (full product ids, localized price text, price) is the
-// data file Catalogue.txt beside it; nothing is ever paid, so every purchase fails, a restore restores nothing and the gas balance stays 0.
+// data file Catalogue.txt beside it; nothing is ever paid, so every purchase fails and a restore restores nothing.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using UnityEngine;
-
-public enum UnibillState { SUCCESS, SUCCESS_WITH_ERRORS, CRITICAL_ERROR }
 
 public class PurchasableItem
 {
@@ -33,12 +31,9 @@ public class UnibillUnityUtil : MonoBehaviour
 
 public static class Unibiller
 {
-	public static event Action<UnibillState> onBillerReady;
 #pragma warning disable 67 // never raised: unpaid
 	public static event Action<PurchaseEvent> onPurchaseCompleteEvent;
 #pragma warning restore 67
-	public static event Action<PurchasableItem> onPurchaseFailed;
-	public static event Action<bool> onTransactionsRestored;
 
 	static Dictionary<string, PurchasableItem> items = new Dictionary<string, PurchasableItem>();
 	static UnibillUnityUtil util;
@@ -71,7 +66,6 @@ public static class Unibiller
 			util = go.AddComponent<UnibillUnityUtil>();
 			UnityEngine.Object.DontDestroyOnLoad(go);
 		}
-		if (onBillerReady != null) onBillerReady(UnibillState.SUCCESS);
 	}
 
 	// Null for an id the catalogue does not list.
@@ -82,20 +76,13 @@ public static class Unibiller
 		return item;
 	}
 
-	public static decimal GetCurrencyBalance(string currencyId)
-	{
-		return 0;
-	}
-
 	public static void initiatePurchase(string id, string developerPayload)
 	{
 		Debug.Log("Unibill: purchase of " + id + " failed (unpaid)");
-		if (onPurchaseFailed != null) onPurchaseFailed(GetPurchasableItemById(id));
 	}
 
 	public static void restoreTransactions()
 	{
 		Debug.Log("Unibill: restore restored nothing");
-		if (onTransactionsRestored != null) onTransactionsRestored(true);
 	}
 }
