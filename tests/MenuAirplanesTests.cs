@@ -41,6 +41,17 @@ namespace Tests
 			Assert.Empty(Loop.Exceptions);
 		}
 
+		[Fact]
+		public void ARememberedAirplaneThirdInItsGroupStillShowsItsRow()
+		{
+			OpenMenu(() => PlayerPrefsHelper.SetLastAirplane("military", "fighter_117"));
+			Assert.Equal("fighter_117", Play.GetSelectedAirplane());
+			// The cards that `show AirplaneGroupsContainer` prints: the row is scrolled, not pushed out of view.
+			Assert.Equal(new[] { "Fighter 15", "Fighter 22", "Fighter 117", "Foker Dreidcke I" },
+				GameObject.Find("AirplaneGroupsContainer").GetComponentsInChildren<Text>().Where(t => t.name == "AirplaneName").Select(t => t.text));
+			Assert.Empty(Loop.Exceptions);
+		}
+
 		static (string, string) PlayButton()
 		{
 			return (TextOf("TextButtonPlay"), Play.GetComponent<Image>().sprite.name);

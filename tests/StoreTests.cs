@@ -53,6 +53,25 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AfterAFlightAndTheReturnToTheMenuARewardedVideoAddsOneFuel()
+		{
+			OpenMenu(() =>
+			{
+				Cache("cezna_172", "cockpit_cessna", "newyork");
+				PlayerPrefs.SetInt("REWARDED_INITIALIZED", 1);
+				TGMediation.SetRewardCount(5);
+			});
+			Send("ButtonPlay Play");
+			Assert.True(RunUntil(() => Loop.LoadedScene == "GameScene", 5f));
+			Send("wait 1", "InfoMinimap AbrirPause", "PauseMenu BackToMenu", "PauseMenu Yestomenu");
+			Assert.True(RunUntil(() => Loop.LoadedScene == "MenuScene", 5f));
+			// One fuel spent on the launch, one added by the video: one store, subscribed once.
+			Send("wait 4", "ImageFuel rewarded");
+			Assert.Equal(5, PlayerPrefsHelper.GetFuel());
+			Assert.Empty(Loop.Exceptions);
+		}
+
+		[Fact]
 		public void AnUnpaidPurchaseOwnsNothingAPaidOneOwnsTheAirplaneAndTheOffersKeepTheirPrices()
 		{
 			OpenMenu();

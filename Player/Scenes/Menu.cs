@@ -12,12 +12,7 @@ namespace Player.Scenes
 	{
 		public static void Build()
 		{
-			// The store comes first: MenuController.Awake has it own the edition's products. Its edition lists, as the inspector
-			// holds them: the free edition owns its starters and New York; the fighters it ships are the weekly promotion's.
-			var inApps = Scenes.Build.Add<InAppManager>("InAppManager");
-			inApps.includedOnFree = new[] { "cezna_172", "foker_dreidcke_1", "newyork" };
-			inApps.includedOnPaid = inApps.includedOnFree.Concat(PublishSettingsController.paidAirplanesToCopy).ToArray();
-			inApps.includedOnPremium = inApps.includedOnPaid.Concat(PublishSettingsController.premiumAirplanesToCopy).Concat(InAppManager.Cities).Distinct().ToArray();
+			// The store (InAppManager) is the Splash scene's, kept across scenes; the billing glue is the menu's.
 			Scenes.Build.Add<UnibillController>("UnibillController");
 			Scenes.Build.Obj("EventSystem");
 
@@ -201,10 +196,11 @@ namespace Player.Scenes
 			var row = UI(name, parent);
 			row.sizeDelta = new Vector2(2560, 420);
 			var scroll = row.gameObject.AddComponent<ScrollRect>();
-			// The content grows to the right from the row's left edge, as a horizontal scroll view's does.
+			// The content is stretched across the row, as a horizontal scroll view's is: the scripts size it by the width it
+			// reaches past the row's right edge (offsetMax) and scroll it from the row's left edge.
 			scroll.content = UI("Content", row);
 			scroll.content.anchorMin = Vector2.zero;
-			scroll.content.anchorMax = new Vector2(0, 1);
+			scroll.content.anchorMax = new Vector2(1, 1);
 			scroll.content.pivot = new Vector2(0, 1);
 			scroll.content.sizeDelta = Vector2.zero;
 			return row;

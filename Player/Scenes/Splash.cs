@@ -1,4 +1,5 @@
-// The Splash scene: the publishing settings, the ad mediation, the splash controller and the screen fade.
+// The Splash scene: the publishing settings, the ad mediation, the store, the splash controller and the screen fade.
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -10,6 +11,13 @@ namespace Player.Scenes
 		{
 			Scenes.Build.Add<PublishSettingsController>("PublishSettingsController");
 			Scenes.Build.Add<TGMediation>("TGMediation");
+			// The store, made once and kept across scenes (its Awake subscribes it to the rewarded videos); MenuController.Awake
+			// has it own the edition's products. Its edition lists, as the inspector holds them: the free edition owns its
+			// starters and New York; the fighters it ships are the weekly promotion's.
+			var inApps = Scenes.Build.Add<InAppManager>("InAppManager");
+			inApps.includedOnFree = new[] { "cezna_172", "foker_dreidcke_1", "newyork" };
+			inApps.includedOnPaid = inApps.includedOnFree.Concat(PublishSettingsController.paidAirplanesToCopy).ToArray();
+			inApps.includedOnPremium = inApps.includedOnPaid.Concat(PublishSettingsController.premiumAirplanesToCopy).Concat(InAppManager.Cities).Distinct().ToArray();
 			Scenes.Build.Add<SplashController>("SplashController");
 
 			var fade = Scenes.Build.Obj("ScreenFade");

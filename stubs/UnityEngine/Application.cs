@@ -74,8 +74,10 @@ namespace UnityEngine
 
 	public static class QualitySettings
 	{
-		static int level = 3;
-		public static string[] names = { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic" };
+		// The project's levels, as the host's settings hold them: the six of Unity and "Free choice", the start, on which
+		// SplashController chooses a level from SystemInfo and Screen.
+		static int level = 6;
+		public static string[] names = { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic", "Free choice" };
 		public static float shadowDistance = 40f;
 		public static int masterTextureLimit;
 		public static int antiAliasing;
