@@ -14,10 +14,11 @@ namespace Player
 			Loop.RegisterScene("MenuScene", Scenes.Menu.Build);
 			Loop.RegisterScene("GameScene", Scenes.Flight.Build);
 			Loop.RegisterScene("Tools", Scenes.Tools.Build);
+			Loop.RegisterScene("Tests", Scenes.Tests.Build);
 			Loop.AssetProvider = Assets.Provide;
 		}
 
-		/// <summary>Sets up, starts the download link service stand-in and loads the first scene (Splash as the game starts, or a tool's).</summary>
+		/// <summary>Sets up, starts the download link service stand-in and loads the first scene (Splash as the game starts, or the tools' or the test scripts').</summary>
 		public static void Start(string scene)
 		{
 			Setup();

@@ -10,6 +10,7 @@ using System.IO;
 public class SplashStreamingAssetsLoader : MonoBehaviour {
 
 void Start () {
+        LoadDirectoryAssets(new DirectoryInfo(Application.streamingAssetsPath));
     }
 
     private void LoadDirectoryAssets(DirectoryInfo dir) {

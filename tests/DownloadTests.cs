@@ -3,6 +3,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.Host;
@@ -13,7 +14,14 @@ namespace Tests
 {
 	public class DownloadTests : MenuScene, IDisposable
 	{
-		readonly DownloadService.Server service = DownloadService.Server.Serve();
+		DownloadService.Server service;
+
+		// The link service as the Player starts it, on an environment that maps no host.
+		public DownloadTests()
+		{
+			Environment.SetEnvironmentVariable("GAME_HOSTS", null);
+			service = DownloadService.Server.Serve();
+		}
 
 		static BundlesDownloader Downloader { get { return BundlesDownloader.instance; } }
 
@@ -22,6 +30,7 @@ namespace Tests
 		{
 			OpenMenu(() =>
 			{
+				Loop.Frame(1f / 60f); // the Splash scene's first frame, where its loader runs
 				var id = InAppManager.GetProductBundleId("bart_g58");
 				InAppManager.SetProductAsOwned(id);
 				PlayerPrefsHelper.SetItemReceipt(id, @"{""Store"":""GooglePlay"",""Payload"":""{\""orderId\"":\""1\"",\""purchaseToken\"":\""token1\""}""}");
@@ -44,11 +53,12 @@ namespace Tests
 		public void TheEditionsBundlesComeFromStreamingAssetsAndABoughtAirplaneThroughTheLinkService()
 		{
 			OpenMenuWithBoughtBaron();
+			// The Splash scene's loader put every shipped bundle in the cache, those of the unopened military row too.
+			Assert.All(Directory.GetFiles(Application.streamingAssetsPath, "*.bytes", SearchOption.AllDirectories), f => Assert.True(Caching.IsVersionCached(f, 1)));
 			Assert.True(Downloaded());
 			// The private row's included cezna_172 queued itself and its cockpit; New York's button queued the city.
 			Assert.True(Downloader.CheckAssetIsCached("cezna_172", 1) && Downloader.CheckAssetIsCached("cockpit_cessna", 1));
 			Assert.True(Downloader.CheckAssetIsCached("newyork", 1));
-			Assert.Contains("[BUNDLESDOWNLOADER] ARQUIVO ENCONTRADO: file://" + Path.Combine(Application.streamingAssetsPath, "airplanes/cezna_172.bytes"), Log);
 			Assert.Equal("", TextOf("TextButtonPlay"));
 
 			Send("Airplane_bart_g58 OnClick");
@@ -65,16 +75,40 @@ namespace Tests
 		}
 
 		[Fact]
-		public void WithTheServiceStoppedTheDownloadEndsOnTheErrorDialogAndTheAirplaneOffersItAgain()
+		public void WithTheLinkServicesHostPointedElsewhereTheDownloadEndsOnTheErrorDialogAndTheAirplaneOffersItAgain()
 		{
-			OpenMenuWithBoughtBaron();
+			// As GAME_HOSTS=download.example=127.0.0.1:9 in the environment: the Player keeps that mapping, and nothing answers there.
 			service.Dispose();
+			Environment.SetEnvironmentVariable("GAME_HOSTS", "download.example=127.0.0.1:9");
+			service = DownloadService.Server.Serve();
+			OpenMenuWithBoughtBaron();
 			Send("Airplane_bart_g58 OnClick", "ButtonPlay Play");
 			Assert.True(Downloaded());
 			Assert.Equal("Error downloading game files. Please try again later or contact us at help@studio.example",
 				GameObject.Find("ErrorDialogPanel").GetComponentInChildren<Text>().text);
 			Assert.False(Downloader.CheckAssetIsCached("bart_g58", 1));
 			Assert.Equal("DOWNLOAD", TextOf("TextButtonPlay"));
+			Assert.Empty(Loop.Exceptions);
+		}
+
+		[Fact]
+		public void TheTestsSceneShowsTheReadyAdsLoadsNewYorkAndTheCessnaFromTheCacheAndDownloadsACity()
+		{
+			var log = new System.Collections.Generic.List<string>();
+			var commands = new Player.Commands(log.Add);
+			Loop.LoadScene("Tests");
+			Loop.Frame(1f / 60f);
+			commands.Run("show TGMediationTest");
+			Assert.Equal(new[] { "Interstitial: Ready", "Video: Ready", "Rewarded: Ready" }, log);
+			commands.Run("TGMediationTest ShowBanner");
+			Assert.Equal(50f, TGMediation.GetBannerHeight());
+
+			// Its bundles came through the cache that the shipped bundles' loader filled; DownloadTest then emptied it and fetched Sydney.
+			Assert.NotNull(GameObject.Find("NewYork(Clone)").GetComponent<TerrainScript>());
+			Assert.NotNull(GameObject.Find("cezna_172(Clone)").GetComponentInChildren<AirplaneCollisionTest>());
+			Assert.False(Caching.IsVersionCached("newyork.bytes", 1));
+			for (int i = 0; i < 20; i++) { Loop.Frame(1f / 60f); Thread.Sleep(5); }
+			Assert.Equal(new[] { "Error: esse codigo nao deveria existir." }, Log.Where(l => l.StartsWith("Error:")));
 			Assert.Empty(Loop.Exceptions);
 		}
 

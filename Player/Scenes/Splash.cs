@@ -1,4 +1,5 @@
-// The Splash scene: the publishing settings, the ad mediation, the store, the splash controller and the screen fade.
+// The Splash scene: the publishing settings, the ad mediation, the store, the splash controller, the loader of
+// the shipped bundles into the cache and the screen fade.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -19,6 +20,7 @@ namespace Player.Scenes
 			inApps.includedOnPaid = inApps.includedOnFree.Concat(PublishSettingsController.paidAirplanesToCopy).ToArray();
 			inApps.includedOnPremium = inApps.includedOnPaid.Concat(PublishSettingsController.premiumAirplanesToCopy).Concat(InAppManager.Cities).Distinct().ToArray();
 			Scenes.Build.Add<SplashController>("SplashController");
+			Scenes.Build.Add<SplashStreamingAssetsLoader>("SplashStreamingAssetsLoader");
 
 			var fade = Scenes.Build.Obj("ScreenFade");
 			var screenFade = fade.AddComponent<ScreenFade>();

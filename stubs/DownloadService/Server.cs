@@ -1,8 +1,10 @@
 // Stand-in for the game's download link service (download.example/service.asmx/GetLink) and the file host behind its
 // links: a plain HTTP server on 127.0.0.1. GetLink answers, with no receipt check, the link http://<productType>/<file>;
-// a GET of /<productType>/<name>.bytes answers a placeholder bundle that holds only its name.
+// a GET of /<productType>/<name>.bytes answers a placeholder bundle that holds only its name. A host name that the
+// environment's GAME_HOSTS already maps keeps that mapping.
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -27,14 +29,20 @@ namespace DownloadService
 			Task.Run(Listen);
 		}
 
-		/// <summary>Starts a server and points the scripts' host names at it (the engine's GAME_HOSTS setting).</summary>
+		/// <summary>Starts a server and points the scripts' host names at it (the engine's GAME_HOSTS setting), but for the
+		/// names that GAME_HOSTS already maps: those keep the mapping the environment gives.</summary>
 		public static Server Serve()
 		{
 			var server = new Server();
 			var address = "127.0.0.1:" + server.Port;
-			Environment.SetEnvironmentVariable("GAME_HOSTS", "download.example=" + address + ",cdn.example=" + address +
+			var given = Environment.GetEnvironmentVariable("GAME_HOSTS") ?? "";
+			var hosts = given;
+			foreach (var entry in ("download.example=" + address + ",cdn.example=" + address +
 				",airplanes=" + address + "/airplanes,cities=" + address + "/cities,cockpits=" + address + "/cockpits" +
-				",airplanes.example=" + address + "/airplanes,cities.example=" + address + "/cities");
+				",airplanes.example=" + address + "/airplanes,cities.example=" + address + "/cities").Split(','))
+				if (!given.Split(',').Any(g => g.Split('=')[0].Trim() == entry.Split('=')[0]))
+					hosts += (hosts.Length > 0 ? "," : "") + entry;
+			Environment.SetEnvironmentVariable("GAME_HOSTS", hosts);
 			return server;
 		}
 
