@@ -94,14 +94,12 @@ namespace Tests
 		[Fact]
 		public void TheTestsSceneShowsTheReadyAdsLoadsNewYorkAndTheCessnaFromTheCacheAndDownloadsACity()
 		{
-			var log = new System.Collections.Generic.List<string>();
-			var commands = new Player.Commands(log.Add);
 			Loop.LoadScene("Tests");
 			Loop.Frame(1f / 60f);
-			commands.Run("show TGMediationTest");
-			Assert.Equal(new[] { "Interstitial: Ready", "Video: Ready", "Rewarded: Ready" }, log);
-			commands.Run("TGMediationTest ShowBanner");
-			Assert.Equal(50f, TGMediation.GetBannerHeight());
+			Assert.Equal(new[] { "InterstitialCheckmark: [Checkmark]", "Interstitial: Ready", "VideoCheckmark: [Checkmark]", "Video: Ready",
+				"RewardedCheckmark: [Checkmark]", "Rewarded: Ready" }, Show("TGMediationTest"));
+			new Player.Commands(Log.Add).Run("TGMediationTest ShowBanner");
+			Assert.Equal("Heyzap: banner ad shown", Log.Last());
 
 			// Its bundles came through the cache that the shipped bundles' loader filled; DownloadTest then emptied it and fetched Sydney.
 			Assert.NotNull(GameObject.Find("NewYork(Clone)").GetComponent<TerrainScript>());

@@ -54,7 +54,7 @@ namespace UnityEngine
 				{
 					next[i].deltaPosition = positions[i] - touches[i].position;
 					next[i].position = positions[i];
-					next[i].phase = next[i].deltaPosition == Vector2.zero ? TouchPhase.Stationary : TouchPhase.Moved;
+					next[i].phase = next[i].deltaPosition.sqrMagnitude == 0f ? TouchPhase.Stationary : TouchPhase.Moved;
 				}
 			}
 			touches = next;
