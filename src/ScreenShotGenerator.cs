@@ -250,6 +250,8 @@ public class ScreenShotGenerator : MonoBehaviour {
 		string filename = ScreenShotName(foldername, width, height);
 		// Cuts the name at the first "(", so "jet(Clone)" becomes "jet.png".
 		filename = filename.Split(char.Parse("(")) [0] + ".png";
+		System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(filename));
+		System.IO.File.WriteAllBytes(filename, screenShot.EncodeToPNG());
 	}
 
 	public static Texture2D ResizeTexture (Texture2D pSource, ImageFilterMode pFilterMode, int newWidth, int newHeight)

@@ -1,5 +1,5 @@
 // J32, the image tools, on the Player's Tools scene: the "Save ScreenShot" button writes the store sizes (SaveScreenShot)
-// and the layered capture (SaveScreenShotAvioes) under the relative "ScreenShots/"; ScreenShotGenerator frames each airplane.
+// and the layered capture (SaveScreenShotAvioes) under the relative "ScreenShots/"; ScreenShotGenerator frames each airplane and writes its image.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -45,6 +45,10 @@ namespace Tests
 				Assert.False(last.GetComponentInChildren<GameCamera>(true).gameObject.activeSelf);
 				Assert.Equal(CameraClearFlags.Depth, Camera.main.clearFlags);
 				Assert.True(Camera.main.GetComponent<AudioListener>().enabled);
+				// The generator wrote each airplane's button image, named after it, under its camera's folder.
+				var generated = Directory.GetFiles("Assets/Gizmos/Menu/Textures/AirplaneButtons");
+				Assert.Equal(airplanes.Select(a => "menu_" + a.Split('(')[0] + ".png").OrderBy(f => f), generated.Select(Path.GetFileName).OrderBy(f => f));
+				Assert.Equal((444, 238), Size(generated[0]));
 
 				var screen = (Screen.width, Screen.height);
 				Loop.PressGui("Save ScreenShot");
