@@ -18,12 +18,16 @@ namespace Player
 			Loop.AssetProvider = Assets.Provide;
 		}
 
-		/// <summary>Sets up, starts the download link service stand-in and loads the first scene (Splash as the game starts, or the tools' or the test scripts').</summary>
+		/// <summary>The debug tools: the game's flights are the debug scene's (Scenes.DebugTools).</summary>
+		public static void SetupDebug() { Loop.RegisterScene("GameScene", Scenes.DebugTools.Build); }
+
+		/// <summary>Sets up, starts the download link service stand-in and loads the first scene (Splash as the game starts, or the tools' or the test scripts'; Debug starts at Splash with the debug tools' flights).</summary>
 		public static void Start(string scene)
 		{
 			Setup();
+			if (scene == "Debug") SetupDebug();
 			DownloadService.Server.Serve();
-			Loop.LoadScene(scene);
+			Loop.LoadScene(scene == "Debug" ? "Splash" : scene);
 		}
 	}
 }

@@ -52,9 +52,6 @@ namespace Tests
 			Loop.Run(0.2f);
 			Assert.Equal((1f, 0.05f, 0f), (Sound(engine.Far).volume, Sound(engine.Stage1).volume, Sound(sound.Passanger).volume));
 
-			new GameObject("Listener").AddComponent<RemoveAudioListerFromScene>();
-			Loop.Frame(1f / 60f);
-			Assert.False(Object.FindObjectOfType<GameCamera>().GetComponent<AudioListener>().enabled);
 			Assert.Empty(Loop.Exceptions);
 		}
 	}

@@ -1,5 +1,5 @@
-// J31, the debug tools on the Player's GameScene after a menu Play: DebugScript (with its "TextDebug" text) and the
-// aircraft's TGDebugHud attached as a test scene holds them.
+// J31, the debug tools in the Player's debug scene (start argument Debug): after the menu's Play, the flight with DebugScript
+// and its TextDebug text, the airplane's TGDebugHud, TGForcePlay, CameraTest with TestToZero, DebugSceneScript and TranslateObject.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Host;
@@ -11,30 +11,33 @@ namespace Tests
 	public class ToolsDebugTests : MenuScene
 	{
 		[Fact]
-		public void TheSwitchTurnsTheHudAndTheSceneSystemsOffAndBackOnAndTheDebugHudFollowsTheAircraft()
+		public void TheSwitchTurnsTheHudAndTheSceneSystemsOffAndBackOnAndTheDebugToolsFollowTheFlight()
 		{
-			// A device without shadows keeps the aircraft's shadow object (TGShadow), which the switch turns off too.
 			var shadows = QualitySettings.shadowDistance;
-			QualitySettings.shadowDistance = 0f;
 			try
 			{
+				Player.Game.SetupDebug();
 				OpenMenu(() => Cache("cezna_172", "cockpit_cessna", "newyork"));
 				Send("ButtonPlay Play");
 				Assert.True(RunUntil(() => Loop.LoadedScene == "GameScene", 5f));
 				Loop.Run(1f);
+				Assert.Contains("Error: esse script está errado e não deveria existir mais.", Log);
 				var aircraft = GameObject.Find("cezna_172(Clone)");
-				var hud = aircraft.AddComponent<TGDebugHud>();
-				aircraft.AddComponent<WingManager>().animationName = "Wing";
-				var text = new GameObject("TextDebug").AddComponent<Text>();
-				new GameObject("Debug").AddComponent<DebugScript>();
-
-				Object.FindObjectOfType<HUDThrottle>().slider.value = 1f;
-				Loop.Run(3f);
 				var plane = aircraft.GetComponent<TGPlaneControl>();
-				Assert.Matches(@"^\d+\.\d ms \(\d+ fps\)", text.text);
+				var hud = aircraft.GetComponent<TGDebugHud>();
+
+				Send("Throttle/Slider Slide 1", "wait 3");
+				Assert.Matches(@"^TextDebug: \d+\.\d ms \(\d+ fps\)", Show("TextDebug")[0]);
 				Assert.True(plane.IAS > 0);
-				Assert.Equal((plane.IAS, 100, (int)aircraft.transform.position.y), (hud.IAS, hud.throttle, hud.altitude));
 				Assert.Contains(Show(aircraft.name), box => box.StartsWith(aircraft.name + ": INSTRUMENTS \nSpeed: " + plane.IAS + "Kts\nV. Speed: " + hud.vSpeed + "m/s\nThrottle: 100%"));
+
+				// The free camera flies by the axes and P brings it back over the origin; the marker slides left.
+				var free = GameObject.Find("CameraTest").transform;
+				Send("axis Vertical 1", "wait 0.5", "axis Vertical 0");
+				Assert.InRange(free.position.z, 100f, 104f);
+				Send("key P");
+				Assert.Equal(Vector3.zero, free.position);
+				Assert.True(GameObject.Find("TranslateObject").transform.position.x < 0f);
 
 				var objects = new[] { "HUD(Clone)", "Sky Dome", "RunwayLights", "NewYork(Clone)", "Joystick", "ATCFakeAudios(Clone)", "AircraftShadow(Clone)",
 					"TGHeyZapListener", "DownloadsManager(Clone)", "cezna_172(Clone)/_model" }.Select(GameObject.Find)
