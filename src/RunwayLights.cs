@@ -1,8 +1,8 @@
 /*
- * Lays the runway edge lights, as children of this object, along the origin and the destination
- * runways: a pair every lightsDistance from one threshold's middle to the other's, runwayWidth
- * apart. A runway is the parent of its threshold objects; the destination may be null or on the
- * same runway as the origin.
+ * Lays the runway edge lights along the origin and the destination runways: a pair every
+ * lightsDistance from one threshold's middle to the other's, runwayWidth apart, each a child of
+ * its runway, so it moves with the terrain. A runway is the parent of its threshold objects; the
+ * destination may be null or on the same runway as the origin.
  */
 using UnityEngine;
 
@@ -38,13 +38,13 @@ public class RunwayLights : MonoBehaviour {
 		int count = (int)(Vector3.Distance(a, b) / lightsDistance);
 		for(int i = 0; i <= count; i++){
 			Vector3 position = Vector3.MoveTowards(a, b, i * lightsDistance);
-			PlaceLight(position + side);
-			PlaceLight(position - side);
+			PlaceLight(runway, position + side);
+			PlaceLight(runway, position - side);
 		}
 	}
 
-	private void PlaceLight(Vector3 position){
+	private void PlaceLight(Transform runway, Vector3 position){
 		GameObject light = Instantiate(lightPrefab, position, Quaternion.identity) as GameObject;
-		light.transform.parent = transform;
+		light.transform.parent = runway;
 	}
 }

@@ -884,7 +884,12 @@ public class TGAircraftCreator : MonoBehaviour
 
     private void createTrail(Transform trailParent, string trailName, Material matTrail)
     {
-    
+        GameObject trail = new GameObject(trailName);
+        trail.transform.parent = trailParent;
+        trail.transform.localPosition = Vector3.zero;
+        TGTrailManager trailManager = trail.AddComponent<TGTrailManager>();
+        trailManager.matTrail = matTrail;
+        trailManager.planeControl = GetComponent<TGPlaneControl>();
     }
 
     public void lights()

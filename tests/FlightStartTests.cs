@@ -45,12 +45,15 @@ namespace Tests
 			Assert.Contains(rings, r => r.position == Middle("Runway_KLGA_04_FDMK"));
 			Assert.Equal(5, Object.FindObjectsOfType<Ring>().Count(r => r.transform.parent == Game.terrain.transform));
 			Assert.True(GameObject.Find("KLGA").GetComponent<FinishMissionCollider>().airport);
-			Assert.True(GameObject.Find("RunwayLights").transform.childCount > 100);
 
 			Loop.Run(60f);
 			Assert.Empty(Loop.Exceptions);
 			Assert.True(TGGameManager.airplane.GetComponent<TGPlaneControl>().grounded);
 			Assert.Equal(0f, airplane.position.y, 1);
+			// The edge lights line the runway, the first pair beside the origin threshold's middle, wherever the terrain has moved.
+			var lights = GameObject.Find("Runway_KJFK_04L_22R").GetComponentsInChildren<Transform>().Where(t => t.name.StartsWith("RunwayLight")).ToList();
+			Assert.True(lights.Count > 100);
+			Assert.Equal(22.5f, Vector3.Distance(lights[0].position, Middle("Runway_KJFK_04L_Threshold")), 1);
 		}
 
 		[Fact]

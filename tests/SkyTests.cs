@@ -78,13 +78,9 @@ namespace Tests
 			Assert.InRange(push.x, 1900f, 2100f);
 			Assert.InRange(Mathf.Abs(push.y) + Mathf.Abs(push.z), 0f, 100f);
 
-			// A wing-tip trail (which TGAircraftCreator's createTrail leaves out) is let go into the world once the terrain is there.
-			var trail = new GameObject("Trail").AddComponent<TGTrailManager>();
-			trail.transform.parent = Plane.transform;
-			trail.planeControl = Plane;
-			trail.matTrail = terrain;
-			Loop.Run(0.6f);
-			Assert.Equal((null, terrain), (trail.transform.parent, trail.GetComponent<TrailRenderer>().sharedMaterial));
+			// The wing-tip trails, made under the wing-tip lights, are let go into the world once the terrain is there.
+			foreach (var trail in new[] { GameObject.Find("TRAIL_RIGHT"), GameObject.Find("TRAIL_LEFT") })
+				Assert.Equal((null, "WhiteTrail"), (trail.transform.parent, trail.GetComponent<TrailRenderer>().sharedMaterial.name));
 
 			// Clear weather takes the clouds away and the rain fades; the day switches the day/night parts.
 			var parts = new[] { Part<TOD_LightAtDay>(), Part<TOD_AudioAtDay>(), Part<TOD_ParticleAtDay>(), Part<TOD_RenderAtDay>(),
