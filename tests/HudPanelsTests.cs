@@ -11,20 +11,6 @@ namespace Tests
 	{
 		static float X(string panel) { return GameObject.Find("HUD(Clone)/" + panel).transform.localPosition.x; }
 
-		// The airplanes the data files lack, made of a present one's prefab with those scripts and the parts they look for.
-		static void Equip(string airplane, System.Action<GameObject, Transform> add)
-		{
-			var prefab = (GameObject)Player.Scenes.Flight.Provide(airplane, typeof(GameObject));
-			using (Loop.Assets()) add(prefab, prefab.transform.Find("_model/[PIVOT_CENTER_OF_GRAVITY]"));
-		}
-
-		static void Part(string name, Transform parent)
-		{
-			var go = new GameObject(name);
-			go.transform.parent = parent;
-			go.AddComponent<MeshRenderer>().sharedMaterial = (Material)Loop.Asset(name, typeof(Material));
-		}
-
 		// Each extra's button on, then, once all are unlocked, off.
 		void Extras(System.Action on, System.Action off)
 		{
@@ -74,39 +60,36 @@ namespace Tests
 		}
 
 		[Fact]
-		public void TheOtherAirplanesScriptsAndExtrasDoTheirPart()
+		public void EachAirplanesOwnScriptsAndExtrasDoTheirPart()
 		{
+			// The SOFIA's and the shuttle's extras hold the ailerons to 80%; the Concorde's view stands 1.4 times as far as theirs.
 			float orbit = 0f;
-			Loop.LoadScene("Splash");
-			Equip("boing_747_vc25_united_states_of_america", (p, pivot) =>
+			foreach (var airplane in new[] { "boing_747_sofia", "space_shutler_atantis" })
 			{
-				p.AddComponent<TGBoeingSophia>(); p.AddComponent<TGSpaceShuttle>(); p.AddComponent<TGConcordeExtra>();
-				p.AddComponent<TGConcorde>(); p.AddComponent<TG747SCATexture>();
-				Part("SPACE01", pivot);
-				orbit = 1.4f * p.GetComponentInChildren<TGMouseOrbit>().distance;
-			});
-			Equip("cezna_172", (p, pivot) =>
-			{
-				p.AddComponent<TGME109>(); p.AddComponent<TGCorsairWing>(); p.AddComponent<TGWingAnimated>();
-				Part("Object011", pivot);
-				Part("_aerodynamics", p.transform);
-			});
-			Equip("foker_dreidcke_1", (p, pivot) => p.AddComponent<TGRedBaron>());
-
-			Fly("boing_747_vc25_united_states_of_america", "special");
-			var ailerons = Plane.GetComponentsInChildren<TGControlSurface>();
-			Assert.Equal(orbit, Object.FindObjectOfType<TGMouseOrbit>().distance);
+				Fly(airplane, "special");
+				orbit = Object.FindObjectOfType<TGMouseOrbit>().distance;
+				var ailerons = Plane.GetComponentsInChildren<TGControlSurface>();
+				Extras(() => Assert.All(ailerons, a => Assert.Equal(16f, a.maxDeflection)), () => Assert.All(ailerons, a => Assert.Equal(20f, a.maxDeflection)));
+			}
+			Fly("supersonic_concord", "special");
+			Assert.Equal(1.4f * orbit, Object.FindObjectOfType<TGMouseOrbit>().distance, 3);
+			Assert.NotNull(GameObject.Find("HUD(Clone)/Extras/Extra0"));
+			Fly("boing_747_sac", "special");
 			Assert.Equal(Plane.GetComponent<TGAircraftCreator>().materialExtra, GameObject.Find("SPACE01").GetComponent<MeshRenderer>().sharedMaterial);
-			Extras(() => Assert.All(ailerons, a => Assert.Equal(16f, a.maxDeflection)), () => Assert.All(ailerons, a => Assert.Equal(20f, a.maxDeflection)));
 
-			Fly();
+			// The Me 109's propeller mesh turns with its engine; the Corsair folds its wings; the F-14 sweeps them.
+			Fly("me_109", "military");
 			var propeller = Plane.GetComponentInChildren<HeliceChangeFade>();
 			Assert.Equal(("Object011", propeller.transform), (propeller.renderHelice.name, propeller.renderHelice.transform.parent));
+			Fly("corair_fu41_world_war_2", "military");
 			var wing = Plane.transform.Find("_aerodynamics").gameObject;
-			Extras(() => Assert.False(wing.activeSelf || Plane.dragOnMachSpeed != 0.2f), () => Assert.True(wing.activeSelf && Plane.dragOnMachSpeed == 1f));
+			Extras(() => Assert.False(wing.activeSelf), () => Assert.True(wing.activeSelf));
+			Fly("fighter_14", "military");
+			var aileron = Plane.GetComponentsInChildren<TGControlSurface>().First();
+			Extras(() => Assert.Equal((0.2f, 6f), (Plane.dragOnMachSpeed, aileron.maxDeflection)), () => Assert.Equal((1f, 20f), (Plane.dragOnMachSpeed, aileron.maxDeflection)));
 
-			// The triplane's orbit comes in to 15 and its wheels on the centreline, after the first, are set at 0.03.
-			Fly("foker_dreidcke_1", "military");
+			// The Red Baron's orbit comes in to 15 and its tail wheel, on the centreline, is set at 0.03 on its leg.
+			Fly("richtofe_red_baron_war_1", "military");
 			Assert.Equal(15f, Object.FindObjectOfType<TGMouseOrbit>().distance);
 			Assert.Equal(0.03f, Plane.GetComponent<TGWheelsManager>().wheels[2].transform.localPosition.y);
 			Assert.Empty(Loop.Exceptions);

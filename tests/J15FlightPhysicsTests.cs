@@ -25,6 +25,10 @@ namespace Tests
 
 			Loop.Run(15f);
 			Assert.True(Plane.altimeterAltitude > 40f);
+			// The propeller's engine has run up to its 2400 rpm, the hub turning with it.
+			var hub = Plane.GetComponentInChildren<TGHidroProp>();
+			Assert.InRange(hub.connectedEngine.rpm, 2390f, 2400f);
+			Assert.NotEqual(0f, hub.transform.localEulerAngles.z);
 			Assert.False(Object.FindObjectOfType<TGDestroyAircraft>().isDestroyed);
 			Assert.Empty(Loop.Exceptions);
 		}

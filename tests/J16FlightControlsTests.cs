@@ -39,6 +39,27 @@ namespace Tests
 			Assert.Empty(Loop.Exceptions);
 		}
 
+		// The fighters' tails follow the roll: the F-15's right stabilator with the ailerons, the F-117's V tail as ruddervators.
+		[Fact]
+		public void TheFightersTailsMoveWithTheStick()
+		{
+			PlayerPrefs.SetInt("Control", 1);
+			Fly("fighter_15", "military");
+			var controller = Plane.airplaneController;
+			Stick(1f, 0f);
+			Loop.Run(1f);
+			Assert.True(Signed(controller.elevatorsRight[0].transform.localEulerAngles.x) > 5f);
+			Assert.Equal(0f, Signed(controller.elevatorsLeft[0].transform.localEulerAngles.x), 1);
+
+			Fly("fighter_117", "military");
+			var rudders = Plane.airplaneController.rudders;
+			Stick(0f, 1f);
+			Loop.Run(1f);
+			Assert.True(Signed(rudders[0].transform.localEulerAngles.y) > 3f && Signed(rudders[1].transform.localEulerAngles.y) < -3f);
+			Stick(0f, 0f);
+			Assert.Empty(Loop.Exceptions);
+		}
+
 		// Tilt (Control 0, calibrated to the phone's rest pose), the on-screen stick (Control 1), the keys off mobile.
 		[Theory]
 		[InlineData("tilt")]

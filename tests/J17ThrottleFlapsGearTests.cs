@@ -36,6 +36,7 @@ namespace Tests
 		[Fact]
 		public void GearStaysDownOnTheGroundAndCyclesUpAndDownInTheAir()
 		{
+			PlayerPrefs.SetInt("Control", 1);
 			Fly("fighter_15", "military");
 			Open("controls");
 			var gear = Plane.GetComponent<GearManager>();
@@ -57,6 +58,13 @@ namespace Tests
 			Assert.Equal(GearManager.GEAR_UP_TO_DOWN, gear.GEAR_STATE);
 			Assert.True(RunUntil(() => gear.GEAR_STATE == GearManager.GEAR_DOWN, 15f));
 			Assert.True(wheels[0].gameObject.activeSelf && Plane.GearDwn);
+
+			// Above 100 knots the stick held back steps the wings along their clip (WingManager).
+			Assert.True(Plane.IAS > 100);
+			Input.touches = new[] { new Touch { position = (Vector2)GameObject.Find("Manche").transform.position + new Vector2(0f, 100f), phase = TouchPhase.Moved } };
+			Loop.Run(1.5f);
+			Input.touches = new Touch[0];
+			Assert.True(Plane.GetComponentInChildren<Animation>()["Wing"].normalizedTime > 0f);
 			Assert.Empty(Loop.Exceptions);
 		}
 

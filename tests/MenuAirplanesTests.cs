@@ -20,7 +20,7 @@ namespace Tests
 			});
 			var groups = UnityEngine.Object.FindObjectsOfType<MenuButtonAirplaneGroup>().OrderBy(g => g.originalXPosition).ToArray();
 			Assert.Equal(new[] { "private", "military", "commercial", "cargo", "special" }, groups.Select(g => g.groupName));
-			Assert.Equal(new[] { "+2", "+4", "+1", "+1", "+1" }, groups.Select(g => g.transform.GetChild(0).GetComponent<Text>().text));
+			Assert.Equal(new[] { "+2", "+8", "+1", "+1", "+5" }, groups.Select(g => g.transform.GetChild(0).GetComponent<Text>().text));
 
 			// The first group opens with its first airplane: owned and cached.
 			var preview = GameObject.Find("ImageAirplane");

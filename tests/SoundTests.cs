@@ -10,7 +10,16 @@ namespace Tests
 		[Fact]
 		public void TheWindRollPassengerAndEngineMixFollowTheCameraView()
 		{
+			// The C172's wind is heard only in the cockpit, at a quarter.
 			Fly();
+			Throttle(1f);
+			Loop.Run(4f);
+			Assert.Equal(0f, Plane.GetComponent<TGPlaneSoundControl>().Wind.volume);
+			Send("key Alpha1");
+			Loop.Run(0.2f);
+			Assert.Equal(Plane.Speed / 400f, Plane.GetComponent<TGPlaneSoundControl>().Wind.volume, 0.01f);
+
+			Fly("bart_g58", "private");
 			var sound = Plane.GetComponent<TGPlaneSoundControl>();
 			var engine = Plane.GetComponent<TGEnginesManager>().engines[0];
 			Throttle(1f);

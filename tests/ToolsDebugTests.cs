@@ -24,7 +24,6 @@ namespace Tests
 				Loop.Run(1f);
 				var aircraft = GameObject.Find("cezna_172(Clone)");
 				var hud = aircraft.AddComponent<TGDebugHud>();
-				aircraft.AddComponent<WingManager>().animationName = "Wing";
 				var text = new GameObject("TextDebug").AddComponent<Text>();
 				new GameObject("Debug").AddComponent<DebugScript>();
 

@@ -19,7 +19,7 @@ namespace Player.Prefabs
 			public EngineType engine;
 			public Vector3[] engines;
 			public int cockpit;
-			public bool gear, spoiler;
+			public bool gear, spoiler, tailWheel;
 			public float[] flaps;
 			public string[] panels;
 		}
@@ -39,9 +39,14 @@ namespace Player.Prefabs
 						engine = EngineType.Turbina, engines = new[] { new Vector3(-1.6f, 1.1f, 0.5f), new Vector3(1.6f, 1.1f, 0.5f) },
 						cockpit = JoystickCockpit.JOYSTICK_BOEING, gear = true, spoiler = true, flaps = new[] { 0f, 5f, 15f, 25f, 30f },
 						panels = new[] { "BOEING_ALT_SPEED", "BOEING_COMPASS", "BOEING_ENGINE", "BOEING_RADIO", "BOEING_DIGITAL" } };
+				case Padrao.BIPLANO:
+					return new Family { scale = 0.8f, mass = 600f, power = 160f, spool = 2f, wingArea = 9f, stabArea = 1.6f, efficiency = 0.7f, size = 7f, eixo = 6f,
+						engine = EngineType.Helice3, engines = new[] { new Vector3(0f, 1.2f, 2.2f) }, tailWheel = true,
+						cockpit = JoystickCockpit.JOYSTICK_CESSNA, flaps = new[] { 0f, 10f },
+						panels = new[] { "CSA_SPEED", "CSA_ALTIMETER", "CSA_ROLL", "CSA_VERTICAL", "CSA_COMPASS" } };
 				case Padrao.WW2:
 					return new Family { scale = 0.8f, mass = 20000f, power = 7000f, spool = 2f, wingArea = 200f, stabArea = 100f, efficiency = 0.8f, size = 7f, eixo = 6f,
-						engine = EngineType.Helice3, engines = new[] { new Vector3(0f, 1.2f, 2.2f) },
+						engine = EngineType.Helice3, engines = new[] { new Vector3(0f, 1.2f, 2.2f) }, tailWheel = true,
 						cockpit = JoystickCockpit.JOYSTICK_CESSNA, flaps = new[] { 0f, 10f },
 						panels = new[] { "CSA_SPEED", "CSA_ALTIMETER", "CSA_ROLL", "CSA_VERTICAL", "CSA_COMPASS" } };
 				default:
@@ -60,10 +65,14 @@ namespace Player.Prefabs
 
 		public static GameObject Prefab(DefinitionAirplane definition)
 		{
-			var f = Of(definition.airplaneType);
-			float s = f.scale, m = f.mass;
-			var todo = Resources.Load<TextAsset>("AircraftCreator/TODO/" + definition.name.Trim());
+			string name = definition.name.Trim();
+			var todo = Resources.Load<TextAsset>("AircraftCreator/TODO/" + name);
 			string config = todo == null ? string.Empty : todo.text.Replace("\r", "");
+			// The type the prefab's scripts branch on: the airplane's own (C172, biplane, airliner) where its configuration names one.
+			var type = Config(config, "AircraftType") == string.Empty ? definition.airplaneType : (Padrao)System.Enum.Parse(typeof(Padrao), Config(config, "AircraftType"));
+			var f = Of(type);
+			float s = f.scale, m = f.mass;
+			bool propeller = f.engine == EngineType.Helice2 || f.engine == EngineType.Helice3;
 			using (Loop.Assets())
 			{
 				var root = new GameObject(definition.name);
@@ -85,6 +94,7 @@ namespace Player.Prefabs
 				var flaps = root.AddComponent<FlapManager>();
 				var gear = root.AddComponent<GearManager>();
 				var reverse = root.AddComponent<ReverseManager>();
+				root.AddComponent<WingManager>().animationName = "Wing";
 
 				// The visible model: fuselage, wings, tail and the control surfaces, all in the airplane's material.
 				var skin = Parts.Mat(definition.name + "_Mat");
@@ -106,9 +116,11 @@ namespace Player.Prefabs
 				var elevatorL = part(BuilderVARIABLES.ELEVATOR_LEFT + "]", new Vector3(-1f, 1.6f, -4.4f), new Vector3(1.6f, 0.1f, 0.4f));
 				var elevatorR = part(BuilderVARIABLES.ELEVATOR_RIGHT + "]", new Vector3(1f, 1.6f, -4.4f), new Vector3(1.6f, 0.1f, 0.4f));
 				var rudder = part(BuilderVARIABLES.RUDDER, new Vector3(0f, 2.8f, -4.4f), new Vector3(0.1f, 1.2f, 0.4f));
+				// The F-117's V tail: a second rudder, the pair moving as ruddervators (TGRudderWithAileronAndElevator).
+				var rudders = name == "fighter_117" ? new[] { rudder, part(BuilderVARIABLES.RUDDER + "_R", new Vector3(0.2f, 2.8f, -4.4f), new Vector3(0.1f, 1.2f, 0.4f)) } : new[] { rudder };
 				var flapL = part(BuilderVARIABLES.FLAPS_LEFT + "]", new Vector3(-1.8f, 1.8f, -0.9f), new Vector3(2f, 0.1f, 0.3f));
 				var flapR = part(BuilderVARIABLES.FLAPS_RIGHT + "]", new Vector3(1.8f, 1.8f, -0.9f), new Vector3(2f, 0.1f, 0.3f));
-				meshes.AddRange(new[] { aileronL, aileronR, elevatorL, elevatorR, rudder, flapL, flapR });
+				meshes.AddRange(new[] { aileronL, aileronR, elevatorL, elevatorR, flapL, flapR }.Concat(rudders));
 				foreach (var aileron in new[] { aileronL, aileronR })
 				{
 					aileron.AddComponent<TGAileron>();
@@ -139,6 +151,22 @@ namespace Player.Prefabs
 					Parts.Sound("SOUND_stage1", engine.transform, true);
 					Parts.Sound("SOUND_stage2", engine.transform, true);
 					Parts.Sound("SOUND_far", engine.transform, true);
+					if (propeller)
+					{
+						// The propeller's own engine: rpm settles at addedTorque / friction (2400), the hub turning with it.
+						var simple = engine.AddComponent<TGSimpleEngine>();
+						simple.friction = 0.5f;
+						simple.addedTorque = 1200f;
+						simple.forceFactor = f.power / 2400f;
+						var starter = engine.AddComponent<TGEngineStarter>();
+						starter.starterRpm = 600f;
+						starter.speed = 300f;
+						var hub = Parts.Mesh("Hub", engine.transform, new Vector3(0f, 0f, 0.4f) * s, Parts.Box(new Vector3(0.3f, 0.3f, 0.4f) * s), skin).AddComponent<TGHidroProp>();
+						hub.mass = 20f;
+						hub.radius = 0.9f * s;
+						hub.efficiencyFactor = 0.8f;
+						hub.shaftLength = 0.4f * s;
+					}
 					return e;
 				}).ToArray();
 
@@ -198,19 +226,26 @@ namespace Player.Prefabs
 				// and the three TGWheel contacts, mains first.
 				var landing = Parts.Obj("Landing", t);
 				landing.AddComponent<TGDestroyAircraft>().aircraftMaterial = skin;
+				// A tail-wheel layout has its mains ahead of the centre of gravity and the centre-line wheel under the tail, high enough
+				// that both touch with the nose 15° up, as TGPlaneControl sets a tail-wheel airplane at the start.
+				float mainZ = f.tailWheel ? 0.6f : -0.6f, centreZ = f.tailWheel ? -3.8f : 1.2f;
 				var rotating = new[] { "FRONT", "LEFT", "RIGHT" }.Select((side, i) =>
 				{
-					var mesh = Parts.Mesh(BuilderVARIABLES.WHEEL + "_" + side, landing.transform, new Vector3(i == 0 ? 0f : (i == 1 ? -1.2f : 1.2f), 0.3f, i == 0 ? 1.2f : -0.6f) * s, Parts.Box(new Vector3(0.2f, 0.6f, 0.6f) * s), Parts.Mat("Wheel"));
+					var mesh = Parts.Mesh(BuilderVARIABLES.WHEEL + "_" + side, landing.transform, new Vector3(i == 0 ? 0f : (i == 1 ? -1.2f : 1.2f), 0.3f, i == 0 ? centreZ : mainZ) * s, Parts.Box(new Vector3(0.2f, 0.6f, 0.6f) * s), Parts.Mat("Wheel"));
 					var spin = mesh.AddComponent<RotatingWheels>();
 					spin.planeControl = plane;
 					spin.aircraft = root;
 					return mesh;
 				}).ToArray();
 				float radius = 0.3f * s, run = 0.3f * s, rest = 0.45f;
-				var contacts = new[] { "WheelLeft", "WheelRight", "WheelFront" }.Select((name, i) =>
+				float tailLift = f.tailWheel ? (mainZ - centreZ) * s * Mathf.Tan(15f * Mathf.Deg2Rad) : 0f;
+				var contacts = new[] { "WheelLeft", "WheelRight", f.tailWheel ? "WheelTail" : "WheelFront" }.Select((wheel, i) =>
 				{
-					var go = Parts.Obj(name, t, new Vector3((i == 2 ? 0f : (i == 0 ? -1.2f : 1.2f)) * s, (1f - rest) * (radius + run), (i == 2 ? 1.2f : -0.6f) * s));
+					var at = new Vector3((i == 2 ? 0f : (i == 0 ? -1.2f : 1.2f)) * s, (1f - rest) * (radius + run) + (i == 2 ? tailLift : 0f), (i == 2 ? centreZ : mainZ) * s);
+					// A tail wheel hangs at the end of its leg.
+					var go = i == 2 && f.tailWheel ? Parts.Obj(wheel, Parts.Obj("TailWheelLeg", t, at).transform) : Parts.Obj(wheel, t, at);
 					go.AddComponent<AudioSource>();
+					go.AddComponent<TGHoldLocalPosition>();
 					var w = go.AddComponent<TGWheel>();
 					w.suspensionAnchor = go.transform;
 					w.suspensionArm = go.transform;
@@ -236,8 +271,9 @@ namespace Player.Prefabs
 				curveDrag.Curve = Parts.Curve(-90f, 1.2f, -20f, 0.3f, -10f, 0.05f, 0f, 0.02f, 10f, 0.05f, 15f, 0.1f, 20f, 0.3f, 90f, 1.2f);
 				curves.curves = new[] { curveLift, curveDrag };
 				var slatted = Parts.Curve(-90f, 0f, -20f, -0.8f, -14f, -1.15f, 18f, 2f, 24f, 1.2f, 40f, 0.8f, 90f, 0f);
-				var wingR = Surface("rightWingAerodynamics", t, 1f, 1.8f, 0f, new[] { 0.3f, 0.7f, 1f }, 3f, f.wingArea, wingAspect, f.efficiency, s, slatted);
-				Surface("leftWingAerodynamics", t, -1f, 1.8f, 0f, new[] { 0.3f, 0.7f, 1f }, 3f, f.wingArea, wingAspect, f.efficiency, s, slatted);
+				var aerodynamics = Parts.Obj("_aerodynamics", t).transform;
+				var wingR = Surface("rightWingAerodynamics", aerodynamics, 1f, 1.8f, 0f, new[] { 0.3f, 0.7f, 1f }, 3f, f.wingArea, wingAspect, f.efficiency, s, slatted);
+				Surface("leftWingAerodynamics", aerodynamics, -1f, 1.8f, 0f, new[] { 0.3f, 0.7f, 1f }, 3f, f.wingArea, wingAspect, f.efficiency, s, slatted);
 				Surface("horizontalStabFixed_right", t, 1f, 1.6f, -4.4f, new[] { 0.4f, 1f }, -3f, f.stabArea, stabAspect, f.efficiency, s, null);
 				Surface("horizontalStabFixed_left", t, -1f, 1.6f, -4.4f, new[] { 0.4f, 1f }, -3f, f.stabArea, stabAspect, f.efficiency, s, null);
 
@@ -267,7 +303,7 @@ namespace Player.Prefabs
 
 				// The components' inspector values.
 				info.aircraftName = definition.displayName;
-				info.aircraftType = definition.airplaneType;
+				info.aircraftType = type;
 				info.cockpitType = f.cockpit;
 				info.haveGear = f.gear;
 				info.haveSpoiler = f.spoiler;
@@ -319,12 +355,13 @@ namespace Player.Prefabs
 				plane.aeroBrake = 0.5f * m;
 				plane.maxSteerAngle = 30f;
 				plane.steerWheel = contacts[2].transform;
+				plane.isTailWheel = f.tailWheel;
 
 				controller.aileronsLeft = new[] { aileronL };
 				controller.aileronsRight = new[] { aileronR };
 				controller.elevatorsLeft = new[] { elevatorL };
 				controller.elevatorsRight = new[] { elevatorR };
-				controller.rudders = new[] { rudder };
+				controller.rudders = rudders;
 				controller.spoilersLeft = spoilersL;
 				controller.spoilersRight = spoilersR;
 				controller.animationNames = new[] { "Flaps", "Gear", "Reverse", "Wing" };
@@ -350,9 +387,38 @@ namespace Player.Prefabs
 				gear.animationName = "Gear";
 				reverse.animationName = "Reverse";
 
-				// The F-15's air brake, an extra that HUDExtra gives a button.
-				if (definition.name.Trim() == "fighter_15") root.AddComponent<TGF15Break>();
+				// The airplanes' own scripts, with the parts they look up; the extras (TGExtra) get a button from HUDExtra.
+				if (type == Padrao.Fighter) root.AddComponent(name == "fighter_117" ? typeof(TGRudderWithAileronAndElevator) : typeof(TGElevatorWithAileron));
+				switch (name)
+				{
+					case "fighter_15": root.AddComponent<TGF15Break>(); break;
+					case "fighter_14": root.AddComponent<TGWingAnimated>(); break;
+					case "corair_fu41_world_war_2": root.AddComponent<TGCorsairWing>(); break;
+					case "richtofe_red_baron_war_1": root.AddComponent<TGRedBaron>(); break;
+					case "boing_747_sofia": root.AddComponent<TGBoeingSophia>(); break;
+					case "space_shutler_atantis": root.AddComponent<TGSpaceShuttle>(); break;
+					case "supersonic_concord": root.AddComponent<TGConcorde>(); root.AddComponent<TGConcordeExtra>(); break;
+					case "me_109":
+						// The propeller mesh that TGME109 moves onto the installed engine.
+						Parts.Mesh("Object011", pivot.transform, f.engines[0] * s, Parts.Box(new Vector3(2f, 0.2f, 0.05f) * s), Parts.Mat("Object011"));
+						root.AddComponent<TGME109>();
+						break;
+					case "boing_747_sac":
+						// The shuttle it carries, re-skinned by TG747SCATexture.
+						Parts.Mesh("SPACE01", pivot.transform, new Vector3(0f, 3.2f, -1f) * s, Parts.Box(new Vector3(2f, 1f, 4f) * s), Parts.Mat("SPACE01"));
+						root.AddComponent<TG747SCATexture>();
+						break;
+				}
 				enginesManager.cameras = Cameras.Rig(t, root, cabine, cabineLow, info, s);
+				if (f.tailWheel)
+				{
+					// TGPlaneControl starts a tail-wheel airplane 15° nose up and 0.75 lower: the parts stand that much higher, so that the
+					// mains then rest as a nose wheel's do, and the solid parts are turned to lie level in that attitude.
+					float h = (1f - rest) * (radius + run), pitch = 15f * Mathf.Deg2Rad;
+					float lift = h / Mathf.Cos(pitch) - h - mainZ * s * Mathf.Tan(pitch) + 0.75f;
+					for (int i = 0; i < t.childCount; i++) t.GetChild(i).localPosition += Vector3.up * lift;
+					colliders.transform.localRotation = Quaternion.Euler(15f, 0f, 0f);
+				}
 				foreach (var tr in root.GetComponentsInChildren<Transform>(true)) tr.gameObject.layer = root.layer;
 				return root;
 			}
