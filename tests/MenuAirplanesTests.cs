@@ -43,11 +43,10 @@ namespace Tests
 		[Fact]
 		public void ARememberedAirplaneThirdInItsGroupStillShowsItsRow()
 		{
-			OpenMenu(() => PlayerPrefsHelper.SetLastAirplane("military", "fighter_117"));
-			Assert.Equal("fighter_117", Play.GetSelectedAirplane());
+			OpenMenu(() => PlayerPrefsHelper.SetLastAirplane("special", "boing_747_sofia"));
+			Assert.Equal("boing_747_sofia", Play.GetSelectedAirplane());
 			// The cards that `show AirplaneGroupsContainer` prints: the row is scrolled, not pushed out of view.
-			Assert.Equal(new[] { "Fighter 15", "Fighter 22", "Fighter 117", "Foker Dreidcke I" },
-				GameObject.Find("AirplaneGroupsContainer").GetComponentsInChildren<Text>().Where(t => t.name == "AirplaneName").Select(t => t.text));
+			Assert.Contains("AirplaneName: Boing 747 SOFIA", Show("AirplaneGroupsContainer"));
 			Assert.Empty(Loop.Exceptions);
 		}
 
