@@ -41,7 +41,7 @@ namespace Player.Prefabs
 			return new Mesh { vertices = v };
 		}
 
-		public static GameObject Obj(string name, Transform parent, Vector3 position = default(Vector3))
+		public static GameObject Obj(string name, Transform parent = null, Vector3 position = default(Vector3))
 		{
 			var go = new GameObject(name);
 			if (parent != null)
@@ -83,9 +83,11 @@ namespace Player.Prefabs
 			return UI(name, parent, width, height).gameObject.AddComponent<Image>();
 		}
 
-		public static Text Txt(string name, Transform parent)
+		public static Text Txt(string name, Transform parent, string text = "")
 		{
-			return UI(name, parent, 200f, 40f).gameObject.AddComponent<Text>();
+			var t = UI(name, parent, 200f, 40f).gameObject.AddComponent<Text>();
+			t.text = text;
+			return t;
 		}
 
 		public static T[] Many<T>(int count, System.Func<int, T> make)

@@ -15,16 +15,9 @@ namespace Player.Scenes
 			return list;
 		}
 
-		public static GameObject Obj(string name, Transform parent = null)
-		{
-			var go = new GameObject(name);
-			if (parent != null) go.transform.SetParent(parent, false);
-			return go;
-		}
-
 		public static T Add<T>(string name, Transform parent = null) where T : Component
 		{
-			return Obj(name, parent).AddComponent<T>();
+			return Prefabs.Parts.Obj(name, parent).AddComponent<T>();
 		}
 	}
 }

@@ -22,7 +22,7 @@ namespace Player.Scenes
 				using (Loop.Assets()) airplane.AddComponent<TGDebugHud>();
 			Flight.Build();
 
-			var canvas = Scenes.Build.Obj("DebugCanvas");
+			var canvas = Prefabs.Parts.Obj("DebugCanvas");
 			canvas.AddComponent<RectTransform>();
 			Scenes.Build.Add<Text>("TextDebug", canvas.transform);
 			Scenes.Build.Add<DebugScript>("Debug");

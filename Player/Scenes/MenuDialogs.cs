@@ -1,5 +1,6 @@
 // The MenuScene's dialogs and store parts: fuel, offers, weekly promotion, time and weather, error and quit prompts.
 using System.Linq;
+using Player.Prefabs;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -11,23 +12,23 @@ namespace Player.Scenes
 		{
 			var panel = canvas.Find("PanelMenu").gameObject;
 
-			var fuel = UI("ImageFuel", canvas).gameObject.AddComponent<ButtonFuel>();
-			var buyFuel = Image("ImageBuyFuel", fuel.transform, 1200, 800);
-			var fuelPanel = UI("ImagePanel", buyFuel.transform);
-			var watchVideo = Image("BtnWatchVideo", fuelPanel, 300, 120);
+			var fuel = Parts.UI("ImageFuel", canvas).gameObject.AddComponent<ButtonFuel>();
+			var buyFuel = Parts.Img("ImageBuyFuel", fuel.transform, 1200, 800);
+			var fuelPanel = Parts.UI("ImagePanel", buyFuel.transform);
+			var watchVideo = Parts.Img("BtnWatchVideo", fuelPanel, 300, 120);
 			watchVideo.gameObject.AddComponent<Button>();
-			Text("TextWatchVideo", watchVideo.transform, "WATCH VIDEO");
-			Text("TextBuyFuel", Image("BtnBuyFuel", fuelPanel).transform, "FULL TANK");
+			Parts.Txt("TextWatchVideo", watchVideo.transform, "WATCH VIDEO");
+			Parts.Txt("TextBuyFuel", Parts.Img("BtnBuyFuel", fuelPanel).transform, "FULL TANK");
 			fuel.fuelOffers = buyFuel.gameObject;
 			menu.buttonFuel = fuel;
 			panel.GetComponentInChildren<ButtonPlay>().FuelOffer = buyFuel.gameObject;
-			using (UnityEngine.Host.Loop.Assets()) fuel.litFuelPrefab = Image("ImageLitFuel", null, 24, 40).gameObject;
+			using (UnityEngine.Host.Loop.Assets()) fuel.litFuelPrefab = Parts.Img("ImageLitFuel", null, 24, 40).gameObject;
 
 			Offers(canvas, panel);
 			Promotion(canvas);
 
-			var weatherButton = Image("ButtonWeather", canvas).gameObject.AddComponent<Button>();
-			var time = Image("ButtonTime", canvas).gameObject.AddComponent<ButtonTime>();
+			var weatherButton = Parts.Img("ButtonWeather", canvas).gameObject.AddComponent<Button>();
+			var time = Parts.Img("ButtonTime", canvas).gameObject.AddComponent<ButtonTime>();
 			time.dawnImage = Art("TimeDawn");
 			time.dayImage = Art("TimeDay");
 			time.duskImage = Art("TimeDusk");
@@ -35,29 +36,29 @@ namespace Player.Scenes
 			var weather = Weather(canvas, panel);
 			weatherButton.onClick.AddListener(weather.OnButtonClicked);
 
-			Text("TextError", Image("ErrorDialogPanel", canvas, 1200, 600).transform);
-			Text("TextQuit", Image("QuitDialogPanel", canvas, 1200, 600).transform, "DO YOU WANT TO QUIT?");
+			Parts.Txt("TextError", Parts.Img("ErrorDialogPanel", canvas, 1200, 600).transform);
+			Parts.Txt("TextQuit", Parts.Img("QuitDialogPanel", canvas, 1200, 600).transform, "DO YOU WANT TO QUIT?");
 		}
 
 		static void Offers(Transform canvas, GameObject panel)
 		{
-			var button = Image("ButtonOffers", canvas).gameObject.AddComponent<ButtonOffers>();
-			var offers = Image("PanelOffers", canvas, 2400, 1400);
+			var button = Parts.Img("ButtonOffers", canvas).gameObject.AddComponent<ButtonOffers>();
+			var offers = Parts.Img("PanelOffers", canvas, 2400, 1400);
 			var prices = offers.gameObject.AddComponent<OfferPricesController>();
 			button.offers = offers.gameObject;
 			button.gameMenu = new[] { panel };
-			button.OfferPlace = UI("OfferPlace", offers.transform).gameObject;
+			button.OfferPlace = Parts.UI("OfferPlace", offers.transform).gameObject;
 			// Each offer: its panel holds the buy button (named after the product) and the items' total; the saving beside it.
 			foreach (var product in new[] { InAppManager.IAP_ALL_PRODUCTS, InAppManager.IAP_PACK_COMMERCIAL, InAppManager.IAP_PACK_MILITARY, InAppManager.IAP_PACK_SPECIAL,
 				InAppManager.IAP_PACK_CARGO, InAppManager.IAP_PACK_PRIVATE, InAppManager.IAP_PACK_CITIES, InAppManager.IAP_PREMIUM_SUBSCRIBE })
 			{
-				var offer = UI("Offer_" + product, button.OfferPlace.transform);
-				var content = UI("Panel", offer);
-				var buy = Image(product, content, 300, 120).gameObject.AddComponent<Button>();
+				var offer = Parts.UI("Offer_" + product, button.OfferPlace.transform);
+				var content = Parts.UI("Panel", offer);
+				var buy = Parts.Img(product, content, 300, 120).gameObject.AddComponent<Button>();
 				buy.onClick.AddListener(() => button.purchases(buy));
-				var texts = new[] { Text("TextTotal", content), Text("TextPrice", buy.transform) };
-				Image("Purchased", buy.transform);
-				var percent = Text("TextSaving", offer);
+				var texts = new[] { Parts.Txt("TextTotal", content), Parts.Txt("TextPrice", buy.transform) };
+				Parts.Img("Purchased", buy.transform);
+				var percent = Parts.Txt("TextSaving", offer);
 				switch (product)
 				{
 					case "packall": prices.FullGameText = texts; prices.PercentTextFullGame = percent; break;
@@ -75,17 +76,17 @@ namespace Player.Scenes
 		static void Promotion(Transform canvas)
 		{
 			var promotion = Scenes.Build.Add<WeekPromotion>("WeekPromotion");
-			promotion.btnOpenPromotion = Image("ImageWeekPromotion", canvas).gameObject;
-			var panel = Image("PanelWeekPromotion", canvas, 1600, 1000);
+			promotion.btnOpenPromotion = Parts.Img("ImageWeekPromotion", canvas).gameObject;
+			var panel = Parts.Img("PanelWeekPromotion", canvas, 1600, 1000);
 			promotion.panel = panel.gameObject;
-			promotion.imageAirplane = Image("ImagePromotionAirplane", panel.transform, 600, 300).gameObject;
-			promotion.txtAircraftName = Text("TextAircraftName", panel.transform);
-			promotion.txtNormalPrice = Text("TextNormalPrice", panel.transform);
-			promotion.txtPromotionPrice = Text("TextPromotionPrice", panel.transform);
-			promotion.txtTimeLeft = Text("TextTimeLeft", panel.transform);
-			promotion.btnPlay = Image("ButtonPlayPromotion", panel.transform).gameObject;
-			promotion.buttonFind = Image("ButtonFindPromotion", panel.transform).gameObject;
-			Image("ButtonBuyPromotion", panel.transform);
+			promotion.imageAirplane = Parts.Img("ImagePromotionAirplane", panel.transform, 600, 300).gameObject;
+			promotion.txtAircraftName = Parts.Txt("TextAircraftName", panel.transform);
+			promotion.txtNormalPrice = Parts.Txt("TextNormalPrice", panel.transform);
+			promotion.txtPromotionPrice = Parts.Txt("TextPromotionPrice", panel.transform);
+			promotion.txtTimeLeft = Parts.Txt("TextTimeLeft", panel.transform);
+			promotion.btnPlay = Parts.Img("ButtonPlayPromotion", panel.transform).gameObject;
+			promotion.buttonFind = Parts.Img("ButtonFindPromotion", panel.transform).gameObject;
+			Parts.Img("ButtonBuyPromotion", panel.transform);
 			promotion.goldenButton = Art("GoldenButton");
 			promotion.airplaneImages = new[] { "fighter_117", "fighter_22", "fighter_15" }.Select(a => Art("promotion_" + a)).ToArray();
 		}
@@ -93,27 +94,27 @@ namespace Player.Scenes
 		/// <summary>The time and weather dialog: digit displays under HOUR, MINUTE, DAY and YEAR, texts for the rest.</summary>
 		static WeatherManager Weather(Transform canvas, GameObject panel)
 		{
-			var dialog = Image("WeatherManager", canvas, 2400, 1400);
+			var dialog = Parts.Img("WeatherManager", canvas, 2400, 1400);
 			var weather = dialog.gameObject.AddComponent<WeatherManager>();
 			weather.lstNumbers = Digits();
 			weather.gameMenu = new[] { panel };
-			weather.skyWeather = new[] { "ImageClear", "ImageFewClouds", "ImageCloudy", "ImageRain" }.Select(n => Image(n, dialog.transform)).ToArray();
+			weather.skyWeather = new[] { "ImageClear", "ImageFewClouds", "ImageCloudy", "ImageRain" }.Select(n => Parts.Img(n, dialog.transform)).ToArray();
 			foreach (var field in new[] { "HOUR", "MINUTE", "DAY", "YEAR" })
 			{
-				var value = UI("Digits", UI(field, dialog.transform)).gameObject.AddComponent<WeatherValues>();
+				var value = Parts.UI("Digits", Parts.UI(field, dialog.transform)).gameObject.AddComponent<WeatherValues>();
 				value.manager = weather;
 				if (field == "YEAR")
 				{
-					value.milhar = Image("Milhar", value.transform);
-					value.centena = Image("Centena", value.transform);
+					value.milhar = Parts.Img("Milhar", value.transform);
+					value.centena = Parts.Img("Centena", value.transform);
 				}
-				value.dezena = Image("Dezena", value.transform);
-				value.unidade = Image("Unidade", value.transform);
+				value.dezena = Parts.Img("Dezena", value.transform);
+				value.unidade = Parts.Img("Unidade", value.transform);
 			}
 			foreach (var name in new[] { "AMPM/TextAMPM", "MONTH/TextMonth", "TextVisibility", "TextWindSpeed", "TextWindDirection", "TextTemperature", "TextTurbulence" })
 			{
-				var parent = name.Contains("/") ? UI(name.Split('/')[0], dialog.transform) : dialog.rectTransform;
-				var text = Text(name.Split('/').Last(), parent);
+				var parent = name.Contains("/") ? Parts.UI(name.Split('/')[0], dialog.transform) : dialog.rectTransform;
+				var text = Parts.Txt(name.Split('/').Last(), parent);
 				var value = text.gameObject.AddComponent<WeatherValues>();
 				value.manager = weather;
 				value.texto = text;

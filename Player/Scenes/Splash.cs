@@ -22,18 +22,18 @@ namespace Player.Scenes
 			Scenes.Build.Add<SplashController>("SplashController");
 			Scenes.Build.Add<SplashStreamingAssetsLoader>("SplashStreamingAssetsLoader");
 
-			var fade = Scenes.Build.Obj("ScreenFade");
+			var fade = Prefabs.Parts.Obj("ScreenFade");
 			var screenFade = fade.AddComponent<ScreenFade>();
 			screenFade.currentGUITexture = fade.AddComponent<GUITexture>();
 			screenFade.currentCamera = fade.AddComponent<Camera>();
 
-			var camera = Scenes.Build.Obj("Main Camera");
+			var camera = Prefabs.Parts.Obj("Main Camera");
 			camera.tag = "MainCamera";
 			camera.AddComponent<Camera>();
 			camera.AddComponent<AudioListener>();
 			Scenes.Build.Add<TextMesh>("Version", camera.transform).gameObject.AddComponent<VersionDisplay>();
 
-			var canvas = Scenes.Build.Obj("Canvas");
+			var canvas = Prefabs.Parts.Obj("Canvas");
 			Scenes.Build.Add<Image>("Logo", canvas.transform).gameObject.AddComponent<TGFadeOut>();
 		}
 	}

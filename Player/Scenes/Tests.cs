@@ -11,10 +11,10 @@ namespace Player.Scenes
 	{
 		public static void Build()
 		{
-			var canvas = Scenes.Build.Obj("Canvas");
+			var canvas = Prefabs.Parts.Obj("Canvas");
 			canvas.AddComponent<RectTransform>();
 			var ads = Scenes.Build.Add<TGMediationTest>("TGMediationTest", canvas.transform);
-			ads.bannerPanel = Scenes.Build.Obj("BannerPanel", ads.transform).AddComponent<RectTransform>();
+			ads.bannerPanel = Prefabs.Parts.Obj("BannerPanel", ads.transform).AddComponent<RectTransform>();
 			ads.bannerCheckmark = Checkmark("Banner", ads.transform);
 			ads.interstitialCheckmark = Checkmark("Interstitial", ads.transform);
 			ads.videoCheckmark = Checkmark("Video", ads.transform);

@@ -11,7 +11,7 @@ namespace Player.Scenes
 	{
 		public static void Build()
 		{
-			var camera = Scenes.Build.Obj("AirplaneButtons");
+			var camera = Prefabs.Parts.Obj("AirplaneButtons");
 			camera.tag = "MainCamera";
 			camera.AddComponent<Camera>();
 			camera.AddComponent<AudioListener>();
