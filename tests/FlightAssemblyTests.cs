@@ -22,10 +22,10 @@ namespace Tests
 			};
 			foreach (var (name, group, engine, areas, aileronForce) in families)
 			{
-				var definition = FlightStartTests.Data<DefinitionAirplane>("Airplanes/" + group + "_airplanes").First(a => a.name == name);
+				var definition = Data<DefinitionAirplane>("Airplanes/" + group + "_airplanes").First(a => a.name == name);
 				Cache(name, definition.cockpitTexture, "newyork");
 				TGGameManager.currentAirplane = definition;
-				TGGameManager.currentMission = FlightStartTests.Data<DefinitionMission>("Missions/" + name + "_newyork_missions")[0];
+				TGGameManager.currentMission = Data<DefinitionMission>("Missions/" + name + "_newyork_missions")[0];
 				Loop.LoadScene("GameScene");
 				var plane = TGGameManager.airplane;
 				var creator = plane.GetComponent<TGAircraftCreator>();

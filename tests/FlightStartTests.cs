@@ -1,5 +1,4 @@
 // J13, the mission start: Play in the menu loads GameScene, which builds the city, places the airplane and lays the rings.
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Host;
@@ -8,17 +7,8 @@ using Xunit;
 
 namespace Tests
 {
-	public class FlightStartTests : MenuScene
+	public class FlightStartTests : FlightPhysicsScene
 	{
-		static TGGameManager Game { get { return Object.FindObjectOfType<TGGameManager>(); } }
-		static Vector3 Middle(string quad) { return Util.GetQuadMiddle(GameObject.Find(quad)); }
-
-		/// <summary>The definitions of a menu data file, as the menu reads them.</summary>
-		internal static List<T> Data<T>(string file) where T : ObjectDefinition, new()
-		{
-			return Player.Scenes.Build.Data<T>("Menu/Data/" + file);
-		}
-
 		[Fact]
 		public void PlayStartsTheMissionOnTheOriginThresholdWithTheCityRetexturedAndRingsToTheDestinationRunway()
 		{
@@ -54,28 +44,6 @@ namespace Tests
 			var lights = GameObject.Find("Runway_KJFK_04L_22R").GetComponentsInChildren<Transform>().Where(t => t.name.StartsWith("RunwayLight")).ToList();
 			Assert.True(lights.Count > 100);
 			Assert.Equal(22.5f, Vector3.Distance(lights[0].position, Middle("Runway_KJFK_04L_Threshold")), 1);
-		}
-
-		[Fact]
-		public void AMissionToAnotherCityLaysTheRingsToTheTerrainsEdgeTowardThatCity()
-		{
-			OpenMenu(() => Cache("cezna_172", "cockpit_cessna", "newyork"));
-			TGGameManager.currentAirplane = Data<DefinitionAirplane>("Airplanes/private_airplanes").First(a => a.name == "cezna_172");
-			TGGameManager.currentMission = Data<DefinitionMission>("Missions/cezna_172_newyork_missions").First(m => m.name == "Mission_03_newyork");
-			Loop.LoadScene("GameScene");
-
-			var start = TGGameManager.airplane.transform.position;
-			var last = Game.waypointsGenerator.ringsPositions.Last().position;
-			Assert.True(Mathf.Abs(last.x) > 19000f || Mathf.Abs(last.z) > 19000f);
-			var toWashington = new Vector3(-77.2f - -73.9f, 0f, 38.9f - 40.7f).normalized;
-			Assert.True(Vector3.Dot(new Vector3(last.x - start.x, 0f, last.z - start.z).normalized, toWashington) > 0.9f);
-			var finish = GameObject.Find("FinishCityCollider");
-			Assert.Equal(last, finish.transform.position);
-			Assert.True(finish.GetComponent<BoxCollider>().isTrigger);
-			Assert.False(finish.GetComponent<FinishMissionCollider>().airport);
-
-			Loop.Run(5f);
-			Assert.Empty(Loop.Exceptions);
 		}
 	}
 }

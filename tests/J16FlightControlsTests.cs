@@ -62,10 +62,9 @@ namespace Tests
 			Assert.Empty(Loop.Exceptions);
 		}
 
-		// Tilt (Control 0, calibrated to the phone's rest pose), the on-screen stick (Control 1), the keys off mobile.
+		// Tilt (Control 0, calibrated to the phone's rest pose) and the keys off mobile (the stick is BankAndPitch's).
 		[Theory]
 		[InlineData("tilt")]
-		[InlineData("stick")]
 		[InlineData("keys")]
 		public void EachControlModeReachesTheSurfaces(string mode)
 		{
@@ -83,7 +82,6 @@ namespace Tests
 
 				var tilt = Quaternion.Euler(-20f, 0f, 0f) * rest + Vector3.right * 0.3f;
 				if (mode == "tilt") Send(Invariant($"tilt {tilt.x} {tilt.y} {tilt.z}"));
-				if (mode == "stick") Stick(0.7f, 0.7f);
 				if (mode == "keys") Send("axis aileron 0.7", "axis elevator 0.7");
 				Loop.Run(1f);
 				Assert.True(controller.axisAileron > 0.3f);

@@ -1,5 +1,6 @@
 // Base of the menu tests: the game's kept objects from the Splash scene, then the Player's MenuScene, driven by typed commands.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using UnityEngine.Host;
@@ -21,6 +22,12 @@ namespace Tests
 			if (setUp != null) setUp();
 			Loop.LoadScene("MenuScene");
 			Loop.Run(4f);
+		}
+
+		/// <summary>The definitions of a menu data file, as the menu reads them.</summary>
+		protected static List<T> Data<T>(string file) where T : ObjectDefinition, new()
+		{
+			return Player.Scenes.Build.Data<T>("Menu/Data/" + file);
 		}
 
 		/// <summary>Puts bundles in the cache, as a finished download leaves them.</summary>

@@ -7,14 +7,14 @@ using Xunit;
 
 namespace Tests
 {
-	public class MissionCrashTests : MissionScene
+	public class MissionCrashTests : FlightPhysicsScene
 	{
 		static bool DialogShown { get { return Game.gameOverDialog.gameObject.activeSelf; } }
 
 		[Fact]
 		public void HittingTheGroundShowsTheGameOverDialogAndTheRevivedAirplaneFliesOnAtFullPower()
 		{
-			Start("Mission_01_newyork");
+			Fly(mission: "Mission_01_newyork");
 			TakeOff(3f);
 			var crash = Object.FindObjectOfType<TGDestroyAircraft>();
 			var engines = Plane.GetComponent<TGEnginesManager>().engines;
@@ -54,7 +54,7 @@ namespace Tests
 		[Fact]
 		public void TiltedOnTheRunwayAtSpeedTheAirplaneCrashesAndTheDialogsMenuButtonGoesBackToTheMenu()
 		{
-			Start("Mission_01_newyork");
+			Fly(mission: "Mission_01_newyork");
 			int fuel = TGMediation.GetRewardCount();
 			var status = PlayerPrefsHelper.GetMissionStatus("cezna_172", "Mission_01_newyork");
 			var start = OnTerrain;

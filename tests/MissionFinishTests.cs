@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests
 {
-	public class MissionFinishTests : MissionScene
+	public class MissionFinishTests : FlightPhysicsScene
 	{
 		static MissionStatus Status(string mission) { return PlayerPrefsHelper.GetMissionStatus("cezna_172", mission); }
 
@@ -22,7 +22,7 @@ namespace Tests
 		[Fact]
 		public void ALandingAfterTenSecondsOfFlightSavesTheMissionUnlocksTheNextAddsFuelAndGoesBackToTheMenu()
 		{
-			Start("Mission_01_newyork");
+			Fly(mission: "Mission_01_newyork");
 			TGMediation.SetRewardCount(5);
 			// On the destination's runway without having flown, nothing ends.
 			Land();
@@ -47,10 +47,13 @@ namespace Tests
 		[Fact]
 		public void TheFinishRingOfALegToAnotherCityReloadsTheSceneOnThatCityWithTheAirplaneCarriedOverToItsEdge()
 		{
-			Start("Mission_03_newyork", "washington");
+			Fly(mission: "Mission_03_newyork", toCity: "washington");
 			int fuel = TGMediation.GetRewardCount();
 			var path = Game.waypointsGenerator.ringsPositions;
 			Vector3 last = path.Last().position, toWashington = (last - path.First(r => r.position.y > 600f).position).normalized;
+			// The last ring stands at the terrain's edge toward Washington.
+			Assert.True(Mathf.Max(Mathf.Abs(last.x), Mathf.Abs(last.z)) > 19000f);
+			Assert.True(Vector3.Dot(new Vector3(toWashington.x, 0f, toWashington.z).normalized, new Vector3(-77.2f - -73.9f, 0f, 38.9f - 40.7f).normalized) > 0.9f);
 			var airplane = TGGameManager.airplane;
 			// 800 m short of the finish ring on the line it was laid on, flying at it.
 			Throttle(1f);
@@ -80,7 +83,7 @@ namespace Tests
 		[Fact]
 		public void AFreeFlightLandingGoesBackToTheMenuRecordingNothing()
 		{
-			Start("Mission_00_newyork");
+			Fly(mission: "Mission_00_newyork");
 			var before = new[] { Status("Mission_00_newyork"), Status("Mission_01_newyork") };
 			TakeOff(11f);
 			Land();

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-	public class MissionPauseTests : MissionScene
+	public class MissionPauseTests : FlightPhysicsScene
 	{
 		static Vector2 On(GameObject icon) { return icon.GetComponent<RectTransform>().anchoredPosition; }
 		static void Near(Vector2 expected, Vector2 actual) { Assert.InRange(Vector2.Distance(expected, actual), 0f, 0.5f); }
@@ -13,7 +13,7 @@ namespace Tests
 		[Fact]
 		public void PauseStopsTimeShowsTheMapSwitchesToTheStickResumesAndLeavesForTheMenu()
 		{
-			Start("Mission_01_newyork");
+			Fly(mission: "Mission_01_newyork");
 			TakeOff(2f);
 			Send("InfoMinimap addTime");
 			Assert.Equal(2f, Time.timeScale);

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests
 {
-	public class MissionRingsTests : MissionScene
+	public class MissionRingsTests : FlightPhysicsScene
 	{
 		static float Delta(float from, float to) { return ((to - from) % 360f + 540f) % 360f - 180f; }
 		static void Near(Vector3 expected, Vector3 actual, float within = 0.1f) { Assert.InRange(Vector3.Distance(expected, actual), 0f, within); }
@@ -30,7 +30,7 @@ namespace Tests
 		[Fact]
 		public void RingsRunEvery600To800MetresFromTheRunwayToTheDestinationAndMoveOnAsTheAirplanePassesThem()
 		{
-			Start("Mission_01_newyork");
+			Fly(mission: "Mission_01_newyork");
 			var path = Game.waypointsGenerator.ringsPositions;
 			var steps = path.Zip(path.Skip(1), (a, b) => Vector3.Distance(a.position, b.position)).ToList();
 			Assert.All(steps, s => Assert.InRange(s, 600f, 800.01f));
@@ -70,6 +70,17 @@ namespace Tests
 			var finish = GameObject.Find("KLGA").transform.position - Plane.transform.position;
 			Assert.Equal(200f, indication.magnitude, 1);
 			Assert.True(Vector3.Dot(new Vector3(indication.x, 0f, indication.y) / 200f, new Vector3(finish.x, 0f, finish.z).normalized) > 0.999f);
+
+			// Flying on past the turn toward LaGuardia until 3 km from the ring ahead, the rings are laid again toward the
+			// touchdown marker in the world as it stood then (the terrain moves, not the airplane); the label tells the longer way.
+			var label = Show("Ring(Clone)")[1];
+			Assert.True(RunUntil(() => Game.waypointsGenerator.ringsPositions != path, 300f));
+			var again = Game.waypointsGenerator.ringsPositions;
+			var first = UnityEngine.Object.FindObjectsOfType<Ring>().OrderBy(r => r.GetInstanceID()).First().transform.position - Terrain.position;
+			Near(Middle("Runway_KLGA_04_FDMK") - Terrain.position, first + again[again.Count - 2].position - again[0].position);
+			var shown = Show("Ring(Clone)");
+			Assert.Equal(new[] { "Titulo: Distance to Airport", "Valor: " + (int)(again[1].distance / 1000f) + " km" }, shown);
+			Assert.True(int.Parse(shown[1].Split(' ')[1]) > int.Parse(label.Split(' ')[1]) + 10);
 
 			Assert.Empty(Loop.Exceptions);
 		}
