@@ -13,7 +13,7 @@ namespace Tests
 		static string View { get { return Main.transform.parent.name; } }
 
 		[Fact]
-		public void KeysAndTheCameraPanelSwitchTheViewAndItsSettings()
+		public void KeysAndTheCameraPanelSwitchTheViewAndItsSettingsAndTheClearViewHidesTheAirplane()
 		{
 			Fly("boing_757_200f_dlh", "cargo");
 			var views = Object.FindObjectOfType<CameraManager>().order;
@@ -52,12 +52,8 @@ namespace Tests
 			Loop.Run(0.1f);
 			Assert.Equal(distance - 2f * 2f, orbit.distance, 1);
 			Assert.Equal(orbit.distance / distance, (Main.transform.position - Plane.transform.position).magnitude / far, 2);
-			Assert.Empty(Loop.Exceptions);
-		}
 
-		[Fact]
-		public void TheClearViewHidesTheAirplaneUntilAnotherViewIsPicked()
-		{
+			// A propeller airplane's clear view (a jet's seventh is the turbine) hides it until another view is picked.
 			Fly();
 			var renderers = Plane.GetComponentsInChildren<MeshRenderer>().Where(r => r.enabled).ToList();
 			Send("key Alpha7");

@@ -1,5 +1,5 @@
-// J26: a landing at the destination after more than 10 s of flight ends the mission; the finish ring of a leg toward
-// another city reloads the scene for that city; a free flight records nothing.
+// J26: a landing at the destination after more than 10 s of flight ends the mission (a free flight's records nothing);
+// the finish ring of a leg toward another city reloads the scene for that city.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Host;
@@ -20,7 +20,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ALandingAfterTenSecondsOfFlightSavesTheMissionUnlocksTheNextAddsFuelAndGoesBackToTheMenu()
+		public void ALandingAfterTenSecondsOfFlightSavesTheMissionUnlocksTheNextAddsFuelAndGoesBackToTheMenuButAFreeFlightsSavesNothing()
 		{
 			Fly(mission: "Mission_01_newyork");
 			TGMediation.SetRewardCount(5);
@@ -41,6 +41,14 @@ namespace Tests
 
 			Assert.True(RunUntil(() => Loop.LoadedScene == "MenuScene", 15f));
 			Assert.Equal((MissionStatus.Done, MissionStatus.Unlocked, 6), (Status("Mission_01_newyork"), Status("Mission_02_newyork"), TGMediation.GetRewardCount()));
+
+			// A free flight's landing goes back to the menu recording nothing.
+			var before = Status("Mission_00_newyork");
+			Fly(mission: "Mission_00_newyork");
+			TakeOff(11f);
+			Land();
+			Assert.True(RunUntil(() => Loop.LoadedScene == "MenuScene", 20f));
+			Assert.Equal((before, MissionStatus.Done, MissionStatus.Unlocked), (Status("Mission_00_newyork"), Status("Mission_01_newyork"), Status("Mission_02_newyork")));
 			Assert.Empty(Loop.Exceptions);
 		}
 
@@ -51,9 +59,11 @@ namespace Tests
 			int fuel = TGMediation.GetRewardCount();
 			var path = Game.waypointsGenerator.ringsPositions;
 			Vector3 last = path.Last().position, toWashington = (last - path.First(r => r.position.y > 600f).position).normalized;
-			// The last ring stands at the terrain's edge toward Washington.
+			// The last ring, the leg's finish box, stands at the terrain's edge toward Washington.
 			Assert.True(Mathf.Max(Mathf.Abs(last.x), Mathf.Abs(last.z)) > 19000f);
 			Assert.True(Vector3.Dot(new Vector3(toWashington.x, 0f, toWashington.z).normalized, new Vector3(-77.2f - -73.9f, 0f, 38.9f - 40.7f).normalized) > 0.9f);
+			var finish = GameObject.Find("FinishCityCollider");
+			Assert.Equal((last, true, false), (finish.transform.position - Terrain.position, finish.GetComponent<BoxCollider>().isTrigger, finish.GetComponent<FinishMissionCollider>().airport));
 			var airplane = TGGameManager.airplane;
 			// 800 m short of the finish ring on the line it was laid on, flying at it.
 			Throttle(1f);
@@ -77,18 +87,6 @@ namespace Tests
 			Assert.Equal(fuel, TGMediation.GetRewardCount());
 			Assert.NotEqual(MissionStatus.Done, Status("Mission_03_newyork"));
 			Loop.Run(2f);
-			Assert.Empty(Loop.Exceptions);
-		}
-
-		[Fact]
-		public void AFreeFlightLandingGoesBackToTheMenuRecordingNothing()
-		{
-			Fly(mission: "Mission_00_newyork");
-			var before = new[] { Status("Mission_00_newyork"), Status("Mission_01_newyork") };
-			TakeOff(11f);
-			Land();
-			Assert.True(RunUntil(() => Loop.LoadedScene == "MenuScene", 20f));
-			Assert.Equal(before, new[] { Status("Mission_00_newyork"), Status("Mission_01_newyork") });
 			Assert.Empty(Loop.Exceptions);
 		}
 	}

@@ -1,4 +1,4 @@
-// J29: the saved time and weather reach the sky, the clouds, the rain, the camera fog, the wind and the day/night parts.
+// J29: the saved time and weather reach the sky, the clouds, the rain, the camera fog, the wind, its turbulence and the day/night parts.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -41,7 +41,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void TheSavedEveningStormSetsTheSkyCloudsRainFogAndWind()
+		public void TheSavedEveningStormSetsTheSkyCloudsRainFogAndWindAndTurbulencePushesInBursts()
 		{
 			Save("HOUR", 7); Save("MINUTE", 30); Save("AMPM", 1); Save("MONTH", 2); Save("DAY", 10); Save("YEAR", 2016);
 			Save("WEATHER", 3); Save("WIND_SPEED", 10); Save("WIND_DIRECTION", 90);
@@ -95,14 +95,9 @@ namespace Tests
 			Loop.Run(1.2f);
 			Assert.Equal(new[] { true, true, true, true, false, false, false, false }, parts.Select(p => p()));
 			Assert.Equal(0f, terrain.GetFloat("_DayNightTime"));
-			Assert.Empty(Loop.Exceptions);
-		}
 
-		[Fact]
-		public void TurbulenceWithoutWindPushesTheAirplaneInBursts()
-		{
-			// Level 5 with no wind: bursts of 2000 + 5 × 400 N, a new one every second, in a random direction.
-			Save("WIND_TURBULENCE", 5);
+			// Turbulence level 5 with no wind: bursts of 2000 + 5 × 400 N, a new one every second, in a random direction.
+			Save("WIND_SPEED", 0); Save("WIND_TURBULENCE", 5);
 			Fly();
 			Vector3[] on = Drift(true, 2f), off = Drift(false, 2f);
 			float shake = 0f;
