@@ -1,6 +1,5 @@
-// Base of the flight tests: an airplane handed to TGGameManager as ButtonPlay does, then the Player's
-// GameScene; the HUD is driven by the Player's commands, as a user presses its tabs and moves its sliders; the airplane
-// moved as a test setup.
+// Base of the flight tests: an airplane handed to TGGameManager as ButtonPlay does, then the Player's GameScene; the HUD is
+// driven by the Player's commands, as a user presses its tabs and moves its sliders; the airplane moved as a test setup.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Host;
