@@ -15,7 +15,7 @@ namespace Player.Prefabs
 	{
 		class Family
 		{
-			public float scale, mass, power, spool, wingArea, stabArea, efficiency, size, eixo;
+			public float scale, mass, power, spool, wingArea, stabArea, efficiency, size, eixo, aspect = 7f;
 			public EngineType engine;
 			public Vector3[] engines;
 			public int cockpit;
@@ -40,7 +40,7 @@ namespace Player.Prefabs
 						cockpit = JoystickCockpit.JOYSTICK_BOEING, gear = true, spoiler = true, flaps = new[] { 0f, 5f, 15f, 25f, 30f },
 						panels = new[] { "BOEING_ALT_SPEED", "BOEING_COMPASS", "BOEING_ENGINE", "BOEING_RADIO", "BOEING_DIGITAL" } };
 				case Padrao.BIPLANO:
-					return new Family { scale = 0.8f, mass = 600f, power = 160f, spool = 2f, wingArea = 9f, stabArea = 1.6f, efficiency = 0.7f, size = 7f, eixo = 6f,
+					return new Family { scale = 0.8f, mass = 600f, power = 300f, spool = 2f, wingArea = 9f, aspect = 3f, stabArea = 1.6f, efficiency = 0.7f, size = 7f, eixo = 6f,
 						engine = EngineType.Helice3, engines = new[] { new Vector3(0f, 1.2f, 2.2f) }, tailWheel = true,
 						cockpit = JoystickCockpit.JOYSTICK_CESSNA, flaps = new[] { 0f, 10f },
 						panels = new[] { "CSA_SPEED", "CSA_ALTIMETER", "CSA_ROLL", "CSA_VERTICAL", "CSA_COMPASS" } };
@@ -272,8 +272,8 @@ namespace Player.Prefabs
 				curves.curves = new[] { curveLift, curveDrag };
 				var slatted = Parts.Curve(-90f, 0f, -20f, -0.8f, -14f, -1.15f, 18f, 2f, 24f, 1.2f, 40f, 0.8f, 90f, 0f);
 				var aerodynamics = Parts.Obj("_aerodynamics", t).transform;
-				var wingR = Surface("rightWingAerodynamics", aerodynamics, 1f, 1.8f, 0f, new[] { 0.3f, 0.7f, 1f }, 3f, f.wingArea, wingAspect, f.efficiency, s, slatted);
-				Surface("leftWingAerodynamics", aerodynamics, -1f, 1.8f, 0f, new[] { 0.3f, 0.7f, 1f }, 3f, f.wingArea, wingAspect, f.efficiency, s, slatted);
+				var wingR = Surface("rightWingAerodynamics", aerodynamics, 1f, 1.8f, 0f, new[] { 0.3f, 0.7f, 1f }, 3f, f.wingArea, f.aspect, f.efficiency, s, slatted);
+				Surface("leftWingAerodynamics", aerodynamics, -1f, 1.8f, 0f, new[] { 0.3f, 0.7f, 1f }, 3f, f.wingArea, f.aspect, f.efficiency, s, slatted);
 				Surface("horizontalStabFixed_right", t, 1f, 1.6f, -4.4f, new[] { 0.4f, 1f }, -3f, f.stabArea, stabAspect, f.efficiency, s, null);
 				Surface("horizontalStabFixed_left", t, -1f, 1.6f, -4.4f, new[] { 0.4f, 1f }, -3f, f.stabArea, stabAspect, f.efficiency, s, null);
 
@@ -341,7 +341,7 @@ namespace Player.Prefabs
 				creator.materialExtra = cabineLow.GetComponent<MeshRenderer>().sharedMaterial;
 
 				// The engine gives the tensor of the colliders' box (height and length here); yaw and roll take the lifting span, roll only 0.3 of it (the mass sits in the fuselage).
-				float span = 2f * HalfSpan(f.wingArea, wingAspect), height = 1.2f * s, length = 8f * s;
+				float span = 2f * HalfSpan(f.wingArea, f.aspect), height = 1.2f * s, length = 8f * s;
 				plane.inertiaTensors = new Vector3(1f, (span * span + length * length) / (height * height + length * length), 0.3f * (span * span + height * height) / (height * height + length * length));
 				plane.aileronForce = 1.9f * m;
 				plane.elevatorThreshold = 10;
@@ -424,7 +424,7 @@ namespace Player.Prefabs
 			}
 		}
 
-		const float wingAspect = 7f, stabAspect = 4f;
+		const float stabAspect = 4f;
 
 		static float HalfSpan(float area, float aspect) { return Mathf.Sqrt(2f * area * aspect) / 2f; }
 
