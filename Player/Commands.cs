@@ -1,4 +1,4 @@
-// The Player's typed commands: wait, key, tilt, axis, touch, mouse, gui, show, quit, or "<object name> <method> [argument]".
+// The Player's typed commands: wait, key, button, tilt, axis, touch, mouse, gui, show, quit, or "<object name> <method> [argument]".
 using System;
 using System.Globalization;
 using System.Linq;
@@ -30,6 +30,10 @@ namespace Player
 					KeyCode key;
 					if (parts.Length < 2 || !Enum.TryParse(parts[1], true, out key)) print("unknown key");
 					else { Input.PressKey(key); Loop.Frame(1f / 60f); }
+					return true;
+				case "button":
+					if (parts.Length < 2) print("usage: button <name>");
+					else { Input.PressButton(parts[1]); Loop.Frame(1f / 60f); }
 					return true;
 				case "tilt":
 				case "axis":

@@ -80,7 +80,6 @@ namespace UnityEngine
 		}
 
 		public static bool GetKey(KeyCode key) { return pressed.Contains(key); }
-		public static bool GetKey(string name) { return GetKey(Code(name)); }
 		public static bool GetKeyDown(KeyCode key) { return pressed.Contains(key); }
 		public static bool GetKeyDown(string name) { return GetKeyDown(Code(name)); }
 		public static bool GetKeyUp(KeyCode key) { return pressed.Contains(key); }
