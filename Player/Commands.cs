@@ -59,9 +59,13 @@ namespace Player
 			var words = parts.Skip(parts[0] == "axis" ? 2 : 1).ToList();
 			string button = parts[0] == "mouse" && words.Count == 3 ? words[2] : null;
 			if (button != null) words.RemoveAt(2);
-			float v;
-			if (!words.All(w => float.TryParse(w, NumberStyles.Float, CultureInfo.InvariantCulture, out v))) return false;
-			var n = words.Select(w => float.Parse(w, CultureInfo.InvariantCulture)).ToList();
+			var n = new System.Collections.Generic.List<float>();
+			foreach (var w in words)
+			{
+				float v;
+				if (!float.TryParse(w, NumberStyles.Float, CultureInfo.InvariantCulture, out v)) return false;
+				n.Add(v);
+			}
 			switch (parts[0])
 			{
 				case "tilt":

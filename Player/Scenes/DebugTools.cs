@@ -7,7 +7,6 @@
 using Player.Prefabs;
 using UnityEngine;
 using UnityEngine.Host;
-using UnityEngine.UI;
 
 namespace Player.Scenes
 {
@@ -22,9 +21,7 @@ namespace Player.Scenes
 				using (Loop.Assets()) airplane.AddComponent<TGDebugHud>();
 			Flight.Build();
 
-			var canvas = Prefabs.Parts.Obj("DebugCanvas");
-			canvas.AddComponent<RectTransform>();
-			Scenes.Build.Add<Text>("TextDebug", canvas.transform);
+			Parts.Txt("TextDebug", Parts.UI("DebugCanvas", null));
 			Scenes.Build.Add<DebugScript>("Debug");
 			var free = Scenes.Build.Add<CameraTest>("CameraTest");
 			free.gameObject.AddComponent<TestToZero>().objeto = free.gameObject;

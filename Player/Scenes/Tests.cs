@@ -11,10 +11,9 @@ namespace Player.Scenes
 	{
 		public static void Build()
 		{
-			var canvas = Prefabs.Parts.Obj("Canvas");
-			canvas.AddComponent<RectTransform>();
+			var canvas = Prefabs.Parts.UI("Canvas", null);
 			var ads = Scenes.Build.Add<TGMediationTest>("TGMediationTest", canvas.transform);
-			ads.bannerPanel = Prefabs.Parts.Obj("BannerPanel", ads.transform).AddComponent<RectTransform>();
+			ads.bannerPanel = Prefabs.Parts.UI("BannerPanel", ads.transform);
 			ads.bannerCheckmark = Checkmark("Banner", ads.transform);
 			ads.interstitialCheckmark = Checkmark("Interstitial", ads.transform);
 			ads.videoCheckmark = Checkmark("Video", ads.transform);
