@@ -4,6 +4,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.Host;
 using Xunit;
+using static System.FormattableString;
 
 namespace Tests
 {
@@ -14,14 +15,15 @@ namespace Tests
 		[Fact]
 		public void HittingTheGroundShowsTheGameOverDialogAndTheRevivedAirplaneFliesOnAtFullPower()
 		{
+			PlayerPrefs.SetInt("Control", 1);
 			Fly(mission: "Mission_01_newyork");
 			TakeOff(3f);
 			var crash = Object.FindObjectOfType<TGDestroyAircraft>();
 			var engines = Plane.GetComponent<TGEnginesManager>().engines;
 			Assert.False(DialogShown);
-			// 15 m over the ground, diving at 40 degrees.
-			Place(OnTerrain - Vector3.up * (Plane.altimeterAltitude - 15f), Plane.transform.eulerAngles.y, 50f, -40f);
-			Assert.True(RunUntil(() => crash.isDestroyed, 1f));
+			// The on-screen stick held fully forward: the nose goes down into the ground.
+			Send("touch 0 -95");
+			Assert.True(RunUntil(() => crash.isDestroyed, 10f));
 			Loop.Run(1f);
 			Assert.True(DialogShown);
 			Assert.All(engines, e => Assert.False(e.on));
@@ -51,19 +53,38 @@ namespace Tests
 			Assert.Empty(Loop.Exceptions);
 		}
 
-		[Fact]
-		public void TiltedOnTheRunwayAtSpeedTheAirplaneCrashesAndTheDialogsMenuButtonGoesBackToTheMenu()
+		// The on-screen stick flown as a user flies it from 25 m after the take-off, reading the bank and the pitch each half second
+		// and moving the stick toward the wanted ones, back onto the runway at full throttle (over 100 knots), until the wheels touch.
+		void DiveOntoTheRunway(float bank, float pitch)
 		{
+			Throttle(1f);
+			Assert.True(RunUntil(() => Plane.altimeterAltitude > 25f, 40f));
+			for (int i = 0; i < 40 && !Plane.grounded; i++)
+			{
+				var stick = Vector2.ClampMagnitude(new Vector2((bank - Bank) * 10f, (pitch - Pitch) * 60f), 95f);
+				Send(Invariant($"touch {stick.x:F0} {stick.y:F0}"));
+				RunUntil(() => Plane.grounded, 0.5f);
+			}
+			Assert.True(Plane.grounded && Plane.IAS > 100 && Pitch < -5f);
+		}
+
+		// TGPlaneControl's ground rule: on the ground over 100 knots, the nose over 5 degrees off level ends the flight only with
+		// the wings banked over 15 degrees.
+		[Fact]
+		public void TouchingTheRunwayBankedAndNoseDownAtSpeedCrashesAndTheDialogsMenuButtonGoesBackToTheMenu()
+		{
+			PlayerPrefs.SetInt("Control", 1);
+			Fly(mission: "Mission_01_newyork");
+			DiveOntoTheRunway(5f, -12f);
+			Loop.Run(0.5f);
+			Assert.False(DialogShown);
+
+			Send("touch");
 			Fly(mission: "Mission_01_newyork");
 			int fuel = TGMediation.GetRewardCount();
 			var status = PlayerPrefsHelper.GetMissionStatus("cezna_172", "Mission_01_newyork");
-			var start = OnTerrain;
-			float heading = Plane.transform.eulerAngles.y;
-			// Over 100 knots a nose up of 10 degrees alone is no crash; with a bank of 20 it is.
-			Place(start, heading, 60f, 10f);
-			Loop.Run(0.1f);
-			Assert.False(DialogShown);
-			Place(start, heading, 60f, 10f, 20f);
+			DiveOntoTheRunway(19f, -12f);
+			Assert.True(Bank > 15f);
 			Assert.True(RunUntil(() => DialogShown, 0.1f));
 
 			Send("GameOverBack ReturnToMenu");
