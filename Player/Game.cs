@@ -26,6 +26,9 @@ namespace Player
 		{
 			Setup();
 			if (scene == "Debug") SetupDebug();
+			// A phone, unless GAME_PLATFORM names another platform (WindowsPlayer: a desktop build, flown by the keys and axes).
+			RuntimePlatform platform;
+			if (System.Enum.TryParse(System.Environment.GetEnvironmentVariable("GAME_PLATFORM"), out platform)) Application.platform = platform;
 			DownloadService.Server.Serve();
 			Loop.LoadScene(scene == "Debug" ? "Splash" : scene);
 		}

@@ -39,8 +39,7 @@ namespace Tests
 				Assert.Equal(1280f, X(panels[i]));
 				if (i > 0) Assert.Null(GameObject.Find("HUD(Clone)/" + panels[i - 1]));
 			}
-			GameObject.Find("Botoes/controls").GetComponent<Toggle>().isOn = false;
-			Send("Botoes clicked controls");
+			Send("Botoes/controls Click");
 			Loop.Run(0.5f);
 			Assert.Null(GameObject.Find("HUD(Clone)/PainelControls"));
 

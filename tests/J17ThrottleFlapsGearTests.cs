@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.Host;
 using Xunit;
+using static System.FormattableString;
 
 namespace Tests
 {
@@ -59,9 +60,10 @@ namespace Tests
 
 			// Above 100 knots the stick held back steps the wings along their clip (WingManager).
 			Assert.True(Plane.IAS > 100);
-			Input.touches = new[] { new Touch { position = (Vector2)GameObject.Find("Manche").transform.position + new Vector2(0f, 100f), phase = TouchPhase.Moved } };
+			Vector2 back = GameObject.Find("Manche").transform.position + new Vector3(0f, 100f);
+			Send(Invariant($"touch {back.x} {back.y}"));
 			Loop.Run(1.5f);
-			Input.touches = new Touch[0];
+			Send("touch");
 			Assert.True(Plane.GetComponentInChildren<Animation>()["Wing"].normalizedTime > 0f);
 			Assert.Empty(Loop.Exceptions);
 		}
