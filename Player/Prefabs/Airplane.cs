@@ -69,7 +69,8 @@ namespace Player.Prefabs
 			var todo = Resources.Load<TextAsset>("AircraftCreator/TODO/" + name);
 			string config = todo == null ? string.Empty : todo.text.Replace("\r", "");
 			// The type the prefab's scripts branch on: the airplane's own (C172, biplane, airliner) where its configuration names one.
-			var type = Config(config, "AircraftType") == string.Empty ? definition.airplaneType : (Padrao)System.Enum.Parse(typeof(Padrao), Config(config, "AircraftType"));
+			string named = Config(config, "AircraftType");
+			var type = named == string.Empty ? definition.airplaneType : (Padrao)System.Enum.Parse(typeof(Padrao), named);
 			var f = Of(type);
 			float s = f.scale, m = f.mass;
 			bool propeller = f.engine == EngineType.Helice2 || f.engine == EngineType.Helice3;

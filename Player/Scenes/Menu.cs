@@ -135,7 +135,7 @@ namespace Player.Scenes
 
 				var city = Parts.Img("CityButton", null, 420, 420);
 				Parts.Txt("TextPrice", Parts.Img("ImagePriceBackground", city.transform).transform);
-					city.gameObject.AddComponent<MenuButtonCity>();
+				city.gameObject.AddComponent<MenuButtonCity>();
 				menu.cityButtonTemplate = city.gameObject;
 
 				var mission = Parts.UI("MissionButton", null);
