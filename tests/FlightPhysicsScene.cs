@@ -73,6 +73,13 @@ namespace Tests
 
 		protected void Throttle(float value) { Send(System.FormattableString.Invariant($"Throttle/Slider Slide {value}")); }
 
+		/// <summary>A finger on the on-screen stick, that far from its centre in its radii; none lifts it.</summary>
+		protected void Stick(float x, float y)
+		{
+			Vector2 at = GameObject.Find("Manche").transform.position + new Vector3(x, y) * 100f;
+			Send(x == 0f && y == 0f ? "touch" : System.FormattableString.Invariant($"touch {at.x} {at.y}"));
+		}
+
 		/// <summary>Opens a HUD panel by pressing its tab (camera, light, autopilot, comms, engine, controls), unless it is open.</summary>
 		protected void Open(string panel)
 		{

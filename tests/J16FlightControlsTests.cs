@@ -7,13 +7,6 @@ namespace Tests
 {
 	public class J16FlightControlsTests : FlightPhysicsScene
 	{
-		// A finger on the on-screen stick, that far from its centre in its radii; none lifts it.
-		void Stick(float x, float y)
-		{
-			Vector2 at = GameObject.Find("Manche").transform.position + new Vector3(x, y) * 100f;
-			Send(x == 0f && y == 0f ? "touch" : Invariant($"touch {at.x} {at.y}"));
-		}
-
 		[Fact]
 		public void BankAndPitchFollowTheOnScreenStick()
 		{

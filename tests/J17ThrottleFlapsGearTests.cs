@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.Host;
 using Xunit;
-using static System.FormattableString;
 
 namespace Tests
 {
@@ -60,10 +59,9 @@ namespace Tests
 
 			// Above 100 knots the stick held back steps the wings along their clip (WingManager).
 			Assert.True(Plane.IAS > 100);
-			Vector2 back = GameObject.Find("Manche").transform.position + new Vector3(0f, 100f);
-			Send(Invariant($"touch {back.x} {back.y}"));
+			Stick(0f, 1f);
 			Loop.Run(1.5f);
-			Send("touch");
+			Stick(0f, 0f);
 			Assert.True(Plane.GetComponentInChildren<Animation>()["Wing"].normalizedTime > 0f);
 			Assert.Empty(Loop.Exceptions);
 		}

@@ -4,7 +4,6 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.Host;
 using Xunit;
-using static System.FormattableString;
 
 namespace Tests
 {
@@ -22,7 +21,7 @@ namespace Tests
 			var engines = Plane.GetComponent<TGEnginesManager>().engines;
 			Assert.False(DialogShown);
 			// The on-screen stick held fully forward: the nose goes down into the ground.
-			Send("touch 0 -95");
+			Stick(0f, -0.95f);
 			Assert.True(RunUntil(() => crash.isDestroyed, 10f));
 			Loop.Run(1f);
 			Assert.True(DialogShown);
@@ -61,8 +60,8 @@ namespace Tests
 			Assert.True(RunUntil(() => Plane.altimeterAltitude > 25f, 40f));
 			for (int i = 0; i < 40 && !Plane.grounded; i++)
 			{
-				var stick = Vector2.ClampMagnitude(new Vector2((bank - Bank) * 10f, (pitch - Pitch) * 60f), 95f);
-				Send(Invariant($"touch {stick.x:F0} {stick.y:F0}"));
+				var stick = Vector2.ClampMagnitude(new Vector2((bank - Bank) * 0.1f, (pitch - Pitch) * 0.6f), 0.95f);
+				Stick(stick.x, stick.y);
 				RunUntil(() => Plane.grounded, 0.5f);
 			}
 			Assert.True(Plane.grounded && Plane.IAS > 100 && Pitch < -5f);
@@ -79,7 +78,7 @@ namespace Tests
 			Loop.Run(0.5f);
 			Assert.False(DialogShown);
 
-			Send("touch");
+			Stick(0f, 0f);
 			Fly(mission: "Mission_01_newyork");
 			int fuel = TGMediation.GetRewardCount();
 			var status = PlayerPrefsHelper.GetMissionStatus("cezna_172", "Mission_01_newyork");
