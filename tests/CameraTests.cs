@@ -37,16 +37,21 @@ namespace Tests
 			Loop.Run(0.2f);
 			Assert.Equal(("Turbine", 60f, true, true), (View, Main.fieldOfView, GameCamera.isCameraPassanger, panel.windowLeft.gameObject.activeSelf));
 
-			// The orbit turns with a drag that starts off the HUD, a degree a second for each pixel dragged (200 px held for the
-			// move's frame and 0.5 s), and closes in with a pinch (two moves of the fingers 10 px apart).
+			// The orbit turns with a drag that starts behind the HUD, a degree a second for each pixel dragged (200 px held for the
+			// move's frame and 0.5 s), not with one that starts on the map; it closes in with a pinch (two moves of the fingers 10 px apart).
 			Send("key Alpha3");
 			Loop.Run(0.2f);
 			var orbit = views[2].GetComponent<TGMouseOrbit>();
 			float yaw = orbit.transform.eulerAngles.y, distance = orbit.distance;
-			Send("HUD(Clone) clicked", "mouse 100 100 down", "mouse 300 100");
+			Send("mouse 300 300 down", "mouse 500 300");
+			Loop.Run(0.5f);
+			Send("mouse 500 300 up");
+			Assert.Equal(yaw + 200f * (0.5f + 1f / 60f), orbit.transform.eulerAngles.y, 0);
+			yaw = orbit.transform.eulerAngles.y;
+			Send("mouse 100 100 down", "mouse 300 100");
 			Loop.Run(0.5f);
 			Send("mouse 300 100 up");
-			Assert.Equal(yaw + 200f * (0.5f + 1f / 60f), orbit.transform.eulerAngles.y, 0);
+			Assert.Equal(yaw, orbit.transform.eulerAngles.y, 0);
 			float far = (Main.transform.position - Plane.transform.position).magnitude;
 			Send("touch 100 100 300 100", "touch 95 100 305 100", "touch 90 100 310 100", "touch");
 			Loop.Run(0.1f);

@@ -11,14 +11,14 @@ namespace Tests
 	{
 		static float X(string panel) { return GameObject.Find("HUD(Clone)/" + panel).transform.localPosition.x; }
 
-		// Each extra's button on, then, once all are unlocked, off.
+		// Each extra's button on, then, once the buttons take presses again, off.
 		void Extras(System.Action on, System.Action off)
 		{
 			int count = Plane.GetComponents<TGExtra>().Length;
-			for (int i = 0; i < count; i++) Send("Extras clicked " + i);
+			for (int i = 0; i < count; i++) Send("Extras/Extra" + i + " Click");
 			on();
-			Assert.True(RunUntil(() => Plane.GetComponents<TGExtra>().All(e => !e.isLocked), 2f));
-			for (int i = 0; i < count; i++) Send("Extras clicked " + i);
+			Assert.True(RunUntil(() => Hud<HUDExtra>().btnExtra.Take(count).All(b => b.interactable), 2f));
+			for (int i = 0; i < count; i++) Send("Extras/Extra" + i + " Click");
 			off();
 		}
 
@@ -46,14 +46,14 @@ namespace Tests
 			var button = GameObject.Find("HUD(Clone)/Extras/Extra0").GetComponent<Toggle>();
 			Assert.Null(GameObject.Find("HUD(Clone)/Extras/Extra1"));
 			float brake = Plane.aeroBrake;
-			Send("Extras clicked 0");
+			Send("Extras/Extra0 Click");
 			Assert.Equal(4f * brake, Plane.aeroBrake);
 			Assert.True(Plane.aerobrakeon && !button.interactable);
 			// The ailerons throw three times as far while the wing's animation plays.
 			var aileron = Plane.GetComponentsInChildren<TGControlSurface>().First();
 			Assert.Equal((60f, true), (aileron.maxDeflection, Plane.GetComponentInChildren<Animation>()["Wing"].enabled));
 			Assert.True(RunUntil(() => button.interactable, 2f));
-			Send("Extras clicked 0");
+			Send("Extras/Extra0 Click");
 			Assert.Equal((brake, false, 20f), (Plane.aeroBrake, Plane.aerobrakeon, aileron.maxDeflection));
 			Assert.Empty(Loop.Exceptions);
 		}

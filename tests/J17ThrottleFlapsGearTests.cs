@@ -39,12 +39,12 @@ namespace Tests
 			Open("controls");
 			var gear = Plane.GetComponent<GearManager>();
 			var wheels = Plane.GetComponent<TGWheelsManager>().wheels;
-			Send("PainelControls snapGear");
+			Send("PainelControls/Gear/GearSlider Slide 1");
 			Loop.Run(1f);
-			Assert.Equal(GearManager.GEAR_DOWN, gear.GEAR_STATE);
+			Assert.Equal((GearManager.GEAR_DOWN, 0f), (gear.GEAR_STATE, Hud<HUDControl>().gearSlider.value));
 
 			Climb(40f);
-			Send("PainelControls snapGear");
+			Send("PainelControls/Gear/GearSlider Slide 1");
 			Assert.Equal(GearManager.GEAR_DOWN_TO_UP, gear.GEAR_STATE);
 			Assert.False(Plane.GearDwn);
 			Assert.True(RunUntil(() => gear.GEAR_STATE == GearManager.GEAR_UP, 15f));
@@ -52,7 +52,7 @@ namespace Tests
 			Loop.Run(0.5f);
 			Assert.Equal(1f, Hud<HUDControl>().gearSlider.value);
 
-			Send("PainelControls snapGear");
+			Send("PainelControls/Gear/GearSlider Slide 0");
 			Assert.Equal(GearManager.GEAR_UP_TO_DOWN, gear.GEAR_STATE);
 			Assert.True(RunUntil(() => gear.GEAR_STATE == GearManager.GEAR_DOWN, 15f));
 			Assert.True(wheels[0].gameObject.activeSelf && Plane.GearDwn);

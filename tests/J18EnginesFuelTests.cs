@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Host;
 using Xunit;
@@ -14,7 +15,10 @@ namespace Tests
 			Fly();
 			Open("engine");
 			var engine = Plane.GetComponent<TGEnginesManager>().engines[0];
+			System.Func<string[]> switches = () => Show("PainelEngine").Where(l => l.StartsWith("On") || l.StartsWith("Off")).ToArray();
+			Assert.Equal(new[] { "On: []" }, switches());
 			Send("PainelEngine starterPressed 0");
+			Assert.Equal(new[] { "Off: []" }, switches());
 			Throttle(1f);
 			Loop.Run(3f);
 			Assert.False(engine.on);

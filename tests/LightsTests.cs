@@ -33,18 +33,18 @@ namespace Tests
 			}
 			Assert.Equal(new[] { (false, true), (true, true) }, seen.OrderBy(s => s.Item1));
 
-			// Nav (1) and landing (2) switch their groups off; the strobes stay.
-			Send("PainelLight clicked 1", "PainelLight clicked 2");
+			// Nav and landing switch their groups off; the strobes stay.
+			Send("PainelLight/Nav Click", "PainelLight/Landing Click");
 			Assert.Equal(new[] { false, false, false, false, true, true, true }, new[] { "LIGHT_RED", "LIGHT_GREEN", "LIGHT_FAROL", "LIGHT_WHITE", "LIGHT_BLINK" }.SelectMany(on));
 			Assert.Equal(0f, manager.materialAviao.GetFloat("_LandingLight"));
-			Send("PainelLight clicked 1");
+			Send("PainelLight/Nav Click");
 			Assert.Equal(new[] { true, true }, on("LIGHT_RED").Concat(on("LIGHT_GREEN")));
 
-			// Daybreak turns the cabin lights off within the three-second check; the passenger toggle (6) turns them back on.
+			// Daybreak turns the cabin lights off within the three-second check; the passenger toggle turns them back on.
 			Object.FindObjectOfType<TOD_Sky>().Cycle.Hour = 7f;
 			Assert.True(RunUntil(() => !panel.togglePassanger.isOn, 3.1f));
 			Assert.Equal((0f, 0f), (manager.materialAviao.GetFloat("_Lights"), cabin.GetFloat("_Lights")));
-			Send("PainelLight clicked 6");
+			Send("PainelLight/Passenger Click");
 			Assert.Equal(1f, cabin.GetFloat("_Lights"));
 			Assert.Empty(Loop.Exceptions);
 		}

@@ -1,8 +1,10 @@
 // The flight's HUD prefab: the canvas with the instruments strip, speed/altitude/heading readouts and map, the throttle,
 // the panel buttons and their six panels (cameras, lights, autopilot, comms, engines, controls), ATC, extras, the
 // on-screen stick, the pause menu and the game-over dialog, each with the script and references it binds; the tabs', the
-// camera list's, the flaps' and the brake's change events bound to their panels' scripts.
+// camera list's, the lights', the extras', the flaps' and the brake's change events bound to their panels' scripts, and the
+// presses on the screen behind the HUD and on the sliders bound as the prefab's event triggers bind them.
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.Host;
 using UnityEngine.UI;
 
@@ -17,8 +19,10 @@ namespace Player.Prefabs
 				var root = Parts.UI("HUD", null, 2560f, 1536f);
 				var t = root.transform;
 				var scaler = root.gameObject.AddComponent<CanvasScaler>();
-				root.gameObject.AddComponent<HUDClickManager>();
-				Parts.UI("ClickArea", t, 2560f, 1536f).gameObject.AddComponent<HUDClickArea>();
+				var clickManager = root.gameObject.AddComponent<HUDClickManager>();
+				var clickArea = Parts.UI("ClickArea", t, 2560f, 1536f).gameObject.AddComponent<HUDClickArea>();
+				Parts.OnPointer(clickArea, EventTriggerType.PointerDown, clickManager, "clicked");
+				Parts.OnPointer(clickArea, EventTriggerType.PointerUp, clickManager, "parouClick");
 				Parts.UI("Instruments", t, 1200f, 300f).gameObject.AddComponent<HUDInstrumentsAirplane>();
 				System.Func<string, Sprite> sprite = name => Parts.Blank<Sprite>(name);
 
@@ -71,7 +75,12 @@ namespace Player.Prefabs
 				engine.rpmVelocimetro = Parts.Many(4, i => Parts.Img("Gauge", engine.engineRPMComponent[i]));
 				engine.switchComponent = Parts.Many(4, i => Parts.UI("Switch" + i, engine.horizontalGroupSwitch.transform));
 				engine.imgSwitchOn = Parts.Many(4, i => Parts.Img("On", engine.switchComponent[i]));
-				engine.imgSwitchOff = Parts.Many(4, i => Parts.Img("Off", engine.switchComponent[i]));
+				engine.imgSwitchOff = Parts.Many(4, i =>
+				{
+					var off = Parts.Img("Off", engine.switchComponent[i]);
+					off.enabled = false;
+					return off;
+				});
 
 				var cameras = Panel<HUDCamera>("PainelCameras", t);
 				cameras.group = cameras.gameObject.AddComponent<ToggleGroup>();
@@ -90,13 +99,18 @@ namespace Player.Prefabs
 				});
 
 				var lights = Panel<HUDLights>("PainelLight", t);
-				System.Func<string, Toggle> lightToggle = name => Parts.UI(name, lights.transform, 200f, 80f).gameObject.AddComponent<Toggle>();
-				lights.toggleNav = lightToggle("Nav");
-				lights.toggleLanding = lightToggle("Landing");
-				lights.toggleStroble = lightToggle("Strobe");
-				lights.toggleTransponder = lightToggle("Transponder");
-				lights.toggleNoSmoke = lightToggle("NoSmoke");
-				lights.togglePassanger = lightToggle("Passenger");
+				System.Func<string, string, Toggle> lightToggle = (name, number) =>
+				{
+					var toggle = Parts.UI(name, lights.transform, 200f, 80f).gameObject.AddComponent<Toggle>();
+					toggle.onValueChanged.AddPersistentListener(lights, "clicked", number);
+					return toggle;
+				};
+				lights.toggleNav = lightToggle("Nav", "1");
+				lights.toggleLanding = lightToggle("Landing", "2");
+				lights.toggleStroble = lightToggle("Strobe", "3");
+				lights.toggleTransponder = lightToggle("Transponder", "4");
+				lights.toggleNoSmoke = lightToggle("NoSmoke", "5");
+				lights.togglePassanger = lightToggle("Passenger", "6");
 
 				var autoPilot = Panel<HUDAutoPilot>("PainelAutoPilot", t);
 				autoPilot.IAS = Digital("IAS", autoPilot.transform);
@@ -115,12 +129,15 @@ namespace Player.Prefabs
 				};
 				controls.flapSlider = slider("Flaps", 0f);
 				controls.flapSlider.onValueChanged.AddPersistentListener(controls, "flapChangeValue");
+				Parts.OnPointer(controls.flapSlider, EventTriggerType.PointerUp, controls, "snapFlap");
 				controls.flapSliderLabels = Parts.UI("FlapLabels", controls.transform);
 				controls.lblsFlap = Parts.Many(5, i => Parts.Txt("Flap" + i, controls.flapSliderLabels));
 				controls.rudderSlider = slider("Rudder", -1f);
 				controls.trimSlider = slider("Trim", -1f);
 				controls.objGear = Parts.UI("Gear", controls.transform).gameObject;
 				controls.gearSlider = Parts.UI("GearSlider", controls.objGear.transform, 100f, 300f).gameObject.AddComponent<Slider>();
+				Parts.OnPointer(controls.gearSlider, EventTriggerType.PointerDown, controls, "canMoveGearSlider");
+				Parts.OnPointer(controls.gearSlider, EventTriggerType.PointerUp, controls, "snapGear");
 				controls.gearEffects = Parts.Many(2, i =>
 				{
 					var effect = Parts.UI("GearEffect" + i, controls.objGear.transform).gameObject.AddComponent<HUDGearEffect>();
@@ -132,6 +149,7 @@ namespace Player.Prefabs
 				controls.breakSlider = Parts.UI("BreakSlider", controls.objSpoiler.transform, 100f, 300f).gameObject.AddComponent<Slider>();
 				controls.breakSlider.value = 1f;
 				controls.breakSlider.onValueChanged.AddPersistentListener(controls, "breakValueChange");
+				Parts.OnPointer(controls.breakSlider, EventTriggerType.PointerUp, controls, "breakSnap");
 				controls.breakName = Parts.Txt("BreakName", controls.objSpoiler.transform);
 
 				var buttons = Parts.UI("Botoes", t, 1200f, 150f).gameObject.AddComponent<HUDBotoes>();
@@ -166,6 +184,7 @@ namespace Player.Prefabs
 				{
 					var toggle = Parts.UI("Extra" + i, extras.transform, 120f, 120f).gameObject.AddComponent<Toggle>();
 					toggle.isOn = false;
+					toggle.onValueChanged.AddPersistentListener(extras, "clicked", i);
 					toggle.gameObject.SetActive(false);
 					return toggle;
 				});

@@ -1,6 +1,7 @@
 // Helpers for the flight's placeholder prefabs: blank art (materials, meshes, clips, sprites), parts with renderers,
-// sounds and UI elements, as a prefab file would hold them.
+// sounds and UI elements and their press and release listeners, as a prefab file would hold them.
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.Host;
 using UnityEngine.UI;
 
@@ -88,6 +89,16 @@ namespace Player.Prefabs
 			var t = UI(name, parent, 200f, 40f).gameObject.AddComponent<Text>();
 			t.text = text;
 			return t;
+		}
+
+		/// <summary>Binds a method to a press on that element or to its release, as the prefab's EventTrigger does.</summary>
+		public static void OnPointer(Component element, EventTriggerType id, MonoBehaviour target, string method)
+		{
+			var trigger = element.GetComponent<EventTrigger>();
+			if (trigger == null) trigger = element.gameObject.AddComponent<EventTrigger>();
+			var entry = new EventTrigger.Entry { eventID = id };
+			entry.callback.AddPersistentListener(target, method);
+			trigger.triggers.Add(entry);
 		}
 
 		public static T[] Many<T>(int count, System.Func<int, T> make)

@@ -98,6 +98,7 @@ namespace UnityEngine.Host
 			Exceptions.Clear(); QuitRequested = false; LoadedScene = "";
 			Time.Reset();
 			Input.Reset();
+			EventSystems.Pointers.Reset();
 			PlayerPrefs.Reload();
 		}
 
@@ -147,6 +148,7 @@ namespace UnityEngine.Host
 				Time.inFixedStep = false;
 			}
 			StartPending();
+			EventSystems.Pointers.Dispatch();
 			foreach (var mb in Running()) Call(mb, "Update", null);
 			foreach (var mb in behaviours.ToArray()) if (!mb.destroyed) RunInvokes(mb);
 			ResumeCoroutines();

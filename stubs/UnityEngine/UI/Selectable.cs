@@ -1,5 +1,5 @@
 // Stand-in for Unity UI: the controls (Selectable, Button, Toggle, ToggleGroup, Slider, ScrollRect), their values as state,
-// their change events, and the host's side of a user's press or drag.
+// their change events, and the host's side of a user's press or drag (a slider's drag presses and releases it).
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.Events;
@@ -98,8 +98,14 @@ namespace UnityEngine.UI
 			}
 		}
 
-		/// <summary>The host's side: a user's drag to that value.</summary>
-		public void Slide(float value) { if (interactable) this.value = value; }
+		/// <summary>The host's side: a user's drag to that value, its press and release included.</summary>
+		public void Slide(float value)
+		{
+			if (!interactable) return;
+			EventSystems.EventTrigger.Send(gameObject, EventSystems.EventTriggerType.PointerDown);
+			this.value = value;
+			EventSystems.EventTrigger.Send(gameObject, EventSystems.EventTriggerType.PointerUp);
+		}
 	}
 
 	[RequireComponent(typeof(RectTransform))]
