@@ -1,4 +1,4 @@
-// The Player's typed commands: wait, key, button, tilt, axis, touch, mouse, gui, show, quit, or "<object name> <method> [argument]".
+// The Player's typed commands: wait, key, button, tilt, axis, touch, mouse, gui, show, where, quit, or "<object name> <method> [argument]".
 using System;
 using System.Globalization;
 using System.Linq;
@@ -48,6 +48,9 @@ namespace Player
 					return true;
 				case "show":
 					Show(line.Trim().Substring(4).Trim());
+					return true;
+				case "where":
+					Where(line.Trim().Substring(5).Trim());
 					return true;
 			}
 			return Send(parts);
@@ -109,6 +112,15 @@ namespace Player
 			var go = GameObject.Find(name);
 			if (go == null) { print("no such object: " + name); return; }
 			Show(go.transform);
+		}
+
+		// Where an active object stands in the world and how it is turned (its Euler angles, in degrees).
+		void Where(string name)
+		{
+			var go = GameObject.Find(name);
+			if (go == null) { print("no such object: " + name); return; }
+			System.Func<Vector3, string> v = p => "(" + Number(p.x) + ", " + Number(p.y) + ", " + Number(p.z) + ")";
+			print(go.name + ": at " + v(go.transform.position) + " turned " + v(go.transform.eulerAngles));
 		}
 
 		// What the screen shows of an active object and those under it: texts, images' sprites, HUD numbers,

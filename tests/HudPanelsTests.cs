@@ -67,7 +67,7 @@ namespace Tests
 			{
 				Fly(airplane, "special");
 				orbit = Object.FindObjectOfType<TGMouseOrbit>().distance;
-				var ailerons = Plane.GetComponentsInChildren<TGControlSurface>();
+				var ailerons = Plane.GetComponentsInChildren<TGAileron>().Select(a => a.GetComponent<TGControlSurface>());
 				Extras(() => Assert.All(ailerons, a => Assert.Equal(16f, a.maxDeflection)), () => Assert.All(ailerons, a => Assert.Equal(20f, a.maxDeflection)));
 			}
 			Fly("supersonic_concord", "special");

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.Host;
 using Xunit;
@@ -34,7 +35,8 @@ namespace Tests
 			Assert.Empty(Loop.Exceptions);
 		}
 
-		// The fighters' tails follow the roll: the F-15's right stabilator with the ailerons, the F-117's V tail as ruddervators.
+		// The fighters' tails follow the roll: the F-15's right stabilator with the ailerons (which throw three times as far with
+		// its air brake open), the F-117's V tail as ruddervators.
 		[Fact]
 		public void TheFightersTailsMoveWithTheStick()
 		{
@@ -45,12 +47,18 @@ namespace Tests
 			Loop.Run(1f);
 			Assert.True(Signed(controller.elevatorsRight[0].transform.localEulerAngles.x) > 5f);
 			Assert.Equal(0f, Signed(controller.elevatorsLeft[0].transform.localEulerAngles.x), 1);
+			System.Func<float> aileron = () => float.Parse(Where("[AILERON_RIGHT_X]").Split("turned (")[1].Split(',')[0], CultureInfo.InvariantCulture);
+			float deflection = aileron();
+			Assert.True(deflection > 5f);
+			Send("Extras/Extra0 Click");
+			Loop.Run(0.5f);
+			Assert.InRange(aileron(), 2.95f * deflection, 3.05f * deflection);
 
 			Fly("fighter_117", "military");
 			var rudders = Plane.airplaneController.rudders;
 			Stick(0f, 1f);
 			Loop.Run(1f);
-			Assert.True(Signed(rudders[0].transform.localEulerAngles.y) > 3f && Signed(rudders[1].transform.localEulerAngles.y) < -3f);
+			Assert.True(Signed(rudders[0].transform.localEulerAngles.y) < -3f && Signed(rudders[1].transform.localEulerAngles.y) > 3f);
 			Stick(0f, 0f);
 			Assert.Empty(Loop.Exceptions);
 		}

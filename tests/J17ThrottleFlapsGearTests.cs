@@ -102,7 +102,7 @@ namespace Tests
 			Assert.Equal(0.4f, controller.axisElevator, 2);
 			Assert.True(Signed(controller.elevatorsRight[0].transform.localEulerAngles.x) > 7f);
 			Assert.True(controller.axisRudder > 0.5f);
-			Assert.True(Signed(controller.rudders[0].transform.localEulerAngles.y) > 10f);
+			Assert.True(Signed(controller.rudders[0].transform.localEulerAngles.y) < -10f);
 			Assert.Empty(Loop.Exceptions);
 		}
 	}

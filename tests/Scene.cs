@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine.Host;
 using Xunit;
@@ -43,6 +44,14 @@ namespace Tests
 			var lines = new List<string>();
 			new Player.Commands(lines.Add).Run("show " + name);
 			return lines;
+		}
+
+		/// <summary>The line that the Player's where command prints for that object.</summary>
+		protected static string Where(string name)
+		{
+			var lines = new List<string>();
+			new Player.Commands(lines.Add).Run("where " + name);
+			return lines.Single();
 		}
 
 		public void Dispose()

@@ -19,7 +19,7 @@ namespace Tests
 		[Fact]
 		public void TheWindRollPassengerAndEngineMixFollowTheCameraView()
 		{
-			// The C172's wind is heard only in the cockpit, at a quarter.
+			// The C172's wind is heard only in the cockpit, at a quarter; its passengers don't scream.
 			Fly();
 			Throttle(1f);
 			Loop.Run(4f);
@@ -27,6 +27,7 @@ namespace Tests
 			Send("key Alpha1");
 			Loop.Run(0.2f);
 			Assert.Equal(Plane.Speed / 400f, Plane.GetComponent<TGPlaneSoundControl>().Wind.volume, 0.01f);
+			Assert.Equal(0f, Sound(Plane.GetComponent<TGPlaneSoundControl>().PassangerScreaming).volume);
 
 			Fly("bart_g58", "private");
 			var sound = Plane.GetComponent<TGPlaneSoundControl>();

@@ -32,12 +32,11 @@ namespace Tests
 				Assert.Contains(Show(aircraft.name), box => box.StartsWith(aircraft.name + ": INSTRUMENTS \nSpeed: " + plane.IAS + "Kts\nV. Speed: " + hud.vSpeed + "m/s\nThrottle: 100%"));
 
 				// The free camera flies by the axes and P brings it back over the origin; the marker slides left.
-				var free = GameObject.Find("CameraTest").transform;
 				Send("axis Vertical 1", "wait 0.5", "axis Vertical 0");
-				Assert.InRange(free.position.z, 100f, 104f);
+				Assert.Matches(@"^CameraTest: at \(0, 0, 10[0-3](\.\d+)?\)", Where("CameraTest"));
 				Send("key P");
-				Assert.Equal(Vector3.zero, free.position);
-				Assert.True(GameObject.Find("TranslateObject").transform.position.x < 0f);
+				Assert.StartsWith("CameraTest: at (0, 0, 0)", Where("CameraTest"));
+				Assert.StartsWith("TranslateObject: at (-", Where("TranslateObject"));
 
 				var objects = new[] { "HUD(Clone)", "Sky Dome", "RunwayLights", "NewYork(Clone)", "Joystick", "ATCFakeAudios(Clone)", "AircraftShadow(Clone)",
 					"TGHeyZapListener", "DownloadsManager(Clone)", "cezna_172(Clone)/_model" }.Select(GameObject.Find)

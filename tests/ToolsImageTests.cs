@@ -62,8 +62,7 @@ namespace Tests
 				Assert.Equal((3840, 2160), Size(files.Single(f => f.StartsWith("ScreenShots/Apple TV/Apple TV_3840x2160_") && f.EndsWith("-0.png"))));
 				Assert.Equal((8, LightShadows.Soft), (QualitySettings.antiAliasing, GameObject.Find("Directional Light").GetComponent<Light>().shadows));
 				Assert.Equal(screen, (Screen.width, Screen.height));
-				// TGME109 looks for the engine that TGAircraftCreator.install adds in a flight, which a prefab here has not.
-				Assert.All(Loop.Exceptions, e => Assert.Contains("TGME109.Start", e.StackTrace));
+				Assert.Empty(Loop.Exceptions);
 			}
 			finally
 			{

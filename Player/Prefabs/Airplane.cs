@@ -122,13 +122,21 @@ namespace Player.Prefabs
 				var flapL = part(BuilderVARIABLES.FLAPS_LEFT + "]", new Vector3(-1.8f, 1.8f, -0.9f), new Vector3(2f, 0.1f, 0.3f));
 				var flapR = part(BuilderVARIABLES.FLAPS_RIGHT + "]", new Vector3(1.8f, 1.8f, -0.9f), new Vector3(2f, 0.1f, 0.3f));
 				meshes.AddRange(new[] { aileronL, aileronR, elevatorL, elevatorR, flapL, flapR }.Concat(rudders));
-				foreach (var aileron in new[] { aileronL, aileronR })
+				// The surfaces that TGControlAnimator deflects with the controls, each with its throw; the ailerons are the extras' too (TGAileron).
+				System.Func<GameObject, float, TGControlSurface> surface = (piece, most) =>
 				{
-					aileron.AddComponent<TGAileron>();
-					var surface = aileron.AddComponent<TGControlSurface>();
-					surface.obj = aileron.transform;
-					surface.maxDeflection = 20f;
-				}
+					var control = piece.AddComponent<TGControlSurface>();
+					control.obj = piece.transform;
+					control.maxDeflection = most;
+					return control;
+				};
+				aileronL.AddComponent<TGAileron>();
+				aileronR.AddComponent<TGAileron>();
+				animator.leftAilerons = new[] { surface(aileronL, 20f) };
+				animator.rightAilerons = new[] { surface(aileronR, 20f) };
+				// The fighters' tails that their scripts mix with the roll (TGElevatorWithAileron, the F-117's ruddervators) move with AirplaneController alone.
+				animator.elevators = type == Padrao.Fighter && name != "fighter_117" ? new TGControlSurface[0] : new[] { surface(elevatorL, 20f), surface(elevatorR, 20f) };
+				animator.rudders = name == "fighter_117" ? new TGControlSurface[0] : rudders.Select(r => surface(r, 25f)).ToArray();
 				GameObject[] spoilersL = new GameObject[0], spoilersR = new GameObject[0];
 				if (f.spoiler)
 				{
@@ -278,14 +286,16 @@ namespace Player.Prefabs
 				Surface("horizontalStabFixed_right", t, 1f, 1.6f, -4.4f, new[] { 0.4f, 1f }, -3f, f.stabArea, stabAspect, f.efficiency, s, null);
 				Surface("horizontalStabFixed_left", t, -1f, 1.6f, -4.4f, new[] { 0.4f, 1f }, -3f, f.stabArea, stabAspect, f.efficiency, s, null);
 
-				// Sounds: the airframe's loops and the parts' one-shots, filled by install.
+				// Sounds: the airframe's loops (the passengers' screaming silent until TGPlaneSoundControl raises it) and the parts' one-shots, filled by install.
 				var sounds = Parts.Obj("Sounds", t).transform;
 				creator.soundWindSounds = Parts.Sound("WindSounds", sounds, true).gameObject;
 				creator.soundRoll = Parts.Sound("PlaneRoll", sounds, true).gameObject;
 				creator.soundStall = Parts.Sound("Stall", sounds, true).gameObject;
 				creator.soundAirframestress = Parts.Sound("AirframeStress", sounds, true).gameObject;
 				creator.soundPeopleTalking = Parts.Sound("PeopleTalking", sounds, true).gameObject;
-				creator.soundPeopleScreaming = Parts.Sound("PeopleScreaming", sounds, true).gameObject;
+				var screaming = Parts.Sound("PeopleScreaming", sounds, true);
+				screaming.volume = 0f;
+				creator.soundPeopleScreaming = screaming.gameObject;
 				creator.soundExplosion = Parts.Sound("Explosion", sounds).gameObject;
 				creator.soundSeatBelt = Parts.Sound("SeatBelt", sounds).gameObject;
 				sound.Wind = creator.soundWindSounds.GetComponent<AudioSource>();
@@ -369,7 +379,7 @@ namespace Player.Prefabs
 				controller.animationTimes = new[] { 1f, 1f, 1f, 1f };
 				controller.aileronAxis = Vector3.right;
 				controller.elevatorAxis = Vector3.right;
-				controller.rudderAxis = Vector3.up;
+				controller.rudderAxis = Vector3.down;
 				controller.spoilersAxis = Vector3.right;
 				controller.surfaceMaxAngle = 20f;
 				controller.rudderMaxAngle = 25f;
@@ -380,7 +390,7 @@ namespace Player.Prefabs
 				inputs.occupied = true;
 				inputs.player = true;
 				inputs.trimCurve = Parts.Curve(0f, 0f, 300f, 0f);
-				animator.rightAilerons = animator.leftAilerons = animator.elevators = animator.rudders = animator.slats = animator.sweptWings = new TGControlSurface[0];
+				animator.slats = animator.sweptWings = new TGControlSurface[0];
 				animator.flaps = new[] { flapL.transform, flapR.transform };
 				animator.flapangles = f.flaps;
 				flaps.flaps = f.flaps.Select(a => a == 0f ? 1f : a).ToArray();
