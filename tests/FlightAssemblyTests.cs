@@ -14,7 +14,7 @@ namespace Tests
 			OpenMenu();
 			var families = new[]
 			{
-				("cezna_172", "private", "ENGINE_HELICE2", new[] { 8f, 1.6f }, 2090f),
+				("cezna_172", "private", "ENGINE_HELICE2", new[] { 8f, 1.6f }, 13200f),
 				("fighter_15", "military", "ENGINE_JET", new[] { 30f, 30f }, 19000f),
 				("boing_757_200f_dlh", "cargo", "ENGINE_TURBINE", new[] { 60f, 15f }, 114000f),
 				("foker_dreidcke_1", "military", "ENGINE_HELICE3", new[] { 9f, 1.6f }, 1140f),

@@ -16,6 +16,9 @@ namespace Player.Prefabs
 		class Family
 		{
 			public float scale, mass, power, spool, wingArea, stabArea, efficiency, size, eixo, aspect = 7f;
+			// Roll power and damping and the fin, per kg of mass, and the shares of the span in the yaw and roll inertia: how far
+			// the autopilot's small steps of aileron bank the airplane.
+			public float roll = 1.9f, rollDamp = 0.1f, fin = 0.1f, yawInertia = 1f, rollInertia = 0.3f;
 			public EngineType engine;
 			public Vector3[] engines;
 			public int cockpit;
@@ -51,7 +54,9 @@ namespace Player.Prefabs
 						panels = new[] { "CSA_SPEED", "CSA_ALTIMETER", "CSA_ROLL", "CSA_VERTICAL", "CSA_COMPASS" } };
 				default:
 					return new Family { scale = 1f, mass = 1100f, power = 300f, spool = 2f, wingArea = 8f, stabArea = 1.6f, efficiency = 0.8f, size = 11f, eixo = 8f,
-						engine = EngineType.Helice2, engines = new[] { new Vector3(0f, 1.1f, 2.2f) },
+						roll = 12f, rollDamp = 0.05f, fin = 0.23f, yawInertia = 0.36f, rollInertia = 0.26f,
+						// The thrust line above the centre of gravity: power lowers the nose, so a descent at idle doesn't dive.
+						engine = EngineType.Helice2, engines = new[] { new Vector3(0f, 1.6f, 2.2f) },
 						cockpit = JoystickCockpit.JOYSTICK_CESSNA, flaps = new[] { 0f, 10f, 20f, 30f },
 						panels = new[] { "CSA_SPEED", "CSA_ALTIMETER", "CSA_INC", "CSA_COMPASS_MINI" } };
 			}
@@ -351,15 +356,15 @@ namespace Player.Prefabs
 				creator.cabineLow = cabineLow;
 				creator.materialExtra = cabineLow.GetComponent<MeshRenderer>().sharedMaterial;
 
-				// The engine gives the tensor of the colliders' box (height and length here); yaw and roll take the lifting span, roll only 0.3 of it (the mass sits in the fuselage).
+				// The engine gives the tensor of the colliders' box (height and length here); yaw and roll take the lifting span, the family's share of it (the mass sits in the fuselage).
 				float span = 2f * HalfSpan(f.wingArea, f.aspect), height = 1.2f * s, length = 8f * s;
-				plane.inertiaTensors = new Vector3(1f, (span * span + length * length) / (height * height + length * length), 0.3f * (span * span + height * height) / (height * height + length * length));
-				plane.aileronForce = 1.9f * m;
+				plane.inertiaTensors = new Vector3(1f, f.yawInertia * (span * span + length * length) / (height * height + length * length), f.rollInertia * (span * span + height * height) / (height * height + length * length));
+				plane.aileronForce = f.roll * m;
 				plane.elevatorThreshold = 10;
 				plane.elevatorForce = 0.6f * m;
 				plane.rudderForce = 0.2f * m;
-				plane.vertStabForce = 0.1f * m;
-				plane.aileronDamp = 0.1f * m;
+				plane.vertStabForce = f.fin * m;
+				plane.aileronDamp = f.rollDamp * m;
 				plane.forwardStab = 0.1f * m;
 				plane.parasitDrag = 0.5f * m * 9.81f;
 				plane.CurveDrag = Parts.Curve(0f, 0f, 100f, 0.05f, 200f, 0.2f, 300f, 0.5f, 500f, 1.5f, 800f, 4f);
