@@ -17,7 +17,7 @@ namespace Tests
 				("cezna_172", "private", "ENGINE_HELICE2", new[] { 8f, 1.6f }, 13200f),
 				("fighter_15", "military", "ENGINE_JET", new[] { 30f, 30f }, 19000f),
 				("boing_757_200f_dlh", "cargo", "ENGINE_TURBINE", new[] { 60f, 15f }, 114000f),
-				("foker_dreidcke_1", "military", "ENGINE_HELICE3", new[] { 9f, 1.6f }, 1140f),
+				("foker_dreidcke_1", "military", "ENGINE_HELICE3", new[] { 5.12f, 1.02f }, 7544.1997f),
 				("me_109", "military", "ENGINE_HELICE3", new[] { 200f, 100f }, 38000f),
 			};
 			foreach (var (name, group, engine, areas, aileronForce) in families)

@@ -19,6 +19,8 @@ namespace Player.Prefabs
 			// Roll power and damping and the fin, per kg of mass, and the shares of the span in the yaw and roll inertia: how far
 			// the autopilot's small steps of aileron bank the airplane.
 			public float roll = 1.9f, rollDamp = 0.1f, fin = 0.1f, yawInertia = 1f, rollInertia = 0.3f;
+			// Pitch and yaw power, the weathervane, the air brake per kg of mass and the body's angular drag.
+			public float pitch = 0.6f, yaw = 0.2f, steady = 0.1f, brake = 0.5f, angularDrag = 1.5f;
 			public EngineType engine;
 			public Vector3[] engines;
 			public int cockpit;
@@ -43,8 +45,10 @@ namespace Player.Prefabs
 						cockpit = JoystickCockpit.JOYSTICK_BOEING, gear = true, spoiler = true, flaps = new[] { 0f, 5f, 15f, 25f, 30f },
 						panels = new[] { "BOEING_ALT_SPEED", "BOEING_COMPASS", "BOEING_ENGINE", "BOEING_RADIO", "BOEING_DIGITAL" } };
 				case Padrao.BIPLANO:
-					return new Family { scale = 0.8f, mass = 600f, power = 300f, spool = 2f, wingArea = 9f, aspect = 3f, stabArea = 1.6f, efficiency = 0.7f, size = 7f, eixo = 6f,
-						engine = EngineType.Helice3, engines = new[] { new Vector3(0f, 1.2f, 2.2f) }, tailWheel = true,
+					// The Cessna at the triplane's size (0.8): its mass, areas and control powers by Froude's scaling (the engine stronger), so that the autopilot flies it alike.
+					return new Family { scale = 0.8f, mass = 563f, power = 280f, spool = 2f, wingArea = 5.12f, stabArea = 1.02f, efficiency = 0.8f, size = 7f, eixo = 6f,
+						roll = 13.4f, rollDamp = 0.0625f, fin = 0.257f, yawInertia = 0.36f, rollInertia = 0.26f, pitch = 0.67f, yaw = 0.224f, steady = 0.125f, brake = 0.56f, angularDrag = 1.68f,
+						engine = EngineType.Helice3, engines = new[] { new Vector3(0f, 1.6f, 2.2f) }, tailWheel = true,
 						cockpit = JoystickCockpit.JOYSTICK_CESSNA, flaps = new[] { 0f, 10f },
 						panels = new[] { "CSA_SPEED", "CSA_ALTIMETER", "CSA_ROLL", "CSA_VERTICAL", "CSA_COMPASS" } };
 				case Padrao.WW2:
@@ -86,7 +90,7 @@ namespace Player.Prefabs
 				var t = root.transform;
 				var body = root.AddComponent<Rigidbody>();
 				body.mass = m;
-				body.angularDrag = 1.5f;
+				body.angularDrag = f.angularDrag;
 				var info = root.AddComponent<AircraftInfo>();
 				var creator = root.AddComponent<TGAircraftCreator>();
 				var plane = root.AddComponent<TGPlaneControl>();
@@ -361,14 +365,14 @@ namespace Player.Prefabs
 				plane.inertiaTensors = new Vector3(1f, f.yawInertia * (span * span + length * length) / (height * height + length * length), f.rollInertia * (span * span + height * height) / (height * height + length * length));
 				plane.aileronForce = f.roll * m;
 				plane.elevatorThreshold = 10;
-				plane.elevatorForce = 0.6f * m;
-				plane.rudderForce = 0.2f * m;
+				plane.elevatorForce = f.pitch * m;
+				plane.rudderForce = f.yaw * m;
 				plane.vertStabForce = f.fin * m;
 				plane.aileronDamp = f.rollDamp * m;
-				plane.forwardStab = 0.1f * m;
+				plane.forwardStab = f.steady * m;
 				plane.parasitDrag = 0.5f * m * 9.81f;
 				plane.CurveDrag = Parts.Curve(0f, 0f, 100f, 0.05f, 200f, 0.2f, 300f, 0.5f, 500f, 1.5f, 800f, 4f);
-				plane.aeroBrake = 0.5f * m;
+				plane.aeroBrake = f.brake * m;
 				plane.maxSteerAngle = 30f;
 				plane.steerWheel = contacts[2].transform;
 				plane.isTailWheel = f.tailWheel;
