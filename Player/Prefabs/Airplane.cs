@@ -21,6 +21,8 @@ namespace Player.Prefabs
 			public float roll = 1.9f, rollDamp = 0.1f, fin = 0.1f, yawInertia = 1f, rollInertia = 0.3f;
 			// Pitch and yaw power, the weathervane, the air brake per kg of mass and the body's angular drag.
 			public float pitch = 0.6f, yaw = 0.2f, steady = 0.1f, brake = 0.5f, angularDrag = 1.5f;
+			// The wings' and the stabilisers' incidence: the lift that the airplane trims at, so its speed.
+			public float wingIncidence = 3f, stabIncidence = -3f;
 			public EngineType engine;
 			public Vector3[] engines;
 			public int cockpit;
@@ -34,8 +36,12 @@ namespace Player.Prefabs
 			switch (type)
 			{
 				case Padrao.Fighter:
-					return new Family { scale = 2f, mass = 10000f, power = 3000f, spool = 1f, wingArea = 30f, stabArea = 8f, efficiency = 0.2f, size = 19f, eixo = 15f,
-						engine = EngineType.TurbinaJato, engines = new[] { new Vector3(-0.6f, 1.5f, -6f), new Vector3(0.6f, 1.5f, -6f) },
+					// TGAircraftCreator.patchPhysics sets the fighter's areas and its roll and pitch forces; the autopilot, allowed little
+					// nose-down input at this mass, holds it with the thrust line high above the centre of gravity, the weathervane
+					// near neutral and the wings trimmed for speed.
+					return new Family { scale = 2f, mass = 13000f, power = 4000f, spool = 1f, wingArea = 30f, stabArea = 8f, efficiency = 0.2f, size = 19f, eixo = 15f, aspect = 10.309f,
+						fin = 0.123f, yawInertia = 0.468f, rollInertia = 0.263f, yaw = 0.384f, steady = 0.688f, brake = 0.361f, angularDrag = 2.549f, wingIncidence = 1.36f, stabIncidence = -2.768f,
+						engine = EngineType.TurbinaJato, engines = new[] { new Vector3(-0.6f, 1.967f, -6f), new Vector3(0.6f, 1.967f, -6f) },
 						cockpit = JoystickCockpit.JOYSTICK_AIRBUS, gear = true, flaps = new[] { 0f, 10f, 20f },
 						panels = new[] { "LEARJET_ALT_SPEED", "LEARJET_GPS_ENGINE", "BOEING_COMPASS" } };
 				case Padrao.Jato:
@@ -290,10 +296,10 @@ namespace Player.Prefabs
 				curves.curves = new[] { curveLift, curveDrag };
 				var slatted = Parts.Curve(-90f, 0f, -20f, -0.8f, -14f, -1.15f, 18f, 2f, 24f, 1.2f, 40f, 0.8f, 90f, 0f);
 				var aerodynamics = Parts.Obj("_aerodynamics", t).transform;
-				var wingR = Surface("rightWingAerodynamics", aerodynamics, 1f, 1.8f, 0f, new[] { 0.3f, 0.7f, 1f }, 3f, f.wingArea, f.aspect, f.efficiency, s, slatted);
-				Surface("leftWingAerodynamics", aerodynamics, -1f, 1.8f, 0f, new[] { 0.3f, 0.7f, 1f }, 3f, f.wingArea, f.aspect, f.efficiency, s, slatted);
-				Surface("horizontalStabFixed_right", t, 1f, 1.6f, -4.4f, new[] { 0.4f, 1f }, -3f, f.stabArea, stabAspect, f.efficiency, s, null);
-				Surface("horizontalStabFixed_left", t, -1f, 1.6f, -4.4f, new[] { 0.4f, 1f }, -3f, f.stabArea, stabAspect, f.efficiency, s, null);
+				var wingR = Surface("rightWingAerodynamics", aerodynamics, 1f, 1.8f, 0f, new[] { 0.3f, 0.7f, 1f }, f.wingIncidence, f.wingArea, f.aspect, f.efficiency, s, slatted);
+				Surface("leftWingAerodynamics", aerodynamics, -1f, 1.8f, 0f, new[] { 0.3f, 0.7f, 1f }, f.wingIncidence, f.wingArea, f.aspect, f.efficiency, s, slatted);
+				Surface("horizontalStabFixed_right", t, 1f, 1.6f, -4.4f, new[] { 0.4f, 1f }, f.stabIncidence, f.stabArea, stabAspect, f.efficiency, s, null);
+				Surface("horizontalStabFixed_left", t, -1f, 1.6f, -4.4f, new[] { 0.4f, 1f }, f.stabIncidence, f.stabArea, stabAspect, f.efficiency, s, null);
 
 				// Sounds: the airframe's loops (the passengers' screaming silent until TGPlaneSoundControl raises it) and the parts' one-shots, filled by install.
 				var sounds = Parts.Obj("Sounds", t).transform;
