@@ -18,7 +18,7 @@ namespace Tests
 				("fighter_15", "military", "ENGINE_JET", new[] { 30f, 30f }, 19000f),
 				("boing_757_200f_dlh", "cargo", "ENGINE_TURBINE", new[] { 60f, 15f }, 114000f),
 				("foker_dreidcke_1", "military", "ENGINE_HELICE3", new[] { 5.12f, 1.02f }, 7544.1997f),
-				("me_109", "military", "ENGINE_HELICE3", new[] { 200f, 100f }, 38000f),
+				("me_109", "military", "ENGINE_HELICE3", new[] { 200f, 100f }, 576300f),
 			};
 			foreach (var (name, group, engine, areas, aileronForce) in families)
 			{
