@@ -46,10 +46,21 @@ namespace Player.Prefabs
 						panels = new[] { "LEARJET_ALT_SPEED", "LEARJET_GPS_ENGINE", "BOEING_COMPASS" } };
 				case Padrao.Jato:
 				case Padrao.Comercial:
-					return new Family { scale = 4.5f, mass = 60000f, power = 9000f, spool = 0.5f, wingArea = 60f, stabArea = 15f, efficiency = 0.8f, size = 40f, eixo = 35f,
+					var jet = new Family { scale = 4.5f, mass = 60000f, power = 9000f, spool = 0.5f, wingArea = 60f, stabArea = 15f, efficiency = 0.8f, size = 40f, eixo = 35f,
 						engine = EngineType.Turbina, engines = new[] { new Vector3(-1.6f, 1.1f, 0.5f), new Vector3(1.6f, 1.1f, 0.5f) },
 						cockpit = JoystickCockpit.JOYSTICK_BOEING, gear = true, spoiler = true, flaps = new[] { 0f, 5f, 15f, 25f, 30f },
 						panels = new[] { "BOEING_ALT_SPEED", "BOEING_COMPASS", "BOEING_ENGINE", "BOEING_RADIO", "BOEING_DIGITAL" } };
+					if (type == Padrao.Comercial)
+					{
+						// TGAircraftCreator.patchPhysics gives the airliner 330 m² of stabiliser: spanned to match, so that the lift it trims with
+						// doesn't drag the airplane down, and a large wing lifting little, so that the autopilot's small steps of elevator move it.
+						jet.mass = 41120f; jet.power = 11000f; jet.wingArea = 107.2f; jet.stabArea = 165f; jet.aspect = 7.836f;
+						jet.wingIncidence = 3.297f; jet.stabIncidence = -2.458f; jet.pitch = 1.965f; jet.steady = 0.8874f; jet.angularDrag = 2.903f; jet.brake = 0.2f;
+						jet.roll = 17.7f; jet.rollDamp = 0.09138f; jet.fin = 0.2521f; jet.yawInertia = 0.8515f; jet.rollInertia = 0.227f; jet.yaw = 0.2369f;
+						// The thrust line above the centre of gravity.
+						jet.engines = new[] { new Vector3(-1.6f, 2.083f, 0.5f), new Vector3(1.6f, 2.083f, 0.5f) };
+					}
+					return jet;
 				case Padrao.BIPLANO:
 					// The Cessna at the triplane's size (0.8): its mass, areas and control powers by Froude's scaling (the engine stronger), so that the autopilot flies it alike.
 					return new Family { scale = 0.8f, mass = 563f, power = 280f, spool = 2f, wingArea = 5.12f, stabArea = 1.02f, efficiency = 0.8f, size = 7f, eixo = 6f,
