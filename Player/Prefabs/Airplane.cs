@@ -72,7 +72,7 @@ namespace Player.Prefabs
 					// TGAircraftCreator.patchPhysics gives the WW2 family 400 m² of wing: trimmed near no lift, so that at this mass it flies a
 					// fighter's speed, with the wing's span short and the roll power that turns it.
 					return new Family { scale = 0.8f, mass = 12000f, power = 6000f, spool = 2f, wingArea = 200f, stabArea = 100f, efficiency = 0.8f, size = 7f, eixo = 6f, aspect = 3.691f,
-						roll = 48.025f, rollDamp = 0.106f, fin = 0.355f, yawInertia = 0.697f, rollInertia = 0.225f, pitch = 2.502f, yaw = 0.355f, steady = 0.404f, brake = 0.55f, angularDrag = 2.215f,
+						roll = 48.025f, rollDamp = 0.106f, fin = 0.355f, yawInertia = 0.697f, rollInertia = 0.225f, pitch = 2.6f, yaw = 0.355f, steady = 0.404f, brake = 0.55f, angularDrag = 2.215f,
 						wingIncidence = -2.224f, stabIncidence = -3.159f,
 						engine = EngineType.Helice3, engines = new[] { new Vector3(0f, 1.454f, 2.2f) }, tailWheel = true,
 						cockpit = JoystickCockpit.JOYSTICK_CESSNA, flaps = new[] { 0f, 10f },
