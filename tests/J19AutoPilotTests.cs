@@ -32,6 +32,26 @@ namespace Tests
 		public void TheAutoPilotReachesAndHoldsTheTargetsItSeedsAndThoseSetOnItsPanel(string airplane, string group, float climb)
 		{
 			Fly(airplane, group);
+			ThreePhases(climb);
+		}
+
+		// The week's fighter as a user flies it: the weekly offer's airplane played from the menu, 50 s of climb.
+		[Fact]
+		public void TheWeeksFighterFlownFromTheMenuReachesAndHoldsThem()
+		{
+			OpenMenu(() => { PlayerPrefs.SetInt("firsttime", 1); PlayerPrefs.SetInt("weekpromo", 0); });
+			string jet = Object.FindObjectOfType<WeekPromotion>().GetPromotedAirplaneName();
+			Send("WeekPromotion SelectAirplane");
+			Loop.Run(2f);
+			Send("ButtonPlay Play", "ButtonPlay PlayFromWeeklyOffer");
+			Loop.Run(3f);
+			Plane = Object.FindObjectOfType<TGPlaneControl>();
+			Assert.Equal(jet + "(Clone)", Plane.name);
+			ThreePhases(50f);
+		}
+
+		void ThreePhases(float climb)
+		{
 			Throttle(1f);
 			Loop.Run(climb);
 			Open("autopilot");

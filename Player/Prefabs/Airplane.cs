@@ -36,12 +36,13 @@ namespace Player.Prefabs
 			switch (type)
 			{
 				case Padrao.Fighter:
-					// TGAircraftCreator.patchPhysics sets the fighter's areas and its roll and pitch forces; the autopilot, allowed little
-					// nose-down input at this mass, holds it with the thrust line high above the centre of gravity, the weathervane
-					// near neutral and the wings trimmed for speed.
-					return new Family { scale = 2f, mass = 13000f, power = 4000f, spool = 1f, wingArea = 30f, stabArea = 8f, efficiency = 0.2f, size = 19f, eixo = 15f, aspect = 10.309f,
-						fin = 0.123f, yawInertia = 0.468f, rollInertia = 0.263f, yaw = 0.384f, steady = 0.688f, brake = 0.361f, angularDrag = 2.549f, wingIncidence = 1.36f, stabIncidence = -2.768f,
-						engine = EngineType.TurbinaJato, engines = new[] { new Vector3(-0.6f, 1.967f, -6f), new Vector3(0.6f, 1.967f, -6f) },
+					// TGAircraftCreator.patchPhysics sets the fighter's areas and its roll and pitch forces. The autopilot allows little
+					// nose-down input at 2000 kg or more: a light airplane with the weathervane near neutral, so that -0.05 trims it well
+					// faster than it climbs at full throttle (it descends at the speed it holds) and about 0 holds it level, and the thrust
+					// line through the centre of gravity, so that the throttle the autopilot sets doesn't raise the nose.
+					return new Family { scale = 2f, mass = 6500f, power = 1800f, spool = 1f, wingArea = 30f, stabArea = 8f, efficiency = 0.2f, size = 19f, eixo = 15f, aspect = 10.309f,
+						fin = 0.123f, yawInertia = 1f, rollInertia = 0.263f, yaw = 0.384f, steady = 1.7f, brake = 0.361f, angularDrag = 2.549f, wingIncidence = -1.5f, stabIncidence = -2.55f,
+						engine = EngineType.TurbinaJato, engines = new[] { new Vector3(-0.6f, 1.2f, -6f), new Vector3(0.6f, 1.2f, -6f) },
 						cockpit = JoystickCockpit.JOYSTICK_AIRBUS, gear = true, flaps = new[] { 0f, 10f, 20f },
 						panels = new[] { "LEARJET_ALT_SPEED", "LEARJET_GPS_ENGINE", "BOEING_COMPASS" } };
 				case Padrao.Jato:
