@@ -2,10 +2,10 @@
  * Drives the main-menu play button. It keeps the chosen aircraft and mission and shows a buy,
  * download or owned look with a price or label. A click opens the promotion offer, starts a
  * purchase, queues downloads or launches the game. In the full game, Play goes through
- * FullVersionPlay, which queues any uncached city and airplane bundles and polls BundlesDownloader
- * until its queue is empty before calling PlayGame. PlayGame needs fuel, builds a free-flight
- * mission when that panel is visible, hands the selection to TGGameManager and loads the Loading
- * scene.
+ * FullVersionPlay, which, given fuel and a mission, queues any uncached city and airplane
+ * bundles and polls BundlesDownloader until its queue is empty before calling PlayGame. PlayGame
+ * needs fuel, builds a free-flight mission when that panel is visible, hands the selection to
+ * TGGameManager and loads the Loading scene.
  */
 using UnityEngine;
 using System.Collections;
@@ -70,7 +70,7 @@ public class ButtonPlay : MonoBehaviour
     public void Play()
     {
 
-		// In the full game with an airplane selected, the button always takes the
+		// In the full game with an airplane selected, the button takes the
 		// download-then-play path. Otherwise an unowned airplane opens the offer when its name
 		// plus "_promotion" equals wp.airplanePromotion, and starts a store purchase under its
 		// name when it does not. An owned airplane, or no selection, goes straight to PlayGame.
@@ -95,6 +95,12 @@ public class ButtonPlay : MonoBehaviour
 
 	private void FullVersionPlay ()
 	{
+		// With no fuel, or no mission chosen outside free flight, PlayGame launches nothing (it
+		// shows the fuel offer or does nothing), so it runs at once and the UI stays on.
+		if (PlayerPrefsHelper.GetFuel () <= 0 || (selectedMission == null && buttonFreeFlight.currentState != ButtonFreeFlight.FreeFlightState.FreeFlightVisible)) {
+			PlayGame ();
+			return;
+		}
 		// Turning off the EventSystem stops all UI input during the download wait and the scene
 		// change; this class never turns it back on.
 		GameObject.Find ("EventSystem").SetActive (false);
@@ -143,7 +149,7 @@ public class ButtonPlay : MonoBehaviour
 	{
 		// With zero or negative fuel, the fuel offer is shown instead of a launch.
 		if (PlayerPrefsHelper.GetFuel () > 0) {
-			if (selectedAirplane.downloaded || MenuController.IsFullGame ()) {
+			if (selectedAirplane == null || selectedAirplane.downloaded || MenuController.IsFullGame ()) {
 				if (buttonFreeFlight.currentState == ButtonFreeFlight.FreeFlightState.FreeFlightVisible) {
 
 

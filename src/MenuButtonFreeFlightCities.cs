@@ -77,7 +77,7 @@ public class MenuButtonFreeFlightCities : MonoBehaviour
 		}
 		if (infoText == null)
 		{
-			infoText = gameObject.GetComponentInChildren<Text>();
+			infoText = buyBackground.GetComponentInChildren<Text>();
 		}
 
 		string productBundleId = InAppManager.GetProductBundleId(cityDefinition.name.ToLower().Trim());

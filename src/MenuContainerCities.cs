@@ -195,8 +195,8 @@ public class MenuContainerCities : MonoBehaviour
 						break;
 				}
 
-				SetToMoveHide(furthestVisibleScrollItem);
 				selectedCity = itemIndex;
+				SetToMoveHide(furthestVisibleScrollItem);
 			}
 		}
 	}

@@ -315,11 +315,8 @@ public class MenuController : MonoBehaviour
     /// for example 7 fuel gives 3 hours or 10800 seconds; with a full tank nothing is scheduled.
     /// </summary>
     public void setPush() {
-        if (PlayerPrefs.GetInt("PUSHCHECK") == 1) {
-            LocalNotification.CancelNotification(1);
-        } else {
-            PlayerPrefs.SetInt("PUSHCHECK", 1);
-        }
+        LocalNotification.CancelNotification(1);
+        PlayerPrefs.SetInt("PUSHCHECK", 1);
         
         PlayerPrefs.SetInt("PUSHGAS", (PlayerPrefsHelper.GetFuel()-10) * -1);
         

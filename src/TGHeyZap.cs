@@ -68,6 +68,7 @@ public class TGHeyZap : MonoBehaviour
         SetInterstitialListeners();
         SetRewardedListeners();
         SetVideoListeners();
+        SetAdListeners();
     }
 
     public static void ShowAds()

@@ -19,7 +19,7 @@ public class WeatherValues : MonoBehaviour
     {
 
         string num = string.Empty + number;
-        for ( int i = 0; i < 4 - num.Length; i++ )
+        for ( int i = num.Length; i < 4; i++ )
         {
             num = "0" + num;
         }

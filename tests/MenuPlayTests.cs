@@ -46,5 +46,17 @@ namespace Tests
 			Assert.Equal("MenuScene", Loop.LoadedScene);
 			Assert.Empty(Loop.Exceptions);
 		}
+
+		[Fact]
+		public void PlayBeforeTheSavedAirplaneIsSelectedDoesNothing()
+		{
+			Loop.LoadScene("Splash");
+			PlayerPrefsHelper.SetLastAirplane("military", "fighter_15");
+			Loop.LoadScene("MenuScene");
+			Send("wait 0.1", "ButtonPlay Play");
+			Assert.Empty(Loop.Exceptions);
+			Assert.True(RunUntil(() => Play.GetSelectedAirplane() == "fighter_15", 3f));
+			Assert.Equal("MenuScene", Loop.LoadedScene);
+		}
 	}
 }
