@@ -9,7 +9,7 @@ public class FollowAircraft : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         // Captured before unparenting, so the values come from the starting pose.
-        firstPosition = transform.position;
+        firstPosition = transform.localPosition;
         firstRotation = transform.localEulerAngles;
         // Detaching stops the parent moving this object a second time.
         gameObject.transform.parent = null;

@@ -41,6 +41,7 @@ public class HeadMovement : MonoBehaviour
 			this.lstMovimentos.Add(v);
 		}
 		this.indice = 0;
+		Invoke("reRandom", UnityEngine.Random.Range(3, 6));
 	}
 
 	void Update()

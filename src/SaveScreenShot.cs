@@ -105,6 +105,7 @@ public class SaveScreenShot : MonoBehaviour
 		RenderTexture.active = null;
 		Destroy(rt);
 		byte[] bytes = screenShot.EncodeToPNG();
+		Destroy(screenShot);
 		Screen.SetResolution(width, height,false,10);
 		string filename = ScreenShotName(foldername, width, height);
 		System.IO.File.WriteAllBytes(filename, bytes);
@@ -152,9 +153,9 @@ public class SaveScreenShot : MonoBehaviour
 			/*** Do Based on mode ***/
 			//*** Nearest neighbour (testing)
 			if (pFilterMode == ImageFilterMode.Nearest) {
-				// Rounding can reach the source width or height at the last column or row.
-				vCenter.x = Mathf.Round(vCenter.x);
-				vCenter.y = Mathf.Round(vCenter.y);
+				// Rounding is kept within the source's last column and row.
+				vCenter.x = Mathf.Min(Mathf.Round(vCenter.x), vSourceSize.x - 1);
+				vCenter.y = Mathf.Min(Mathf.Round(vCenter.y), vSourceSize.y - 1);
 				
 				/*** Calculate source index ***/
 				int xSourceIndex = (int)((vCenter.y * vSourceSize.x) + vCenter.x);
@@ -163,6 +164,8 @@ public class SaveScreenShot : MonoBehaviour
 				aColor[i] = aSourceColor[xSourceIndex];
 			} else if (pFilterMode == ImageFilterMode.Bilinear) {
 				//*** Bilinear
+				vCenter.x = Mathf.Min(vCenter.x, vSourceSize.x - 1);
+				vCenter.y = Mathf.Min(vCenter.y, vSourceSize.y - 1);
 				float xXOffset = vCenter.x - Mathf.Floor(vCenter.x);
 				float xYOffset = vCenter.y - Mathf.Floor(vCenter.y);
 				// Four neighbours: floor/floor, floor/ceil on x, ceil/floor on y, and ceil/ceil;

@@ -86,6 +86,7 @@ public class SaveScreenShotAvioes : MonoBehaviour {
             Screen.SetResolution (width, height, false, 10);
             
             Color[] colors = texture.GetPixels();
+            Destroy(texture);
             
             for (int j = 0; j < colors.Length; j++) {
                 // A pixel overwrites the composite only when all three channels are nonzero;
@@ -98,6 +99,7 @@ public class SaveScreenShotAvioes : MonoBehaviour {
         principal.SetPixels(colorsPrincipal);
         
         bytes = principal.EncodeToPNG();
+        Destroy(principal);
         string sfile1 = ScreenShotName(foldername, width, height);
         
         // Splitting on '.' cuts at the first dot, which is the one inside the timestamp, so the
@@ -159,10 +161,9 @@ public class SaveScreenShotAvioes : MonoBehaviour {
 			if(pFilterMode == ImageFilterMode.Nearest) {
 					
 				//*** Nearest neighbour (testing)
-				vCenter.x = Mathf.Round(vCenter.x);
-				// Rounding can reach the source width or height, so index lookups may go past the
-				// last row or column.
-				vCenter.y = Mathf.Round(vCenter.y);
+				vCenter.x = Mathf.Min(Mathf.Round(vCenter.x), vSourceSize.x - 1);
+				// Rounding is kept within the source's last column and row.
+				vCenter.y = Mathf.Min(Mathf.Round(vCenter.y), vSourceSize.y - 1);
 				
 					
 				//*** Calculate source index
@@ -176,6 +177,8 @@ public class SaveScreenShotAvioes : MonoBehaviour {
 			else if(pFilterMode == ImageFilterMode.Bilinear) {
 				
 				//*** Get Ratios
+				vCenter.x = Mathf.Min(vCenter.x, vSourceSize.x - 1);
+				vCenter.y = Mathf.Min(vCenter.y, vSourceSize.y - 1);
 				float xRatioX = vCenter.x - Mathf.Floor(vCenter.x);
 				float xRatioY = vCenter.y - Mathf.Floor(vCenter.y);
 			

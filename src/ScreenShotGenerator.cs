@@ -287,8 +287,8 @@ public class ScreenShotGenerator : MonoBehaviour {
 			/*** Do Based on mode ***/
 			//*** Nearest neighbour (testing)
 			if (pFilterMode == ImageFilterMode.Nearest) {
-				vCenter.x = Mathf.Round(vCenter.x);
-				vCenter.y = Mathf.Round(vCenter.y);
+				vCenter.x = Mathf.Min(Mathf.Round(vCenter.x), vSourceSize.x - 1);
+				vCenter.y = Mathf.Min(Mathf.Round(vCenter.y), vSourceSize.y - 1);
 				
 				/*** Calculate source index ***/
 				int xSourceIndex = (int)((vCenter.y * vSourceSize.x) + vCenter.x);
@@ -298,6 +298,8 @@ public class ScreenShotGenerator : MonoBehaviour {
 			} 
 			else if (pFilterMode == ImageFilterMode.Bilinear) {
 				//*** Bilinear
+				vCenter.x = Mathf.Min(vCenter.x, vSourceSize.x - 1);
+				vCenter.y = Mathf.Min(vCenter.y, vSourceSize.y - 1);
 				float xXOffset = vCenter.x - Mathf.Floor(vCenter.x);
 				float xYOffset = vCenter.y - Mathf.Floor(vCenter.y);
 				int xSourceIndex = (int)((Mathf.Floor(vCenter.y) * vSourceSize.x) + Mathf.Floor(vCenter.x));

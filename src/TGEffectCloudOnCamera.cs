@@ -10,9 +10,9 @@ public class TGEffectCloudOnCamera : MonoBehaviour {
 
     float hasToBe;
     /// <summary>
-    /// Start value is overwritten on the first frame.
+    /// Seconds since the last target opacity was picked.
     /// </summary>
-    float time = Time.deltaTime;
+    float time;
 	
 	// Update is called once per frame
 	void LateUpdate () {
@@ -41,6 +41,7 @@ public class TGEffectCloudOnCamera : MonoBehaviour {
     /// Takes effect on the next LateUpdate, which writes matColor to the material.
     /// </summary>
     public void setEffectColor(float r, float g, float b) {
+        if(mat == null) { mat = gameObject.GetComponent<MeshRenderer> ().material; matColor = mat.color; }
         matColor.r = r;
         matColor.g = g;
         matColor.b = b;

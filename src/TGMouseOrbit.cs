@@ -150,10 +150,10 @@ public class TGMouseOrbit : MonoBehaviour
 
             if (this.canCenterView)
             {
-                // Decays 5% per frame until both angles are at or below 1.
+                // Decays 5% per frame until both angles are within 1 of zero.
                 this.CameraAngleX = this.CameraAngleX * 0.95f;
                 this.CameraAngleY = this.CameraAngleY * 0.95f;
-                if (this.CameraAngleX <= 1f && this.CameraAngleY <= 1f)
+                if (Mathf.Abs(this.CameraAngleX) <= 1f && Mathf.Abs(this.CameraAngleY) <= 1f)
                 {
                     this.canCenterView = false;
                 }

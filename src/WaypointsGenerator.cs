@@ -15,8 +15,8 @@ public class WaypointsGenerator : MonoBehaviour
 	{
 		this.ClearRings();
 
-		// The terrain name is compared in lower case and trimmed, but destinationCity is used as
-		// given, so a destination name with capitals never matches here.
+		// The terrain name is compared in lower case and trimmed, as destinationCity already is
+		// (TGGameManager.Awake).
 		bool flag = gameManager.terrain.name.ToLower().Trim().Contains(gameManager.destinationCity);
 		// Same city, or terrain already showing the destination, means a local flight ending on
 		// the runway; otherwise the chain heads out toward the other city.

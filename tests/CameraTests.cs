@@ -57,6 +57,14 @@ namespace Tests
 			Loop.Run(0.1f);
 			Assert.Equal(distance - 2f * 2f, orbit.distance, 1);
 			Assert.Equal(orbit.distance / distance, (Main.transform.position - Plane.transform.position).magnitude / far, 2);
+			// Picked again, the orbit comes back behind the airplane, also from a drag that turned it left and up.
+			Send("key Alpha1", "key Alpha3");
+			Loop.Run(2f);
+			Send("mouse 300 300 down", "mouse 280 320");
+			Loop.Run(0.5f);
+			Send("mouse 280 320 up", "key Alpha1", "key Alpha3");
+			Loop.Run(1f);
+			Assert.InRange((orbit.transform.localPosition - new Vector3(0f, 0.35f, -1f) * orbit.distance).magnitude, 0f, 0.03f * orbit.distance);
 
 			// A propeller airplane's clear view (a jet's seventh is the turbine) hides it until another view is picked.
 			Fly();
@@ -70,6 +78,24 @@ namespace Tests
 			Assert.Equal(("Rudder", false), (View, GameCamera.isCameraCockpit));
 			Assert.All(renderers, r => Assert.True(r.enabled));
 			Assert.Empty(Loop.Exceptions);
+		}
+
+		[Fact]
+		public void TheMenuCamerasHeadMovesOnToItsNextTurnEveryFewSeconds()
+		{
+			// The menu camera's head (HeadMovement) moves on to its next random turn every 3 to 5 s, so its drift changes.
+			OpenMenu();
+			var head = GameObject.Find("Main Camera").transform;
+			System.Func<Vector3> turn = () =>
+			{
+				var a = head.localEulerAngles;
+				Loop.Run(2f);
+				var b = head.localEulerAngles;
+				return new Vector3((b.x - a.x + 540f) % 360f, (b.y - a.y + 540f) % 360f, (b.z - a.z + 540f) % 360f);
+			};
+			var first = turn();
+			Loop.Run(8f);
+			Assert.True((turn() - first).magnitude > 0.005f);
 		}
 	}
 }
