@@ -187,6 +187,7 @@ public class BundlesDownloader : MonoBehaviour
         if (!MenuController.airplaneDefinitions.ContainsKey(itemName.ToLower().Trim()))
         {
             Debug.LogError("ERRO : A definição do avião " + itemName + " não foi carregada previamente.");
+            return;
         }
 
         //Confere se existe alguma requisição de download para os modelos das cabines dos aviões
@@ -341,6 +342,7 @@ public class BundlesDownloader : MonoBehaviour
         yield return includedfile;
         if (includedfile.error == null && includedfile.size > 0)
         {
+            includedfile.Dispose();
             info.downloadLink = filePath;
             Debug.Log("[BUNDLESDOWNLOADER] ARQUIVO ENCONTRADO: " + filePath);
 
@@ -349,6 +351,7 @@ public class BundlesDownloader : MonoBehaviour
         }
         else
         {
+            includedfile.Dispose();
             Debug.Log("[BUNDLESDOWNLOADER] ARQUIVO NÃO ENCONTRADO, BAIXANDO: " + info.downloadLink);
 
             if (!InternetStatus())
@@ -515,6 +518,7 @@ public class BundlesDownloader : MonoBehaviour
             {
                 //Encerra o download
                 download.assetBundle.Unload(false);
+                download.Dispose();
 
                 //Atualiza o link no menu informando que o download foi concluído
                 switch (info.type)
@@ -631,6 +635,8 @@ public class BundlesDownloader : MonoBehaviour
         //Confere se existe algum problema na hora de requisitar o modelo no webservice
         if (fileUrl.error != null)
         {
+            fileUrl.Dispose();
+
             //Confere se está no menu para mostrar a mensagem de erro. Caso contrário apenas aborta o processo sem mostrar nada
             if (FindObjectOfType<MenuController>() != null)
             {

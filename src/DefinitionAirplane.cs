@@ -27,7 +27,8 @@ public class DefinitionAirplane : ObjectDefinition {
 	{
 		// Parameter names must match exactly, including case, and unknown names throw. Booleans
 		// are true only for "true", ignoring case and surrounding spaces. Numbers go through
-		// int.Parse or float.Parse, which throw on text that is not a number.
+		// int.Parse or float.Parse (decimals with a point, whatever the device's locale), which
+		// throw on text that is not a number.
 		if (parameterName == "name")
 			name = value;
 		else if(parameterName == "displayName")
@@ -39,11 +40,13 @@ public class DefinitionAirplane : ObjectDefinition {
 		else if(parameterName == "owned")
 			owned = (value.ToLower().Trim() == "true");
 		else if(parameterName == "distanceToTakeoff")
-			distanceToTakeoff = float.Parse(value);
+			distanceToTakeoff = float.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
 		else if(parameterName == "turnRadius")
-			turnRadius = float.Parse(value);
+			turnRadius = float.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
+		else if(parameterName == "climbRate")
+			climbRate = float.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
 		else if(parameterName == "flyingAltitude")
-			flyingAltitude = float.Parse(value);
+			flyingAltitude = float.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
 		else if (parameterName == "airplaneType")
 			airplaneType = (AircraftBuilder.AircraftPadrao)(int.Parse (value));
 		else if (parameterName == "downloaded")

@@ -8,6 +8,7 @@
  */
 using UnityEngine;
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
 
@@ -16,16 +17,16 @@ public class LoadAirplaneBundle: MonoBehaviour {
 	private GameObject terrain;
 
 	/// <summary>
-	/// Both loads run once at startup, terrain first; the terrain always uses cache version 1 and
-	/// the aircraft passes 1 explicitly.
+	/// Both loads start once at startup, terrain first, each waiting for its own request; the
+	/// terrain always uses cache version 1 and the aircraft passes 1 explicitly.
 	/// </summary>
 	private void Start() {
-		LoadTerrain("newyork");
+		StartCoroutine(LoadTerrain("newyork"));
 
-		LoadAirplane(1, "cezna_172");
+		StartCoroutine(LoadAirplane(1, "cezna_172"));
 	}
 
-	public void LoadTerrain(string assetName) {
+	public IEnumerator LoadTerrain(string assetName) {
 		string uri = ("https://cities.example/" + assetName + ".bytes");
 
 		WWW request;
@@ -38,10 +39,13 @@ public class LoadAirplaneBundle: MonoBehaviour {
 		else {
 			request = new WWW(uri);
 		}
+		while (!request.isDone) {
+			yield return null;
+		}
 		if (request.error != null) {
 			Debug.LogError (request.error);
 			request.Dispose ();
-			return;
+			yield break;
 		}
 
 		AssetBundle bundle = request.assetBundle;
@@ -49,7 +53,7 @@ public class LoadAirplaneBundle: MonoBehaviour {
 
 		try {
 			// If loading or the cast fails, the failure is logged with the request details while
-			// the request is still alive.
+			// the request is still alive, and the load ends there.
 			model = (GameObject)bundle.LoadAsset(assetName);
 		}
 		catch {
@@ -57,6 +61,9 @@ public class LoadAirplaneBundle: MonoBehaviour {
 			Debug.LogError ("error : " + request.error);
 			Debug.LogError ("size : " + request.size);
 			Debug.Log ( "asset nula ? : " + (request.assetBundle == null) );
+			request.Dispose ();
+			bundle.Unload (false);
+			yield break;
 		}
 
 		request.Dispose ();
@@ -78,8 +85,8 @@ public class LoadAirplaneBundle: MonoBehaviour {
 		Dictionary<string, string> loadMaterials = new Dictionary<string, string>();
 
 		// A line is either "object/property/texture", keyed "object/property", or
-		// "object/material", keyed "object". For example, "Tile01/_Forest/ForestA" gives
-		// "Tile01/_Forest" → "ForestA". A repeated key makes Add throw.
+		// "object/material", keyed "object"; any other line is skipped. For example,
+		// "Tile01/_Forest/ForestA" gives "Tile01/_Forest" → "ForestA". A repeated key makes Add throw.
 		string[] lines = materials.Split( new char[] { '\n' }, System.StringSplitOptions.RemoveEmptyEntries );
 
 		for( int i = 0; i < lines.Length; i++ ) {
@@ -88,7 +95,7 @@ public class LoadAirplaneBundle: MonoBehaviour {
 			if( obj.Length == 3 ) {
 				loadMaterials.Add( obj[0] + "/" + obj[1], obj[2] );
 			}
-			else {
+			else if( obj.Length == 2 ) {
 				loadMaterials.Add( obj[0], obj[1] );
 			}
 		}
@@ -188,7 +195,7 @@ public class LoadAirplaneBundle: MonoBehaviour {
 		return Resources.Load<Material> ("Terrain/Runways/Materials/" + folderName + "/" + name);
 	}
 
-	public void LoadAirplane(int version, string assetName) {
+	public IEnumerator LoadAirplane(int version, string assetName) {
 		string uri = ("https://airplanes.example/" + assetName + ".bytes");
 
 		WWW request;
@@ -199,10 +206,13 @@ public class LoadAirplaneBundle: MonoBehaviour {
 		else {
 			request = new WWW( uri );
 		}
+		while( !request.isDone ) {
+			yield return null;
+		}
 		if( request.error != null ) {
 			Debug.LogError( request.error );
 			request.Dispose();
-			return;
+			yield break;
 		}
 
 		AssetBundle bundle = request.assetBundle;

@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 
 /// <summary>
-/// Reads a flat tag format: a root tag, then repeated child blocks named by the first tag found,
-/// each holding entries like &lt;name="value"/&gt;.
+/// Reads a flat tag format with no root tag: repeated blocks named by the first tag found, each
+/// holding entries like &lt;name="value"/&gt;.
 /// </summary>
 public abstract class ObjectDefinition
 {

@@ -438,11 +438,14 @@ public class TGGameManager : MonoBehaviour
         {
             www = new WWW(url);
         }
-        // On an error the request is disposed, but execution still continues to read the bundle.
+        // On an error the request is disposed and the game goes back to the menu, as below.
         if (www.error != null)
         {
             Debug.LogError(www.error);
             www.Dispose();
+            LoadingScene.SceneToLoad = "MenuScene";
+            Application.LoadLevel("Loading");
+            return;
         }
         AssetBundle assetBundle = www.assetBundle;
         GameObject gameObject = null;
@@ -460,6 +463,8 @@ public class TGGameManager : MonoBehaviour
             // loading scene.
             LoadingScene.SceneToLoad = "MenuScene";
             Application.LoadLevel("Loading");
+            www.Dispose();
+            return;
         }
         www.Dispose();
         www = null;
@@ -769,10 +774,10 @@ public class TGGameManager : MonoBehaviour
             if (array2.Length == 3)
             {
                 // Each line has the form "object/texture/name" or "object/name". A line with no
-                // '/' throws, and a duplicate key throws on Add.
+                // '/' is skipped, and a duplicate key throws on Add.
                 dictionary.Add(array2[0] + "/" + array2[1], array2[2]);
             }
-            else
+            else if (array2.Length == 2)
             {
                 dictionary.Add(array2[0], array2[1]);
             }
@@ -976,7 +981,7 @@ public class TGGameManager : MonoBehaviour
             Vector2 b = new Vector2(point.position.x, point.position.z);
             // MoveTowards with distance minus 5000 stops 5000 short of the target. If the target
             // is nearer than that, it does not move backward.
-            Vector2 vector = Vector2.MoveTowards(a, b, Vector2.Distance(a, b) - 5000f);
+            Vector2 vector = Vector2.MoveTowards(a, b, Mathf.Max(0f, Vector2.Distance(a, b) - 5000f));
             RaycastHit raycastHit;
             float num6 = TGGameManager.currentAirplane.flyingAltitude;
             // The ray is cast from height 20000 straight down, so cruising altitude is measured

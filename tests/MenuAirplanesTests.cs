@@ -70,5 +70,19 @@ namespace Tests
 			Assert.Equal("Variable name : icao not expected.", e.Message);
 			Assert.Throws<FormatException>(() => ObjectDefinition.LoadXmlIntoList("<Mission>\n\t<distance=\"far\"/>\n</Mission>\n", new List<DefinitionMission>()));
 		}
+
+		[Fact]
+		public void OnADeviceWithACommaDecimalLocaleTheDataStillReadsWithAPoint()
+		{
+			var culture = System.Globalization.CultureInfo.CurrentCulture;
+			System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+			try
+			{
+				var airplanes = new List<DefinitionAirplane>();
+				ObjectDefinition.LoadXmlIntoList("<Airplane>\n\t<flyingAltitude=\"1500.5\"/>\n</Airplane>\n", airplanes);
+				Assert.Equal(1500.5f, airplanes[0].flyingAltitude);
+			}
+			finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+		}
 	}
 }
