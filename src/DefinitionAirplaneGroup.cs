@@ -23,7 +23,7 @@ public class DefinitionAirplaneGroup : ObjectDefinition {
 		else if(parameterName == "menuOrder")
 			menuOrder = int.Parse(value);
 		else if(parameterName == "price")
-			price = float.Parse(value);
+			price = float.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
 		else if(parameterName == "owned")
 			owned = (value.ToLower().Trim() == "true");
 		else

@@ -34,9 +34,9 @@ public class DefinitionCity : ObjectDefinition {
 	public override void SetValue (string parameterName, string value)
 	{
 		// Each entry must name a field exactly, or it throws. Numbers use int.Parse or
-		// float.Parse, which throw on bad text and read the decimal separator of the current
-		// culture, so "1.5" can fail under a comma-decimal culture. Owned is true only for "true",
-		// ignoring case and spaces.
+		// float.Parse, which throw on bad text; decimals take a point under any culture, so "1.5"
+		// reads the same under a comma-decimal culture. Owned is true only for "true", ignoring
+		// case and spaces.
 		if (parameterName == "id")
 			id = int.Parse(value);
 		else if(parameterName == "name")
@@ -50,21 +50,21 @@ public class DefinitionCity : ObjectDefinition {
 		else if(parameterName == "owned")
 			owned = (value.ToLower().Trim() == "true");
 		else if(parameterName == "top")
-			top = float.Parse(value);
+			top = float.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
 		else if(parameterName == "left")
-			left = float.Parse(value);
+			left = float.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
 		else if(parameterName == "right")
-			right = float.Parse(value);
+			right = float.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
 		else if(parameterName == "bottom")
-			bottom = float.Parse(value);
+			bottom = float.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
 		else if(parameterName == "topMeters")
-			topMeters = float.Parse(value);
+			topMeters = float.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
 		else if(parameterName == "leftMeters")
-			leftMeters = float.Parse(value);
+			leftMeters = float.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
 		else if(parameterName == "rightMeters")
-			rightMeters = float.Parse(value);
+			rightMeters = float.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
 		else if(parameterName == "bottomMeters")
-			bottomMeters = float.Parse(value);
+			bottomMeters = float.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
 		else
 			throw new System.Exception("Variable name : " + parameterName + " not expected.");
 	}

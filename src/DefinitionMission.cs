@@ -38,7 +38,7 @@ public class DefinitionMission : ObjectDefinition {
 		else if(parameterName == "destRunway")
 			destRunway = value;
 		else if(parameterName == "distance")
-			distance = float.Parse(value);
+			distance = float.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
 		else if(parameterName == "owned")
 			owned = (value.ToLower().Trim() == "true");
 		else

@@ -31,13 +31,13 @@ public class DefinitionRunway : ObjectDefinition {
 		else if(parameterName == "name")
 			name = value;
 		else if(parameterName == "positionX")
-			positionX = float.Parse(value);
+			positionX = float.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
 		else if(parameterName == "positionY")
-			positionY = float.Parse(value);
+			positionY = float.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
 		else if(parameterName == "type")
 			type = value;
 		else if(parameterName == "length")
-			length = float.Parse(value);
+			length = float.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
 		else
 			throw new System.Exception("Variable name : " + parameterName + " not expected.");
 	}

@@ -81,6 +81,8 @@ namespace Tests
 				var airplanes = new List<DefinitionAirplane>();
 				ObjectDefinition.LoadXmlIntoList("<Airplane>\n\t<flyingAltitude=\"1500.5\"/>\n</Airplane>\n", airplanes);
 				Assert.Equal(1500.5f, airplanes[0].flyingAltitude);
+				// The same for the shipped data: New York's northern bound.
+				Assert.Equal(40.88f, Data<DefinitionCity>("Cities/Cities")[0].top);
 			}
 			finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
 		}
