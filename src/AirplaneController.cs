@@ -191,6 +191,13 @@ public class AirplaneController : MonoBehaviour {
 	}
 
 	void Update () {
+		// The toggle is delayed 0.1 s and re-armed on each press, so repeated presses in that
+		// window toggle only once.
+		if (Input.GetKeyDown("/")) {
+			CancelInvoke("setSpoilerOn");
+			Invoke("setSpoilerOn", 0.1f);
+		}
+
 		if(null != terreno)
 		{
 			// Terrain offset relative to the aircraft; moving the terrain by it while pinning the
@@ -255,13 +262,6 @@ public class AirplaneController : MonoBehaviour {
 
 			axisSpoilerLeft = Mathf.Clamp(axisSpoilerLeft, 0f, maxSpoilerAmplitude);
 			axisSpoilerRight = Mathf.Clamp(axisSpoilerRight, 0f, maxSpoilerAmplitude);
-
-			// The toggle is delayed 0.1 s and re-armed on each press, so repeated presses in that
-			// window toggle only once.
-			if (Input.GetKeyDown("/")) {
-				CancelInvoke("setSpoilerOn");
-				Invoke("setSpoilerOn", 0.1f);
-			}
 
 			moveControlSurface(spoilersLeft, spoilersLeftFirstRotation, spoilersAxis, axisSpoilerLeft * spoilerMaxAngle);
 			moveControlSurface(spoilersRight, spoilersRightFirstRotation, spoilersAxis, axisSpoilerRight * spoilerMaxAngle);

@@ -97,6 +97,7 @@ public class GearManager : MonoBehaviour {
             animating = true;
             gearDown = !gearDown;
             changeState = false;
+            gKeyPressed = false;
 
             planeControl.GearDwn = !gearDown;
 
@@ -136,6 +137,7 @@ public class GearManager : MonoBehaviour {
         // Plays backwards at a hundred times the normal speed so the gear snaps to the down pose.
         animAircraft[animationName].speed = -speed*100;
         animAircraft.Play(animationName);
+        CancelInvoke("Unblock");
         gearDown = false;
         animating = false;
         changeState = false;

@@ -29,6 +29,7 @@ public class HUDAutoPilot : HUDScript {
             return;
         }
 
+        autoPilotOn = false;
         IAS.setNumber(0);
         heading.setNumber(0);
         verticalSpeed.setNumber(0);

@@ -123,9 +123,8 @@ public class HUDControl : HUDScript {
 	
 	public void flapChangeValue() {
 		float div = 1f / flapManager.flaps.Length;
-		// Slider value maps to a flap index by band; a value of exactly 1 would give an index
-		// equal to the flap count.
-		nextFlap = (int)((float)flapSlider.value / div);
+		// Slider value maps to a flap index by band; a value of exactly 1 stays on the last one.
+		nextFlap = Mathf.Min((int)((float)flapSlider.value / div), flapManager.flaps.Length - 1);
 	}
 	
 	public void rudderClick() {

@@ -77,6 +77,7 @@ public class HUDEngine : HUDScript {
 	}
 	
 	private void spendFuel() {
+		if (airplaneController == null) return;
 		
 		float newSpeed = speed * airplaneController.throttle;
 
@@ -255,6 +256,7 @@ public class HUDEngine : HUDScript {
 			canTurnOffForever = false;
 			engineManager.turnEngineOff();
 			for (int i = 0; i < turbines.Length; i++) {
+				starterStatus[i] = false;
 				setStarterStatus(false, i);
 			}
 		}
@@ -272,8 +274,8 @@ public class HUDEngine : HUDScript {
 	}
 
 	public void enginePressed(int indice) {
-		// -1 means the starter button was released. It assumes a valid previous index.
-		if (indice == -1) {
+		// -1 means the starter button was released; with no engine starting there is nothing to stop.
+		if (indice == -1 && rpmIndice >= 0) {
 			turbines[rpmIndice].starter.Stop();
 		}
 		rpmIndice = indice;

@@ -50,8 +50,7 @@ public class HUDThrottle : MonoBehaviour {
       
       Tutorial();
       
-      if(PublishSettingsController.publishingPlatform == null) return;
-      if(PublishSettingsController.publishingPlatform.platformFamily == PublishingPlatform.PlatformFamily.Windows10 || PublishSettingsController.publishingPlatform.platformFamily == PublishingPlatform.PlatformFamily.AppleMacOSX)
+      if(PublishSettingsController.publishingPlatform != null && (PublishSettingsController.publishingPlatform.platformFamily == PublishingPlatform.PlatformFamily.Windows10 || PublishSettingsController.publishingPlatform.platformFamily == PublishingPlatform.PlatformFamily.AppleMacOSX))
       {
         gyroTuto.GetComponent<Image>().sprite = GyroImagePC;
         gyroTuto.GetComponent<Image>().SetNativeSize();
@@ -164,13 +163,13 @@ public class HUDThrottle : MonoBehaviour {
       lever.SetNativeSize();
       
       // Horizontal offsets for each lever when at idle, shrinking to zero at full throttle.
-      if (leversFirstPosition.Length == 4) {
+      if (lastIndex == 4) {
         this.valores = new float[]{-20,-10,10,20};
       }
-      if (leversFirstPosition.Length == 2) {
+      if (lastIndex == 2) {
         this.valores = new float[]{-20,10};
       }
-      if (leversFirstPosition.Length == 1) {
+      if (lastIndex == 1) {
         this.valores = new float[]{0};
       }
       

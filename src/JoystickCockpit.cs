@@ -75,8 +75,8 @@ public class JoystickCockpit : MonoBehaviour {
         // matching Cessna.
         if (JOYSTICK_TYPE == JOYSTICK_AIRBUS) {
             desloc = joystickBase.transform.localEulerAngles;
-            // Airbus pitch goes on the z axis but uses firstBase.x as the base.
-            desloc.z = firstBase.x + axisElevator * -maxBase;
+            // Airbus pitch goes on the z axis, from the z angle it started at.
+            desloc.z = firstBase.z + axisElevator * -maxBase;
             joystickBase.transform.localEulerAngles = desloc;
 
             desloc = joystickTurn.transform.localEulerAngles;

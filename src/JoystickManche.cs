@@ -38,7 +38,7 @@ public class JoystickManche : MonoBehaviour
 		if(airplaneController == null)
 		{
 			airplaneController = FindObjectOfType<AirplaneController>();
-			autoPilot = airplaneController.GetComponent<TGAutoPilot>();
+			if(airplaneController != null) autoPilot = airplaneController.GetComponent<TGAutoPilot>();
 			return;
 		}
 		

@@ -86,7 +86,7 @@ public class LightBlinking : MonoBehaviour {
             blinkingType = LightBlinkingType.Blinking;
         }
 
-        if (!projectOnFloor) {
+        if (!projectOnFloor && !isStrobe) {
             // delete floor light directly
             MeshRenderer r = floorLight.GetComponent<MeshRenderer>();
             MeshFilter t = floorLight.GetComponent<MeshFilter>();

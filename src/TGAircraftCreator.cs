@@ -231,7 +231,7 @@ public class TGAircraftCreator : MonoBehaviour
                     else
                     {
                         Texture mainTex = mesh.sharedMaterial.mainTexture;
-                        mesh.sharedMaterial = aircraftMetallicMaterial;
+                        mesh.sharedMaterial = Instantiate(aircraftMetallicMaterial);
                         mesh.sharedMaterial.mainTexture = mainTex;
                         if (mesh.sharedMaterial.name.ToLower().Contains("metallic"))
                         {
@@ -268,7 +268,7 @@ public class TGAircraftCreator : MonoBehaviour
                     else
                     {
                         Texture mainTex = skinMesh.sharedMaterial.mainTexture;
-                        skinMesh.sharedMaterial = aircraftMetallicMaterial;
+                        skinMesh.sharedMaterial = Instantiate(aircraftMetallicMaterial);
                         skinMesh.sharedMaterial.mainTexture = mainTex;
                         if (skinMesh.sharedMaterial.name.ToLower().Contains("metallic"))
                         {

@@ -107,7 +107,7 @@ public class TGAutoPilot : MonoBehaviour {
 		// When climbing or sinking faster than allowed the step opposes the motion; otherwise it
 		// climbs by 0.15 below target and descends by 0.3 above it.
 		float incIn = aAccIn > lastMaxAccIn ? auxInput > lastMaxAccIn ? -accStepIn : (auxInput < -lastMaxAccIn) ? accStepIn : 0f : speedUpIn ? 0.15f :-accStepIn;
-        autoInput.y += speedUpIn ? incIn : -Mathf.Abs(incIn);
+        autoInput.y += incIn;
 
         // Counts consecutive 0.1 s ticks within 10 of the target altitude; any larger gap resets
         // it.

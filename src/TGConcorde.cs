@@ -17,16 +17,18 @@ public class TGConcorde : MonoBehaviour
 
   void FixedUpdate()
   {
-    // Aileron input adds to one side's elevator. The other side keeps its previous value.
+    // Aileron input adds to one side's elevator. The other side's goes back to zero.
     if (airplaneController.axisAileron != 0)
     {
       if (airplaneController.axisAileron > 0)
       {
         airplaneController.elevatorRightPlusDeflection = airplaneController.axisAileron;
+        airplaneController.elevatorLeftPlusDeflection = 0;
       }
       else
       {
         airplaneController.elevatorLeftPlusDeflection = -airplaneController.axisAileron;
+        airplaneController.elevatorRightPlusDeflection = 0;
       }
     }
   }

@@ -137,8 +137,9 @@ public class TGEnginesManager : MonoBehaviour
                 	// along the engine's local z.
                 	engine.thrust = (speedPower * (engine.rate / 100)) * 9.8f;
                
-					// For example, rates of 1 and 0.5 at rate 40 give a fuelConsumption of 0.6.
-					engine.fuelConsumption = (engine.fuelConsumRate + engine.fuelConsumRateAB) * (engine.rate / 100);
+					// The afterburner's rate counts only with wepOn. For example, rates of 1 and 0.5 at
+					// rate 40 give a fuelConsumption of 0.6 with wepOn, 0.4 without.
+					engine.fuelConsumption = (engine.fuelConsumRate + (engine.wepOn ? engine.fuelConsumRateAB : 0)) * (engine.rate / 100);
 
 					// The force is applied at the engine's world position, so an engine off the
 					// centre of mass also turns the body.
@@ -285,10 +286,9 @@ public class TGEnginesManager : MonoBehaviour
             canUpdateVolume = false;
 
             engine.on = false;
-
-			shuttingDown();
 		}
-	
+
+		shuttingDown();
 	}
     
     private void starting()

@@ -36,7 +36,7 @@ namespace Tests
 		}
 
 		// The fighters' tails follow the roll: the F-15's right stabilator with the ailerons (which throw three times as far with
-		// its air brake open), the F-117's V tail as ruddervators.
+		// its air brake open), back to neutral when the roll turns left, the F-117's V tail as ruddervators.
 		[Fact]
 		public void TheFightersTailsMoveWithTheStick()
 		{
@@ -53,6 +53,10 @@ namespace Tests
 			Send("Extras/Extra0 Click");
 			Loop.Run(0.5f);
 			Assert.InRange(aileron(), 2.95f * deflection, 3.05f * deflection);
+			Stick(-1f, 0f);
+			Loop.Run(1f);
+			Assert.Equal(0f, Signed(controller.elevatorsRight[0].transform.localEulerAngles.x), 1);
+			Assert.True(Signed(controller.elevatorsLeft[0].transform.localEulerAngles.x) > 5f);
 
 			Fly("fighter_117", "military");
 			var rudders = Plane.airplaneController.rudders;

@@ -24,6 +24,11 @@ namespace Tests
 			Assert.Equal(20f, animator.flapangle);
 			Assert.True(Lift() > 1.3f * clean);
 
+			// The slider's top end asks for the last detent, not one past it.
+			Send("PainelControls/Flaps Slide 1");
+			Assert.True(RunUntil(() => animator.flapangle == 30f, 1f));
+			Assert.Equal(animator.flapangles.Length - 1, animator.flapToBe);
+
 			Send("PainelControls/Flaps Slide 0");
 			Loop.Run(1f);
 			Assert.Equal(0, animator.flapsIndex);

@@ -8,6 +8,7 @@ namespace Tests
 	public class J18EnginesFuelTests : FlightPhysicsScene
 	{
 		static float Fuel(string side) { return GameObject.Find("PainelEngine/Fuel" + side).transform.localScale.x; }
+		static string[] Switches() { return Show("PainelEngine").Where(l => l.StartsWith("On") || l.StartsWith("Off")).ToArray(); }
 
 		[Fact]
 		public void AnEngineStartedFromThePanelSpoolsUpAndPushes()
@@ -15,10 +16,9 @@ namespace Tests
 			Fly();
 			Open("engine");
 			var engine = Plane.GetComponent<TGEnginesManager>().engines[0];
-			System.Func<string[]> switches = () => Show("PainelEngine").Where(l => l.StartsWith("On") || l.StartsWith("Off")).ToArray();
-			Assert.Equal(new[] { "On: []" }, switches());
+			Assert.Equal(new[] { "On: []" }, Switches());
 			Send("PainelEngine starterPressed 0");
-			Assert.Equal(new[] { "Off: []" }, switches());
+			Assert.Equal(new[] { "Off: []" }, Switches());
 			Throttle(1f);
 			Loop.Run(3f);
 			Assert.False(engine.on);
@@ -62,6 +62,9 @@ namespace Tests
 			Loop.Run(1f);
 			Assert.True(!engines[0].on && !engines[1].on);
 			Assert.Equal(0f, Plane.throttle);
+			Assert.Equal(new[] { "Off: []", "Off: []" }, Switches());
+			Send("PainelEngine starterPressed 0");
+			Assert.Equal(new[] { "On: []", "Off: []" }, Switches());
 			Assert.Empty(Loop.Exceptions);
 		}
 	}

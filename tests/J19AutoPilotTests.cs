@@ -50,6 +50,25 @@ namespace Tests
 			ThreePhases(50f);
 		}
 
+		// Switched on in a dive above the altitude it seeds, sinking faster than its descent rate allows, it pulls the nose up.
+		[Fact]
+		public void InADiveAboveItsAltitudeTheAutoPilotPullsUp()
+		{
+			PlayerPrefs.SetInt("Control", 1);
+			Fly();
+			Throttle(1f);
+			Loop.Run(60f);
+			Stick(0f, -1f);
+			Loop.Run(4f);
+			Stick(0f, 0f);
+			Open("autopilot");
+			Send("PainelAutoPilot autoPilotOnOff");
+			Assert.True(Plane.VerticalSpeed < -12f && Plane.altimeterAltitude > Shown("Altitude") + 50f);
+			Loop.Run(2f);
+			Assert.True(Plane.VerticalSpeed > -10f);
+			Assert.Empty(Loop.Exceptions);
+		}
+
 		void ThreePhases(float climb)
 		{
 			Throttle(1f);
