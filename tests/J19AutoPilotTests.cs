@@ -35,7 +35,8 @@ namespace Tests
 			ThreePhases(climb);
 		}
 
-		// The week's fighter as a user flies it: the weekly offer's airplane played from the menu, 50 s of climb.
+		// The week's fighter as a user flies it: the weekly offer's airplane played from the menu, 50 s of climb. At its mass (2000 or
+		// more) the autopilot allows only -0.05 of nose-down input and holds its sink rate, so the seeded altitude comes later: within 90 s, held to 110 s.
 		[Fact]
 		public void TheWeeksFighterFlownFromTheMenuReachesAndHoldsThem()
 		{
@@ -47,7 +48,7 @@ namespace Tests
 			Loop.Run(3f);
 			Plane = Object.FindObjectOfType<TGPlaneControl>();
 			Assert.Equal(jet + "(Clone)", Plane.name);
-			ThreePhases(50f);
+			ThreePhases(50f, 90f, 110f);
 		}
 
 		// Switched on in a dive above the altitude it seeds, sinking faster than its descent rate allows, it pulls the nose up.
@@ -69,14 +70,14 @@ namespace Tests
 			Assert.Empty(Loop.Exceptions);
 		}
 
-		void ThreePhases(float climb)
+		void ThreePhases(float climb, float reach = 40f, float end = 60f)
 		{
 			Throttle(1f);
 			Loop.Run(climb);
 			Open("autopilot");
 			Send("PainelAutoPilot autoPilotOnOff");
 			Assert.Equal(((int)Plane.altimeterAltitude / 100 * 100, (int)Plane.transform.eulerAngles.y / 10 * 10), (Shown("Altitude"), Shown("Heading")));
-			Phase(40f, 60f);
+			Phase(reach, end);
 			Assert.Equal(Plane.GetComponent<TGAutoPilot>().autoInput.y, Plane.airplaneController.inputElevator);
 
 			Send("PainelAutoPilot setAltitude true", "PainelAutoPilot setAltitude true");
