@@ -27,7 +27,7 @@ public class LoadAirplaneBundle: MonoBehaviour {
 	}
 
 	public IEnumerator LoadTerrain(string assetName) {
-		string uri = ("https://cities.example/" + assetName + ".bytes");
+		string uri = "https://cities.example/" + assetName + ".bytes";
 
 		WWW request;
 
@@ -196,7 +196,7 @@ public class LoadAirplaneBundle: MonoBehaviour {
 	}
 
 	public IEnumerator LoadAirplane(int version, string assetName) {
-		string uri = ("https://airplanes.example/" + assetName + ".bytes");
+		string uri = "https://airplanes.example/" + assetName + ".bytes";
 
 		WWW request;
 
