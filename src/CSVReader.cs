@@ -7,7 +7,6 @@ using UnityEngine;
 using System;
 using System.Text.RegularExpressions;
 using System.Linq;
-using System.Collections.Generic;
 
 using System.Collections.Generic;              // List
 
