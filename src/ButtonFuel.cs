@@ -124,7 +124,7 @@ public class ButtonFuel : MonoBehaviour
         int currentFuel = PlayerPrefsHelper.GetFuel();
 
 		for (int i = 0; i < currentFuel; i++) {
-			GameObject newLit = Instantiate (litFuelPrefab) as GameObject;
+			GameObject newLit = Instantiate (litFuelPrefab);
 			RectTransform newLitTransform = newLit.GetComponent<RectTransform> ();
 			newLitTransform.SetParent (myTransform);
             newLitTransform.localScale = Vector3.one;

@@ -65,7 +65,7 @@ public class MenuButtonAirplaneGroup : MonoBehaviour
 	
 	public void CreateAirplanesContainer()
 	{
-		airplanesContainer = Instantiate(menuController.airplanesContainerTemplate) as GameObject;
+		airplanesContainer = Instantiate(menuController.airplanesContainerTemplate);
 		RectTransform container = airplanesContainer.GetComponent<RectTransform>();
 		// Parented to the button's parent and put at sibling index 0 so it draws behind the
 		// buttons.

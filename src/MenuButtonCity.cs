@@ -196,7 +196,7 @@ public class MenuButtonCity : MonoBehaviour
 		{
 			missionsContainer.AddComponent<MoveRightAndDestroy>();
 		}
-		missionsContainer = Instantiate(menuController.missionsContainerTemplate) as GameObject;
+		missionsContainer = Instantiate(menuController.missionsContainerTemplate);
 		RectTransform container = missionsContainer.GetComponent<RectTransform>();
 		container.SetParent(myTransform.parent);
 		container.SetSiblingIndex(0);

@@ -68,7 +68,7 @@ public class MenuButtonMission : MonoBehaviour
 		}
 		else if (missionStatus == MissionStatus.Locked)
 		{
-			lockedImage = Instantiate(menuController.lockedImagePrefab) as GameObject;
+			lockedImage = Instantiate(menuController.lockedImagePrefab);
 			RectTransform lockedImageTransform = lockedImage.GetComponent<RectTransform>();
 			lockedImageTransform.SetParent(myTransform);
 			lockedImageTransform.anchoredPosition = Vector2.zero;

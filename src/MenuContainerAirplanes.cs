@@ -69,7 +69,7 @@ public class MenuContainerAirplanes : MonoBehaviour {
 				indexToSelect = i;
 			}
 
-			GameObject l_airplaneButtonObject = (GameObject)Instantiate(airplaneTemplate);
+			GameObject l_airplaneButtonObject = Instantiate(airplaneTemplate);
 			l_airplaneButtons.Add(l_airplaneButtonObject.GetComponent<MenuButtonAirplane>());
 			l_airplaneButtonObject.name = "Airplane_"+airplanes[i].name;
 			l_airplaneButtonObject.transform.SetParent(contentRectTransform);

@@ -73,7 +73,7 @@ public class MenuContainerCities : MonoBehaviour
 			if (lastSel == MenuController.citiesDefinitions[i].name.ToLower().Trim())
 				indexToJump = i;
 
-			GameObject newCityButton = Instantiate(menuController.cityButtonTemplate) as GameObject;
+			GameObject newCityButton = Instantiate(menuController.cityButtonTemplate);
 			newCityButton.name = "CityButton_" + MenuController.citiesDefinitions[i].name;
 			newCityButton.transform.SetParent(contentRectTransform);
 			RectTransform recTr = newCityButton.GetComponent<RectTransform>();

@@ -583,7 +583,7 @@ public class MenuContainerFreeFlight : MonoBehaviour
 
         for (int i = 0; i < MenuController.citiesDefinitions.Count; i++)
         {
-            var item = Instantiate(cityPrefab) as GameObject;
+            var item = Instantiate(cityPrefab);
             item.name = MenuController.citiesDefinitions[i].name;
             RectTransform itemTransform = item.GetComponent<RectTransform>();
             itemTransform.SetParent(contentTransform);
@@ -623,7 +623,7 @@ public class MenuContainerFreeFlight : MonoBehaviour
 
         for (int i = 0; i < list.Count; i++)
         {
-            var item = Instantiate(airportPrefab) as GameObject;
+            var item = Instantiate(airportPrefab);
             item.name = list[i].name;
             RectTransform itemTransform = item.GetComponent<RectTransform>();
             itemTransform.SetParent(contentTransform);
@@ -660,7 +660,7 @@ public class MenuContainerFreeFlight : MonoBehaviour
 
         for (int i = 0; i < list.Count; i++)
         {
-            var item = Instantiate(runwayPrefab) as GameObject;
+            var item = Instantiate(runwayPrefab);
             item.name = list[i].name;
             RectTransform itemTransform = item.GetComponent<RectTransform>();
             itemTransform.SetParent(contentTransform);

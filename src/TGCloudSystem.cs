@@ -92,7 +92,7 @@ public class TGCloudSystem : MonoBehaviour {
 
             //restart clouds on camera
 
-            GameObject effectOnCamera = (GameObject) Instantiate (prefabEffectOnCamera);
+            GameObject effectOnCamera = Instantiate (prefabEffectOnCamera);
 			effectOnCamera.transform.parent = gameCamera.transform.Find ("Main Camera (3)");
             effectOnCamera.transform.localPosition = new Vector3 (0, 0, 5);
             effectOnCamera.transform.localRotation = Quaternion.identity;
@@ -103,7 +103,7 @@ public class TGCloudSystem : MonoBehaviour {
 
             //restart rain
 
-			rain = (GameObject)Instantiate (prefabRain);
+			rain = Instantiate (prefabRain);
 
             rainParticleSystem = rain.GetComponentInChildren<ParticleSystem> ();
 			rainMaxEmission = 80;
@@ -176,7 +176,7 @@ public class TGCloudSystem : MonoBehaviour {
         lstClouds = new ArrayList ();
 
         for (int i = 0; i < numClouds; i++) {
-            GameObject nuvem = (GameObject) Instantiate(prefCloud[Random.Range(0, prefCloud.Length)], Vector3.zero, Quaternion.identity);
+            GameObject nuvem = Instantiate(prefCloud[Random.Range(0, prefCloud.Length)], Vector3.zero, Quaternion.identity);
 			angles.y += step;
             // Each cloud sits 6 units above the previous to avoid overlap.
             posNuvem.y += 6;

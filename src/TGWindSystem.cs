@@ -83,7 +83,7 @@ public class TGWindSystem: MonoBehaviour
 
             // Force scales with IAS/100 but never below 1, so 250 IAS multiplies it by 2.5.
             float speedModel = this.plane.IAS / 100;
-            speedModel = speedModel <= (float)1 ? (float)1 : speedModel;
+            speedModel = speedModel <= 1f ? 1f : speedModel;
 
             float forceLocal = this.plane.altimeterAltitude < 20 ? (turbulenceForce / 10f) : turbulenceForce;
             forceLocal *= speedModel;
