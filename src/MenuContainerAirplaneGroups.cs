@@ -98,7 +98,7 @@ public class MenuContainerAirplaneGroups : MonoBehaviour {
 		//for each groupXML, load it on the ButtonPlane controller
 		string lastAirplaneGroup = PlayerPrefsHelper.GetLastAirplaneGroup().ToLower().Trim();
 		// With exactly one group, the plus image stays hidden after selection.
-		menuController.hasMultipleAirplaneGroups = airplaneGroupsDefinitions.Count == 1? false : true;
+		menuController.hasMultipleAirplaneGroups = airplaneGroupsDefinitions.Count != 1;
 		for(int i=0; i<airplaneGroupsDefinitions.Count; i++){
 			// The last match wins. With no match, the first group is selected.
 			if(airplaneGroupsDefinitions[i].name.ToLower().Trim() == lastAirplaneGroup){
