@@ -38,13 +38,13 @@ public class MenuContainerMissions : MonoBehaviour
         var scrollRect = GetComponent<ScrollRect>();
         contentRectTransform = scrollRect.content;
 
-        var tmpButtonPlaneList = new List<MenuButtonMission>();
+        var missionButtonList = new List<MenuButtonMission>();
         RectTransform rectTransform = null;
-        int myI = 0;
+        int indexToSelect = 0;
         for (int i = 0; i < missions.Count; ++i)
         {
             GameObject myMission = Instantiate(missionTemplate);
-            tmpButtonPlaneList.Add(myMission.GetComponent<MenuButtonMission>());
+            missionButtonList.Add(myMission.GetComponent<MenuButtonMission>());
 
             myMission.name = "Mission_" + missions[i].name;
             myMission.transform.SetParent(contentRectTransform);
@@ -52,40 +52,40 @@ public class MenuContainerMissions : MonoBehaviour
             rectTransform.localScale = Vector3.one;
             rectTransform.anchoredPosition = new Vector2(x, 0);
             x += this.leftOffsetPixels + (int)Mathf.Ceil(rectTransform.sizeDelta.x);
-            tmpButtonPlaneList[tmpButtonPlaneList.Count - 1].Initialize(this, tmpButtonPlaneList.Count - 1, missions[i]);
-            // myI keeps the first unlocked mission found after index 0; if only index 0 is
+            missionButtonList[missionButtonList.Count - 1].Initialize(this, missionButtonList.Count - 1, missions[i]);
+            // indexToSelect keeps the first unlocked mission found after index 0; if only index 0 is
             // unlocked it stays 0 and the first mission is selected.
-            if ((tmpButtonPlaneList[tmpButtonPlaneList.Count - 1].missionStatus == MissionStatus.Unlocked) &&
-                myI == 0)
+            if ((missionButtonList[missionButtonList.Count - 1].missionStatus == MissionStatus.Unlocked) &&
+                indexToSelect == 0)
             {
-                myI = i;
+                indexToSelect = i;
             }
         }
 
         // The first mission is always unlocked, whatever its stored status. An empty mission list
         // throws here.
-        tmpButtonPlaneList[0].UnlockMission();
+        missionButtonList[0].UnlockMission();
 
         // Content width covers every button plus one more button width, less the canvas width, so
         // the last button can scroll fully into view.
         x += (int)Mathf.Ceil(rectTransform.sizeDelta.x) + this.leftOffsetPixels - menuController.canvasX;
         contentRectTransform.offsetMax = new Vector2(x, 0);
 
-        missionButtons = tmpButtonPlaneList.ToArray();
+        missionButtons = missionButtonList.ToArray();
 
         // Runs the visibility check once so buttons start in the right state before any drag
         // happens.
         OnDrag();
 
-        SelectMission(missions[myI]);
-        // Scroll so the selected button sits about one and a half slots from the left; for myI =
+        SelectMission(missions[indexToSelect]);
+        // Scroll so the selected button sits about one and a half slots from the left; for indexToSelect =
         // 3, width 400 and offset -78 this gives 1.5 * 322 = 483.
-        var auxX = ((myI - 1.5f)) * rectTransform.sizeDelta.x + (myI - 1.5f) * this.leftOffsetPixels;
-        if (auxX > 0)
+        var desiredX = (indexToSelect - 1.5f) * rectTransform.sizeDelta.x + (indexToSelect - 1.5f) * this.leftOffsetPixels;
+        if (desiredX > 0)
         {
-            auxX = Mathf.Clamp(auxX, 0, contentRectTransform.offsetMax.x);
+            desiredX = Mathf.Clamp(desiredX, 0, contentRectTransform.offsetMax.x);
             var scroll = GetComponent<ScrollRect>();
-            scroll.horizontalNormalizedPosition = auxX / contentRectTransform.offsetMax.x;
+            scroll.horizontalNormalizedPosition = desiredX / contentRectTransform.offsetMax.x;
         }
     }
 
@@ -119,7 +119,7 @@ public class MenuContainerMissions : MonoBehaviour
             missionButtons.Where(m => m.missionName.ToLower().Trim() == selectedMissionName.ToLower().Trim()).First().SetSelected(false);
         }
 
-        missionButtons.Where((plane) => plane.missionName.ToLower().Trim() == mission.name.ToLower().Trim()).First().SetSelected(true);
+        missionButtons.Where(m => m.missionName.ToLower().Trim() == mission.name.ToLower().Trim()).First().SetSelected(true);
         selectedMissionName = mission.name;
         buttonPlay.SetSelectedMission(mission);
     }
