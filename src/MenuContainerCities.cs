@@ -63,7 +63,7 @@ public class MenuContainerCities : MonoBehaviour
 		string lastSel = PlayerPrefsHelper.GetLastCity().ToLower().Trim();
 		int indexToJump = 0;
 
-		RectTransform firstChildRTransform = null;
+		RectTransform lastCardTransform = null;
 
 		//instantiate buttons and set size
 		for(int i = 0; i < MenuController.citiesDefinitions.Count; i++)
@@ -77,11 +77,9 @@ public class MenuContainerCities : MonoBehaviour
 			newCityButton.name = "CityButton_" + MenuController.citiesDefinitions[i].name;
 			newCityButton.transform.SetParent(contentRectTransform);
 			RectTransform recTr = newCityButton.GetComponent<RectTransform>();
-			firstChildRTransform = recTr;
+			lastCardTransform = recTr;
 			Image im = newCityButton.GetComponent<Image>();
-			Sprite toPut = menuController.citiesTexturesDictionary[("city" + MenuController.citiesDefinitions[i].name.ToLower())];
-
-			im.sprite = toPut;
+			im.sprite = menuController.citiesTexturesDictionary["city" + MenuController.citiesDefinitions[i].name.ToLower()];
 
 			//adjust scale and slot position
 			recTr.localScale = Vector3.one;
@@ -107,7 +105,7 @@ public class MenuContainerCities : MonoBehaviour
 		// Scroll target that puts the last chosen card about 2.5 card slots from the left edge.
 		// With 200px cards and a 20px gap, index 5 gives 2.5 * 220 = 550px. Index 0 to 2 gives a
 		// negative value, so position keeps its default 0 (row start).
-		float posToUse = (indexToJump - 2.5f) * firstChildRTransform.sizeDelta.x + (indexToJump - 2.5f) * leftOffsetPixels;
+		float posToUse = (indexToJump - 2.5f) * lastCardTransform.sizeDelta.x + (indexToJump - 2.5f) * leftOffsetPixels;
 
 		if (posToUse > 0f) {
 			posToUse = Mathf.Clamp (posToUse, 0f, contentRectTransform.offsetMax.x);
@@ -271,8 +269,8 @@ public class MenuContainerCities : MonoBehaviour
 						string missionsName = airplanesGroups.GetSelectedAirplaneName().ToLower().Trim() + "_" + 
 							   MenuController.citiesDefinitions[selectedCity].name.ToLower().Trim() + "_missions";
 						
-						TextAsset jsonFile = Resources.Load<TextAsset>("Menu/Data/Missions/" + missionsName);
-						cityButtonObjects[selectedCity].CreateMissionsContainer(jsonFile);
+						TextAsset missionsText = Resources.Load<TextAsset>("Menu/Data/Missions/" + missionsName);
+						cityButtonObjects[selectedCity].CreateMissionsContainer(missionsText);
 					}
 					
 					movingItemIndex = -1;
