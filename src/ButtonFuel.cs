@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using Environment = UnityEngine.Object;
 
 /// <summary>
 /// Controla a janela de Gas na aba do Currency

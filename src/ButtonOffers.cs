@@ -62,12 +62,12 @@ public class ButtonOffers : MonoBehaviour
         if (!opened)
         {
             offers.SetActive(true);
-            foreach(var oij in gameMenu) oij.SetActive(false);
+            foreach(var menuObject in gameMenu) menuObject.SetActive(false);
         }
         else if (opened)
         {
             offers.SetActive(false);
-            foreach(var oij in gameMenu) oij.SetActive(true);
+            foreach(var menuObject in gameMenu) menuObject.SetActive(true);
         }
         offers.GetComponent<OfferPricesController>().UpdateOffers();
     }
