@@ -160,7 +160,7 @@ public class TGCloudSystem : MonoBehaviour {
 
 		// Clouds are spread evenly in a circle; the guard avoids dividing by zero when there are
 		// none.
-		float step = (360f / (numClouds == 0 ? 1 : numClouds));
+		float step = 360f / (numClouds == 0 ? 1 : numClouds);
 
         TerrainScript terrain = FindObjectOfType<TerrainScript>();
 

@@ -31,16 +31,16 @@ public class TGWindSystem: MonoBehaviour
             CancelInvoke("findAircraft");
             this.aircraftBody = plane.GetComponent<Rigidbody>();
             // Each wind-speed unit is 200 force units, so speed 5 gives 1000.
-            force = PlayerPrefs.GetInt((WeatherManager.prefixWeather + "WIND_SPEED")) * 200;
-            angle = PlayerPrefs.GetInt((WeatherManager.prefixWeather + "WIND_DIRECTION"));
+            force = PlayerPrefs.GetInt(WeatherManager.prefixWeather + "WIND_SPEED") * 200;
+            angle = PlayerPrefs.GetInt(WeatherManager.prefixWeather + "WIND_DIRECTION");
             // Shifts the stored direction by 270 degrees and wraps it once, so 100 becomes 10.
             angle += 270;
             angle = angle >= 360 ? angle - 360 : angle;
 
-            multiplicador = PlayerPrefs.GetInt((WeatherManager.prefixWeather + "WIND_TURBULENCE"));
+            multiplicador = PlayerPrefs.GetInt(WeatherManager.prefixWeather + "WIND_TURBULENCE");
             // Turbulence with no wind starts from 2000, and each level adds 400, so wind 1000 at
             // level 2 gives 1800.
-            turbulenceForce = (force == 0 && multiplicador != 0 ? 2000f : force);
+            turbulenceForce = force == 0 && multiplicador != 0 ? 2000f : force;
             turbulenceForce = turbulenceForce + (multiplicador * 400);
 
             // Higher levels pick new bursts more often; level 2 picks one every 2.5 s.
@@ -95,7 +95,7 @@ public class TGWindSystem: MonoBehaviour
         float zz = Mathf.Sin(Mathf.Deg2Rad * angle);
 
         // Steady wind is skipped below 10 IAS.
-        float f = this.plane.IAS < 10 ? (0) : force;
+        float f = this.plane.IAS < 10 ? 0 : force;
         Vector3 windForce = new Vector3(xx * f, 0, zz * f);
         this.aircraftBody.AddForceAtPosition(windForce, this.aircraftBody.transform.position);
 	}

@@ -285,7 +285,7 @@ public class WeatherManager : MonoBehaviour {
 
         atmVisibility = value > 0 ? atmVisibility + method > 50000 ? 50000 : atmVisibility + method : value < 0 ? atmVisibility - method < 100 ? 100 : atmVisibility - method : atmVisibility;
 
-        displayVisibility.setString ( (atmVisibility < 1000 ? atmVisibility + " m" : atmVisibility / 1000 + " km") );
+        displayVisibility.setString ( atmVisibility < 1000 ? atmVisibility + " m" : atmVisibility / 1000 + " km" );
     }
 
     /// <summary>
@@ -307,7 +307,7 @@ public class WeatherManager : MonoBehaviour {
     {
         atmWindDirection = value > 0 ? atmWindDirection + 1 > 359 ? 0 : atmWindDirection + 1 : value < 0 ? atmWindDirection - 1 < 0 ? 359 : atmWindDirection - 1 : atmWindDirection;
 
-        displayWindDirection.setString ( ( atmWindDirection < 10 ? "00" : atmWindDirection < 100 ? "0" : string.Empty) + string.Empty + atmWindDirection + "º");
+        displayWindDirection.setString ( ( atmWindDirection < 10 ? "00" : atmWindDirection < 100 ? "0" : string.Empty) + atmWindDirection + "º");
     }
 
     /// <summary>
