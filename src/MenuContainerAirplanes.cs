@@ -160,14 +160,14 @@ public class MenuContainerAirplanes : MonoBehaviour {
 		centerAirplaneImage.SetNativeSize();
 	
 		// Selects new airplane sound
-		TextAsset tmpAssetAux = (TextAsset)(Resources.Load("AircraftCreator/TODO/" + airplane.name.Trim()));
+		TextAsset tmpAssetAux = (TextAsset)Resources.Load("AircraftCreator/TODO/" + airplane.name.Trim());
 		// Reads the key line from the airplane's config text. A missing config asset throws in
 		// getConfigurationValue.
 		string SoundNameAux = getConfigurationValue(tmpAssetAux, 
 		                                            "Sound_stage1:");
 
 
-		AudioClip airplaneSound = (AudioClip)(Resources.Load("AircraftCreator/Sounds/" + SoundNameAux));
+		AudioClip airplaneSound = (AudioClip)Resources.Load("AircraftCreator/Sounds/" + SoundNameAux);
 
 		centerAirplaneImage.GetComponent<AudioSource>().clip = airplaneSound;
 		centerAirplaneImage.GetComponent<AudioSource>().Play();

@@ -346,13 +346,13 @@ public class OfferPricesController : MonoBehaviour {
 		
 		decimal percentArmazenada = 0;
 		
-		string nPrecnetArmazenada = string.Empty;
+		string nPercentArmazenada = string.Empty;
 		
-		percentArmazenada = (priceNumber*100/countTotal);
+		percentArmazenada = priceNumber*100/countTotal;
 		percentArmazenada = 100 - percentArmazenada;
-		nPrecnetArmazenada = percentArmazenada.RoundOff() +"%"; 
+		nPercentArmazenada = percentArmazenada.RoundOff() +"%"; 
 		
-		return nPrecnetArmazenada;
+		return nPercentArmazenada;
 	}
 }
 
