@@ -328,10 +328,7 @@ public class MenuController : MonoBehaviour
         
         // The save time is stored as file time text so checkPush can work out how long the player
         // was away.
-        long temp = System.DateTime.Now.ToFileTime();
-        string tempT = temp.ToString();
-        
-        PlayerPrefs.SetString("PUSHTIME", tempT);
+        PlayerPrefs.SetString("PUSHTIME", System.DateTime.Now.ToFileTime().ToString());
     }
     
     /// <summary>

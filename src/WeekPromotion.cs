@@ -259,9 +259,7 @@ public class WeekPromotion : MonoBehaviour {
 		
 
 		// Saves now as a Windows file time, written as text because PlayerPrefs stores no long.
-		long temp = DateTime.Now.ToFileTime();
-		string temp2 = temp.ToString ();
-		PlayerPrefs.SetString ("promotime", temp2);
+		PlayerPrefs.SetString ("promotime", DateTime.Now.ToFileTime().ToString ());
 
 	}
 
