@@ -134,7 +134,7 @@ public class TGHeyZap : MonoBehaviour
 		if (!_shouldShowBanner){
 			HideAds();
 		}
-		else if ( isReadyBanner() && isReadyBanner()){
+		else if ( isReadyBanner()){
 			ShowAds();
 		}
 	}
