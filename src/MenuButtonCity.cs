@@ -79,7 +79,7 @@ public class MenuButtonCity : MonoBehaviour
 		{
 			price = string.Empty;
 			// "newyork" never needs downloading, so it goes straight to the owned state.
-			if (!menuController.downloader.CheckAssetIsCached(itemname, 1) && itemname.ToLower().Trim() != "newyork")
+			if (!menuController.downloader.CheckAssetIsCached(itemname, BundlesDownloader.CurrentBundleVersion) && itemname.ToLower().Trim() != "newyork")
 			{
 				downloaded = false;
 				infoText.text = "DOWNLOAD";
@@ -163,7 +163,7 @@ public class MenuButtonCity : MonoBehaviour
 		string productBundleId = InAppManager.GetProductBundleId(itemName.ToLower().Trim());
 		// An owned city that is not cached yet starts a download on click instead of being
 		// selected.
-		if (owned && !menuController.downloader.CheckAssetIsCached(itemName, 1) && itemName.ToLower().Trim() != "newyork")
+		if (owned && !menuController.downloader.CheckAssetIsCached(itemName, BundlesDownloader.CurrentBundleVersion) && itemName.ToLower().Trim() != "newyork")
 		{
 			// Unlike Initialize, this does not check the dictionary for null.
 			if (menuController.freeFlightContainer.freeFlightCitiesDictionary.ContainsKey(productBundleId)){

@@ -93,7 +93,7 @@ public class MenuButtonFreeFlightCities : MonoBehaviour
 		if (cityDefinition.owned)
 		{
 			// "newyork" counts as downloaded without a cache check.
-			if (cityDefinition.name.ToLower().Trim() == "newyork" || BundlesDownloader.instance.CheckAssetIsCached(cityDefinition.name, 1))
+			if (cityDefinition.name.ToLower().Trim() == "newyork" || BundlesDownloader.instance.CheckAssetIsCached(cityDefinition.name, BundlesDownloader.CurrentBundleVersion))
 			{
 				buyBackground.SetActive(false);
 				ownedBackground.SetActive(true);
