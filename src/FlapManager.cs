@@ -19,7 +19,7 @@ public class FlapManager : MonoBehaviour
     private float time;
     private float speed = 0.1f;
     private bool blocked;
-    private float lenght;
+    private float length;
 
     [HideInInspector]
     public TGControlAnimator controlFlaps;
@@ -37,9 +37,9 @@ public class FlapManager : MonoBehaviour
     }
     private void initFlap()
     {
-        // lenght is the real seconds for the whole clip at speed 0.1. For example, a 2 s clip
+        // length is the real seconds for the whole clip at speed 0.1. For example, a 2 s clip
         // gives 20 s.
-        this.lenght = this.animAirplane[this.animationName].length / this.speed;
+        this.length = this.animAirplane[this.animationName].length / this.speed;
         this.InvokeRepeating("animarFlaps", 0.1f, 0.1f);
     }
 
@@ -88,9 +88,9 @@ public class FlapManager : MonoBehaviour
 
                 this.CancelInvoke("pararFlap");
 
-                // Stop time is the normalized distance times lenght. For example, 0.333 * 20 = 6.7
+                // Stop time is the normalized distance times length. For example, 0.333 * 20 = 6.7
                 // s.
-                this.Invoke("pararFlap", Mathf.Abs(this.time - timeToBe) * this.lenght);
+                this.Invoke("pararFlap", Mathf.Abs(this.time - timeToBe) * this.length);
 
 
                 // Starts exactly at the clip end for the first and last detents. Otherwise it

@@ -19,9 +19,9 @@ public class WingManager : MonoBehaviour {
     private float speed = 0.1f;
     private float time = 0;
     private bool blocked = false;
-    private float lenght;
+    private float length;
     private Animation animAirplane;
-    private AirplaneController aiplaneController;
+    private AirplaneController airplaneController;
     private TGPlaneControl planeControl;
 
     void Start()
@@ -35,8 +35,8 @@ public class WingManager : MonoBehaviour {
     private void initFlap()
     {
         // Real seconds to play the whole clip at speed 0.1, so a 1 s clip gives 10.
-        lenght = animAirplane[animationName].length / speed;
-        aiplaneController = this.GetComponent<AirplaneController>();
+        length = animAirplane[animationName].length / speed;
+        airplaneController = this.GetComponent<AirplaneController>();
         planeControl = this.GetComponent<TGPlaneControl>();
         InvokeRepeating("animarFlaps", 0.1f, 0.1f);
     }
@@ -48,7 +48,7 @@ public class WingManager : MonoBehaviour {
         int flapMov = FLAP_EQUAL;
         // Below 100 IAS the target is 0; otherwise it is elevator input times ten, truncated, so
         // 0.57 gives 5.
-        flapToBe = planeControl.IAS < 100 ? 0 : (int)(aiplaneController.inputElevator * 10);
+        flapToBe = planeControl.IAS < 100 ? 0 : (int)(airplaneController.inputElevator * 10);
         if (flapToBe != this.flap)
         {
             if(!this.blocked)
@@ -79,12 +79,12 @@ public class WingManager : MonoBehaviour {
 
                     CancelInvoke("pararFlap");
                     // Stops the clip once it has travelled from the stored time to the new
-                    // position; from 0 to 0.111 with lenght 10, that takes about 1.11 s.
-                    Invoke("pararFlap", (Mathf.Abs(this.time - tempo) * this.lenght));
+                    // position; from 0 to 0.111 with length 10, that takes about 1.11 s.
+                    Invoke("pararFlap", Mathf.Abs(this.time - tempo) * this.length);
 
                     // The end positions snap to 0 or 1, and other steps resume where pararFlap
                     // last stopped.
-                    animAirplane[animationName].normalizedTime = (oldFlap == 0 ? 0 : (oldFlap == this.qtde - 1 ? 1 : this.time));
+                    animAirplane[animationName].normalizedTime = oldFlap == 0 ? 0 : (oldFlap == this.qtde - 1 ? 1 : this.time);
                     if (flapMov == FLAP_UP)
                     {
                         animAirplane[animationName].speed = speed;
