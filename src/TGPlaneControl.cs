@@ -131,7 +131,7 @@ public class TGPlaneControl : MonoBehaviour {
 	/// its roll settles.
 	/// </summary>
 	private bool forceLanding;
-	private GameObject pilotHead;
+	private GameObject cogObject;
 	private TGDestroyAircraft tgDestroy;
 
 	void Start(){
@@ -178,19 +178,19 @@ public class TGPlaneControl : MonoBehaviour {
 	/// </summary>
 	private void AddCollision(){
 		TGAircraftCreator aircraft = FindObjectOfType<TGAircraftCreator>();
-		pilotHead = Cog.gameObject;
-		pilotHead.AddComponent<BoxCollider>().isTrigger = true;
-		pilotHead.GetComponent<BoxCollider>().size = new Vector3(2,1,aircraft.eixoDistancia * 1.15f);
-		pilotHead.GetComponent<BoxCollider>().center = new Vector3(0,aircraft.eixoDistancia/10,aircraft.eixoDistancia/9);
+		cogObject = Cog.gameObject;
+		cogObject.AddComponent<BoxCollider>().isTrigger = true;
+		cogObject.GetComponent<BoxCollider>().size = new Vector3(2,1,aircraft.eixoDistancia * 1.15f);
+		cogObject.GetComponent<BoxCollider>().center = new Vector3(0,aircraft.eixoDistancia/10,aircraft.eixoDistancia/9);
 
 		if(FindObjectOfType<AircraftInfo>().aircraftType == AircraftBuilder.AircraftPadrao.Fighter){
-			pilotHead.GetComponent<BoxCollider>().size = new Vector3(2,1,pilotHead.GetComponent<BoxCollider>().size.z + 5);
-			pilotHead.GetComponent<BoxCollider>().center = new Vector3(0,pilotHead.GetComponent<BoxCollider>().center.y,pilotHead.GetComponent<BoxCollider>().center.z + 3);
+			cogObject.GetComponent<BoxCollider>().size = new Vector3(2,1,cogObject.GetComponent<BoxCollider>().size.z + 5);
+			cogObject.GetComponent<BoxCollider>().center = new Vector3(0,cogObject.GetComponent<BoxCollider>().center.y,cogObject.GetComponent<BoxCollider>().center.z + 3);
 		}
 
-		pilotHead.AddComponent<Rigidbody>().isKinematic = true;
-		pilotHead.GetComponent<Rigidbody>().mass = 0;
-		pilotHead.AddComponent<AirplaneCollisionTest>();
+		cogObject.AddComponent<Rigidbody>().isKinematic = true;
+		cogObject.GetComponent<Rigidbody>().mass = 0;
+		cogObject.AddComponent<AirplaneCollisionTest>();
 	}
 	
 	void FixedUpdate(){
@@ -322,7 +322,7 @@ public class TGPlaneControl : MonoBehaviour {
 		// keeps the wheel's x and z angles.
 		if(!isTailWheel){
 			desloc.x = steerWheel.localEulerAngles.x;
-			desloc.y = (maxSteerAngle* airplaneController.axisRudder);
+			desloc.y = maxSteerAngle* airplaneController.axisRudder;
 			desloc.z = steerWheel.localEulerAngles.z;
 			steerWheel.localEulerAngles = desloc;
 		}else{
@@ -341,8 +341,8 @@ public class TGPlaneControl : MonoBehaviour {
 			if(ctdTakeoff > 0 && alreadyTakeOff){
 				ctdTakeoff = 0;
 				forceLanding = true;
-				ajustXLanding = true;
-				ajustZLanding = true;
+				adjustXLanding = true;
+				adjustZLanding = true;
 			}
 		}
 
@@ -359,7 +359,7 @@ public class TGPlaneControl : MonoBehaviour {
 		// Each step zeroes vertical and angular velocity, applies the brake and reduces roll by 1%
 		// of itself, so a roll of 30 falls to 29.7. The landing ends once the roll is under 10
 		// degrees, because step then drops below 0.1. Pitch is never adjusted, because
-		// ajustXLanding is cleared at once.
+		// adjustXLanding is cleared at once.
 		if(forceLanding){
 			ctdTakeoff--;
 			myBody.velocity = new Vector3(myBody.velocity.x,0,myBody.velocity.z);
@@ -376,14 +376,14 @@ public class TGPlaneControl : MonoBehaviour {
 			movez = movez > 180 ? movez-360 : movez;
 			float step = Mathf.Abs(movez) / 100;
 			auxLanding = transform.localEulerAngles;
-			ajustXLanding = false;
-			if(ajustZLanding){
+			adjustXLanding = false;
+			if(adjustZLanding){
 				float moveAuxZ = auxLanding.z > 180 ? auxLanding.z - 360 : auxLanding.z;
 				auxLanding.z+= moveAuxZ > 0 ? -step :step;
-				if(step < 0.1f) ajustZLanding = false;
+				if(step < 0.1f) adjustZLanding = false;
 			}
 			transform.localEulerAngles = auxLanding;
-			if(!ajustXLanding && !ajustZLanding){
+			if(!adjustXLanding && !adjustZLanding){
 				alreadyTakeOff = false;
 				forceLanding = false;
 				ctdTakeoff = 0;
@@ -391,8 +391,8 @@ public class TGPlaneControl : MonoBehaviour {
 		}
 	}
 	Vector3 auxLanding = Vector3.zero;
-	bool ajustXLanding;
-	bool ajustZLanding;
+	bool adjustXLanding;
+	bool adjustZLanding;
 	/// <summary>
 	/// Copied from AircraftInfo in Start; it decides whether the air brake works while airborne.
 	/// </summary>
