@@ -11,7 +11,7 @@ public class AirplaneController : MonoBehaviour {
 	public float hudElevatorTrim;
 	public float hudFuelBalance;
 
-	private System.Collections.ArrayList aircraftRigidybody;
+	private System.Collections.ArrayList aircraftRigidbodies;
 	private TGPlaneControl planeControl;
 	public TGEnginesManager engines;
 	
@@ -70,11 +70,11 @@ public class AirplaneController : MonoBehaviour {
 	void Start () {
 		// The root Rigidbody is added first, and GetComponentsInChildren also returns the root's
 		// own Rigidbody, so it can appear twice in the list.
-		aircraftRigidybody =  new System.Collections.ArrayList();
-		aircraftRigidybody.Add(gameObject.GetComponent<Rigidbody>());
+		aircraftRigidbodies =  new System.Collections.ArrayList();
+		aircraftRigidbodies.Add(gameObject.GetComponent<Rigidbody>());
 		Rigidbody[] aux = gameObject.GetComponentsInChildren<Rigidbody>();
 		for (int i = 0; i < aux.Length; i++)
-			aircraftRigidybody.Add(aux[i]);
+			aircraftRigidbodies.Add(aux[i]);
 		
 		planeControl = gameObject.GetComponent<TGPlaneControl>();
 		engines = gameObject.GetComponent<TGEnginesManager>();
@@ -202,9 +202,9 @@ public class AirplaneController : MonoBehaviour {
 		{
 			// Terrain offset relative to the aircraft; moving the terrain by it while pinning the
 			// aircraft to x=0, z=0 keeps world coordinates near zero.
-			aircraftDesloc.x = terreno.transform.position.x - (transform.position.x);
-			aircraftDesloc.y = terreno.transform.position.y - (transform.position.y);
-			aircraftDesloc.z = terreno.transform.position.z - (transform.position.z);
+			aircraftDesloc.x = terreno.transform.position.x - transform.position.x;
+			aircraftDesloc.y = terreno.transform.position.y - transform.position.y;
+			aircraftDesloc.z = terreno.transform.position.z - transform.position.z;
 			
 			// Only x and z are shifted; altitude stays on the aircraft, and the terrain keeps its
 			// own height.
@@ -308,11 +308,11 @@ public class AirplaneController : MonoBehaviour {
 		}
 	}
 
-	private void initVetor(GameObject[] surface, Vector3[] fisrt) {
+	private void initVetor(GameObject[] surface, Vector3[] first) {
 		if (surface != null && surface.Length > 0) {
-			fisrt = new Vector3[surface.Length];
+			first = new Vector3[surface.Length];
 			for (int i=0; i<surface.Length; i++)
-				fisrt[i] = surface[i].transform.localEulerAngles;
+				first[i] = surface[i].transform.localEulerAngles;
 		}
 	}
 
