@@ -90,7 +90,7 @@ public class TGAircraftCreator : MonoBehaviour
         sounds();
         lights();
         cockpit(cockpitTexture);
-        whellPilotGlassMaterials();
+        wheelPilotGlassMaterials();
         setLightProbeAndManager();
         createShadow();
         gameObject.AddComponent<TGAutoPilot>();
@@ -192,12 +192,12 @@ public class TGAircraftCreator : MonoBehaviour
         aircraftMetallicMaterial.SetTexture("_Cube", cubemap);
         reloadShaderToMaterial(aircraftMetallicMaterial);
 
-        TGLightManager lightManage = GetComponent<TGLightManager>();
+        TGLightManager lightManager = GetComponent<TGLightManager>();
 
         for (int i = 0; i < lstMeshsAvioesVetor.Length; i++)
         {
-            MeshRenderer mesh = (MeshRenderer) lstMeshsAvioesVetor[i].GetComponent<MeshRenderer>();
-            SkinnedMeshRenderer skinMesh = (SkinnedMeshRenderer)lstMeshsAvioesVetor[i].GetComponent<SkinnedMeshRenderer>();
+            MeshRenderer mesh = lstMeshsAvioesVetor[i].GetComponent<MeshRenderer>();
+            SkinnedMeshRenderer skinMesh = lstMeshsAvioesVetor[i].GetComponent<SkinnedMeshRenderer>();
 
             if (mesh != null)
             {
@@ -218,7 +218,7 @@ public class TGAircraftCreator : MonoBehaviour
                         {
                             // The light manager keeps the last metallic material assigned,
                             // replacing the one set in setLightProbeAndManager.
-                            lightManage.materialAviao = mesh.material;
+                            lightManager.materialAviao = mesh.material;
                         }
                     }
                 }
@@ -235,7 +235,7 @@ public class TGAircraftCreator : MonoBehaviour
                         mesh.sharedMaterial.mainTexture = mainTex;
                         if (mesh.sharedMaterial.name.ToLower().Contains("metallic"))
                         {
-                            lightManage.materialAviao = mesh.sharedMaterial;
+                            lightManager.materialAviao = mesh.sharedMaterial;
                         }
                     }
                 }                
@@ -255,7 +255,7 @@ public class TGAircraftCreator : MonoBehaviour
                         skinMesh.material.mainTexture = mainTex;
                         if (skinMesh.material.name.ToLower().Contains("metallic"))
                         {
-                            lightManage.materialAviao = skinMesh.material;
+                            lightManager.materialAviao = skinMesh.material;
                         }
                     }
                 }
@@ -272,7 +272,7 @@ public class TGAircraftCreator : MonoBehaviour
                         skinMesh.sharedMaterial.mainTexture = mainTex;
                         if (skinMesh.sharedMaterial.name.ToLower().Contains("metallic"))
                         {
-                            lightManage.materialAviao = skinMesh.sharedMaterial;
+                            lightManager.materialAviao = skinMesh.sharedMaterial;
                         }
                     }
                 }                
@@ -362,7 +362,7 @@ public class TGAircraftCreator : MonoBehaviour
     public void createShadow()
     {
         GameObject shadow = (GameObject)Resources.Load("AircraftCreator/CommonItens/AircraftShadow");
-        GameObject shadowObject = (GameObject)GameObject.Instantiate(shadow);
+        GameObject shadowObject = GameObject.Instantiate(shadow);
         shadowObject.transform.parent = gameObject.transform;
         shadowObject.transform.localEulerAngles = new Vector3(0, 0, 0);
         shadowObject.transform.localPosition = new Vector3(0, 0, 0);
@@ -371,12 +371,12 @@ public class TGAircraftCreator : MonoBehaviour
         // Shadow sizes follow eixoDistancia: 10 gives an orthographic size of 15 and a shadow
         // scale of 25; a zero distance collapses both.
         shadowCamera.orthographicSize = eixoDistancia * 1.5f;
-        ShadowManager shdowManager = shadowObject.GetComponentInChildren<ShadowManager>();
+        ShadowManager shadowManager = shadowObject.GetComponentInChildren<ShadowManager>();
         float scaleToShadow = eixoDistancia * 2.5f;
-        shdowManager.transform.localScale = new Vector3(scaleToShadow, scaleToShadow, scaleToShadow);         
+        shadowManager.transform.localScale = new Vector3(scaleToShadow, scaleToShadow, scaleToShadow);         
         
         //Destroy Wheels scripts
-        GameObject landing = ((TGDestroyAircraft)GetComponentInChildren<TGDestroyAircraft>()).gameObject;
+        GameObject landing = GetComponentInChildren<TGDestroyAircraft>().gameObject;
         int childCount = landing.transform.childCount;
 
         for (int i = 0; i < childCount; i++)
@@ -408,12 +408,12 @@ public class TGAircraftCreator : MonoBehaviour
 
     public void setLightProbeAndManager()
     {
-        Transform cogTransforme = gameObject.transform.Find("Cog");
+        Transform cogTransform = gameObject.transform.Find("Cog");
 
         GameObject objectRefPlane = (GameObject)Resources.Load("AircraftCreator/CommonItens/AircraftReflectionProbe");
-        GameObject objectProbe = GameObject.Instantiate(objectRefPlane) as GameObject;
+        GameObject objectProbe = GameObject.Instantiate(objectRefPlane);
         // The probe sits 10 units above the Cog child; if there is no Cog it has no parent.
-        objectProbe.transform.parent = cogTransforme;
+        objectProbe.transform.parent = cogTransform;
         objectProbe.transform.localEulerAngles = Vector3.zero;
         objectProbe.transform.localPosition = new Vector3(0, 10, 0);
 
@@ -556,7 +556,7 @@ public class TGAircraftCreator : MonoBehaviour
 
     #region pilotCockpit and WheelMaterial
 
-    private void whellPilotGlassMaterials()
+    private void wheelPilotGlassMaterials()
     {
         Texture2D texPilot = (Texture2D)Resources.Load("AircraftCreator/CommonItens/Pilot/" + pilotTextureName);
         materialPilot.mainTexture = texPilot;
@@ -729,7 +729,7 @@ public class TGAircraftCreator : MonoBehaviour
             GameObject obj = GameObject.Instantiate((GameObject)Resources.Load("AircraftCreator/CommonItens/" + painelToInstantiate));
 
             panel.transform.localEulerAngles = new Vector3(panel.transform.localEulerAngles.x, 0, panel.transform.localEulerAngles.z);
-            Transform panelAnchestor = panel.transform.parent;
+            Transform panelAncestor = panel.transform.parent;
 
             // Detaching makes localScale equal world scale, so the collider bounds below are
             // measured at unit scale and free of any parent scaling.
@@ -784,7 +784,7 @@ public class TGAircraftCreator : MonoBehaviour
             // Restores the original parent and multiplies the scale back by the inverse of
             // scaleBackTo1, undoing the normalization; the instrument canvas, now a child, scales
             // with it.
-            panel.transform.parent = panelAnchestor;
+            panel.transform.parent = panelAncestor;
             float scaleForce = 1 / scaleBackTo1;
             panel.transform.localScale = new Vector3(panel.transform.localScale.x * scaleForce, panel.transform.localScale.y * scaleForce, panel.transform.localScale.z * scaleForce); 
 
@@ -830,7 +830,7 @@ public class TGAircraftCreator : MonoBehaviour
         for (int i = 0; i < lstEnginesVetor.Length; i++)
         {
             GameObject engine = lstEnginesVetor[i];
-            Transform anchestor = engine.transform.parent;
+            Transform ancestor = engine.transform.parent;
 
             // Detached and set to unit scale so the collider radius reflects the mesh alone, not
             // inherited scale.
@@ -848,7 +848,7 @@ public class TGAircraftCreator : MonoBehaviour
 
 
             {
-                obj = (GameObject)GameObject.Instantiate(engineAircraft);
+                obj = GameObject.Instantiate(engineAircraft);
                 gameObjAdded = obj.GetComponent<TurbineManager>();
                 gameObjAdded.axis = new Vector3(0, 0, 1);
                 addToTurbines(gameObjAdded.gameObject);
@@ -866,7 +866,7 @@ public class TGAircraftCreator : MonoBehaviour
 
             // Reparenting back to the original ancestor after building keeps the hierarchy, while
             // the engine now holds unit scale.
-            engine.transform.parent = anchestor;
+            engine.transform.parent = ancestor;
             removeMeshRenderAndFilter(engine);
         }
     }
@@ -1015,7 +1015,7 @@ public class TGAircraftCreator : MonoBehaviour
     /// </summary>
     private void setToSamePosition(GameObject toMove, GameObject baseObj)
     {
-        Transform anchestor = toMove.transform.parent;
+        Transform ancestor = toMove.transform.parent;
 
         toMove.transform.parent = baseObj.transform;
         toMove.transform.localPosition = Vector3.zero;
@@ -1024,7 +1024,7 @@ public class TGAircraftCreator : MonoBehaviour
         toMove.transform.parent = transform;
         toMove.transform.localEulerAngles = Vector3.zero;
 
-        toMove.transform.parent = anchestor;
+        toMove.transform.parent = ancestor;
     }
     /// <summary>
     /// Strips brackets from the name and also returns it.
