@@ -50,7 +50,7 @@ public class TGWheelsManager : MonoBehaviour {
 
         AircraftInfo info = GetComponent<AircraftInfo>();
 
-        AudioClip screecheSound = (AudioClip)Resources.Load("AircraftCreator/Sounds/USIM_Touch");
+        AudioClip screechSound = (AudioClip)Resources.Load("AircraftCreator/Sounds/USIM_Touch");
 		// The Jato type gets the big smoke prefab and every other type the small one. Both prefabs
 		// and the screech clip are loaded from Resources paths.
 		roadSmokePrefab = (info.aircraftType == AircraftBuilder.AircraftPadrao.Jato) ? (GameObject) Resources.Load("AircraftCreator/CommonItens/PARTICLE_ROAD_BIG") : (GameObject) Resources.Load("AircraftCreator/CommonItens/PARTICLE_ROAD_SMALL");
@@ -63,7 +63,7 @@ public class TGWheelsManager : MonoBehaviour {
             // Every wheel must carry an AudioSource, and its clip is replaced with the shared
             // screech clip.
             myWheel.audioSource = myWheel.GetComponent<AudioSource>();
-            myWheel.audioSource.clip = screecheSound;
+            myWheel.audioSource.clip = screechSound;
 
             // oldDamp ends up holding the last wheel's damp, and setDampLanding later writes that
             // single value to every wheel.
@@ -113,7 +113,6 @@ public class TGWheelsManager : MonoBehaviour {
 			return;
 		}
 		
-		string z = "";
 		for (int i = 0; i < wheels.Length; i++) {
 			TGWheel wheel = wheels[i];
 			Vector3 suspensionDirection = wheel.suspensionAnchor.TransformDirection(Vector3.down);
@@ -192,10 +191,9 @@ public class TGWheelsManager : MonoBehaviour {
 				//Calculating side force
 				float friction = wheel.frictionCurve.Evaluate(wheel.sideSlip * Mathf.Clamp01(0.5f + bwd));
 				float gripSlip = wheel.tireGrip * friction;
-				z += gripSlip + ", ";
 				
 				//Adding the forces at the position of the wheel
-				myBody.AddForceAtPosition((suspensionForce*10 + dampingForce*10), wheel.hit.point);
+				myBody.AddForceAtPosition(suspensionForce*10 + dampingForce*10, wheel.hit.point);
 				
 				//######## BRAKE
 				
@@ -208,7 +206,7 @@ public class TGWheelsManager : MonoBehaviour {
 				float velocity = Mathf.Clamp01(bwd);
 				// Braking fades below forward speed 1 and is zero when rolling backward. For
 				// example, bwd 0.5 with full wheelBrake gives half of brakeForce.
-				float brakeForce = (wheel.brakeForce * velocity * inputs.wheelBrake * Mathf.Clamp01(bwd*10));
+				float brakeForce = wheel.brakeForce * velocity * inputs.wheelBrake * Mathf.Clamp01(bwd*10);
 				
 				if (inputs.player) {
 					// Side grip and braking act only on a player-controlled aircraft, along the
