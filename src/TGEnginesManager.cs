@@ -143,7 +143,7 @@ public class TGEnginesManager : MonoBehaviour
 
 					// The force is applied at the engine's world position, so an engine off the
 					// centre of mass also turns the body.
-					GetComponent<Rigidbody>().AddForceAtPosition((engine.transform.TransformDirection(new Vector3(0, 0, engine.thrust))), engine.transform.position);
+					GetComponent<Rigidbody>().AddForceAtPosition(engine.transform.TransformDirection(new Vector3(0, 0, engine.thrust)), engine.transform.position);
  
             	} else {
 					// An engine that is off spools down with the same inertia factor and produces
@@ -176,9 +176,9 @@ public class TGEnginesManager : MonoBehaviour
                     float amorteceVert = (GameCamera.isCameraCockpit || GameCamera.isCameraPassanger) ? -0.2f : 0;
 
                     //som distante      
-                    float radians = ((ListenerAngle >= 180)? ListenerAngle-360 : ListenerAngle) / 90.0f;
+                    float pan = ((ListenerAngle >= 180)? ListenerAngle-360 : ListenerAngle) / 90.0f;
 
-                    float volumeLatDiagonal = Mathf.Abs(radians);//abs
+                    float volumeLatDiagonal = Mathf.Abs(pan);//abs
                     float volumeFrenteTras = 1 - volumeLatDiagonal;
                     volumeFrenteTras = volumeFrenteTras * rateOperating; //acerto acelerador
                     volumeFrenteTras = volumeFrenteTras < 0 ? 0 : volumeFrenteTras; //evita numero negativo
@@ -186,7 +186,6 @@ public class TGEnginesManager : MonoBehaviour
                     this.audioFar[i].volume = volumeFrenteTras;
 
 
-                    float pan = radians;
 
                     this.audioFar[i].panStereo = pan;
 
@@ -235,9 +234,9 @@ public class TGEnginesManager : MonoBehaviour
              	// While canUpdateVolume is false, combustion sits at minimumVolume and the other
              	// two loops stay silent. starting raises minimumVolume and shuttingDown sets it to
              	// zero.
-             	audioState1[i].volume = (minimumVolume * volumeDivisorMinimo);
-              	audioState2[i].volume = (0 * volumeDivisorMinimo);
-             	audioFar[i].volume = (0 * volumeDivisorMinimo);
+             	audioState1[i].volume = minimumVolume * volumeDivisorMinimo;
+              	audioState2[i].volume = 0 * volumeDivisorMinimo;
+             	audioFar[i].volume = 0 * volumeDivisorMinimo;
 
           	}
 
