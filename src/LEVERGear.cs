@@ -17,7 +17,7 @@ public class LEVERGear : LeverCockpit {
     void updateLeverGear() {
 
         // Gear up or retracting puts the lever at full travel; any other state puts it at rest.
-        gearState = gearManager.GEAR_STATE == GearManager.GEAR_UP || gearManager.GEAR_STATE == GearManager.GEAR_DOWN_TO_UP ? true : false;
+        gearState = gearManager.GEAR_STATE == GearManager.GEAR_UP || gearManager.GEAR_STATE == GearManager.GEAR_DOWN_TO_UP;
 
         movement = gearState ? 1 : 0;
 

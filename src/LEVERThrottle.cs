@@ -20,8 +20,7 @@ public class LEVERThrottle : LeverCockpit {
 		if(airplaneController == null){
 			airplaneController = FindObjectOfType<AirplaneController>();
 		}else{
-			float throt = airplaneController.throttle;
-			movement = throt;
+			movement = airplaneController.throttle;
 		}
 	}
 

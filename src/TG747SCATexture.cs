@@ -10,10 +10,9 @@ public class TG747SCATexture : MonoBehaviour {
 		
 		if(SPACE01!=null){
 			TGAircraftCreator aircraft = this.GetComponent<TGAircraftCreator>();  
-			Material AircraftExtra=null;
+			Material AircraftExtra = aircraft.materialExtra;
 			
 			
-			AircraftExtra = aircraft.materialExtra;
 			
 			MeshRenderer[] space01 =  SPACE01.GetComponentsInChildren<MeshRenderer>();
 			

@@ -31,7 +31,7 @@ public abstract class TGExtra : MonoBehaviour
   private Animation animAircraft;
   private float speed = 0.1f;
 
-  private bool gearDown;
+  private bool extraOn;
   private string animationName;
 
   [HideInInspector]
@@ -61,7 +61,7 @@ public abstract class TGExtra : MonoBehaviour
     
     this.gearSound = gm.gearSound;
     this.EXTRA_STATE = EXTRA_DOWN;
-    this.gearDown = false;
+    this.extraOn = false;
     AirplaneController ac = GetComponent<AirplaneController>();
     // Uses the last animation name.
     this.animationName = ac.animationNames[ac.animationNames.Length - 1];
@@ -80,7 +80,7 @@ public abstract class TGExtra : MonoBehaviour
 
   private void updateSpeed()
   {
-    speed = 1f / (animAircraft[animationName].speed);
+    speed = 1f / animAircraft[animationName].speed;
   }
 
   public void tryingToSetGear()
@@ -119,9 +119,9 @@ public abstract class TGExtra : MonoBehaviour
 
       this.isLocked = true;
 
-      // gearDown true plays the clip backwards from its end and calls Off. Otherwise it plays
+      // extraOn true plays the clip backwards from its end and calls Off. Otherwise it plays
       // forwards and calls On.
-      if (this.gearDown)
+      if (this.extraOn)
       {
         // SOLTAR
         this.animAircraft[animationName].normalizedTime = 1f;
@@ -144,7 +144,7 @@ public abstract class TGExtra : MonoBehaviour
 
       this.animating = true;
 
-      this.gearDown = !this.gearDown;
+      this.extraOn = !this.extraOn;
 
 
 
@@ -155,7 +155,7 @@ public abstract class TGExtra : MonoBehaviour
       this.animAircraft.Play(animationName);
 
       // Unblocks after length/speed seconds. For example, a 2 s clip at speed 0.5 takes 4 s.
-      Invoke("Unblock", (this.animAircraft[animationName].length / speed));
+      Invoke("Unblock", this.animAircraft[animationName].length / speed);
     }
     else
     {

@@ -112,7 +112,7 @@ public class TGPlaneSoundControl : MonoBehaviour
 		{
 			// Roll volume rises 0.1 per unit of speed and is then capped at 0.8, which is reached
 			// at speed 8.
-			Roll.volume = (((planeControl.Speed*10) / 100));
+			Roll.volume = (planeControl.Speed*10) / 100;
 		} else
 		{
 			Roll.volume = 0;
