@@ -51,7 +51,7 @@ public class HUDATC : MonoBehaviour {
     private float difImagemAngular = 52;
 
     private bool canAskTakeOff          = true;
-    private bool canTakeOffAnnouce      = true;
+    private bool canTakeOffAnnounce     = true;
     private bool canAskForLanding       = true;
     private bool atcOn;
     private float deslocMax;
@@ -155,15 +155,15 @@ public class HUDATC : MonoBehaviour {
 
         // A temporary object placed at the aircraft and aimed at the destination gives the heading
         // as a yaw angle, which is then cut to whole degrees.
-        GameObject toLookAtSoemthing = new GameObject("toLookAtSomething");
-        toLookAtSoemthing.transform.parent = planeControl.transform;
-        toLookAtSoemthing.transform.localPosition = Vector3.zero;
-        toLookAtSoemthing.transform.LookAt(finalPosition);
-        toLookAtSoemthing.transform.parent = null;
+        GameObject toLookAtSomething = new GameObject("toLookAtSomething");
+        toLookAtSomething.transform.parent = planeControl.transform;
+        toLookAtSomething.transform.localPosition = Vector3.zero;
+        toLookAtSomething.transform.LookAt(finalPosition);
+        toLookAtSomething.transform.parent = null;
 
-        string angulo = string.Empty + ((int)toLookAtSoemthing.transform.localEulerAngles.y);
+        string angulo = string.Empty + ((int)toLookAtSomething.transform.localEulerAngles.y);
 
-        Destroy(toLookAtSoemthing);
+        Destroy(toLookAtSomething);
 
         switch (ATC_DIALOG_NEXT)
         {
@@ -245,19 +245,19 @@ public class HUDATC : MonoBehaviour {
             canAskTakeOff = false;
         }
 
-        if (canTakeOffAnnouce && planeControl.altimeterAltitude > 100.0f)
+        if (canTakeOffAnnounce && planeControl.altimeterAltitude > 100.0f)
         {
             setDialog(ATC_DIALOG_2);
             canAskTakeOff = false;
-            canTakeOffAnnouce = false;
+            canTakeOffAnnounce = false;
         }
 
         // This runs on every check while the route-change flag stays set, so the same dialog is
         // offered every two minutes.
-        if (canChangeRoute && !canTakeOffAnnouce)
+        if (canChangeRoute && !canTakeOffAnnounce)
         {
             canAskTakeOff = false;
-            canTakeOffAnnouce = false;
+            canTakeOffAnnounce = false;
 
             setDialog(ATC_DIALOG_3);
         }
@@ -267,7 +267,7 @@ public class HUDATC : MonoBehaviour {
         if (dist <= 5000.0f && canAskForLanding)
         {
             canAskTakeOff = false;
-            canTakeOffAnnouce = false;
+            canTakeOffAnnounce = false;
             canChangeRoute = false;
             canAskForLanding = false;
             setDialog(ATC_DIALOG_4);
@@ -352,7 +352,7 @@ public class HUDATC : MonoBehaviour {
                         pixelPerSec = atcButton[i - 1].localPosition.x < -deslocMax * .15f ? 0 : pixelPerSec;
                     }
 
-                    float pos = (i * difImagemAngular);
+                    float pos = i * difImagemAngular;
                     // The button snaps into place when it is within two steps, so it never
                     // overshoots. The state only ends when the last button settles.
                     if (desloc.x + (pixelPerSec * 2) >= pos)
