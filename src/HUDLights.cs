@@ -55,9 +55,9 @@ public class HUDLights : HUDScript {
       
       string strRed = removeChavesFromName(BuilderVARIABLES.LIGHT_RED);
       string strGreen = removeChavesFromName(BuilderVARIABLES.LIGHT_GREEN);
-      string strTranspnder = removeChavesFromName(BuilderVARIABLES.LIGHT_TRANSPONDER);
+      string strTransponder = removeChavesFromName(BuilderVARIABLES.LIGHT_TRANSPONDER);
       string strLanding = removeChavesFromName(BuilderVARIABLES.LIGHT_FAROL);
-      string strStroble = removeChavesFromName(BuilderVARIABLES.LIGHT_BLINK);
+      string strStrobe = removeChavesFromName(BuilderVARIABLES.LIGHT_BLINK);
       string strWhite = removeChavesFromName(BuilderVARIABLES.LIGHT_WHITE);
       
       for (int i=0; i<lights.Length; i++) {
@@ -66,13 +66,13 @@ public class HUDLights : HUDScript {
         if(go.name.IndexOf(strRed) >= 0 || go.name.IndexOf(strGreen) >= 0) {
           lstNavLights.Add(go);
         }
-        if(go.name.IndexOf(strTranspnder) >= 0) {
+        if(go.name.IndexOf(strTransponder) >= 0) {
           lstTransponder.Add(go);
         }
         if(go.name.IndexOf(strLanding) >= 0 || go.name.IndexOf(strWhite) >= 0)  {
           lstLanding.Add(go);
         }
-        if(go.name.IndexOf(strStroble) >= 0)  {
+        if(go.name.IndexOf(strStrobe) >= 0)  {
           lstStrobe.Add(go);
         }
       }
@@ -90,16 +90,16 @@ public class HUDLights : HUDScript {
         togglePassanger.isOn = true;
       }
 
-      stateLights[0] = toggleNav.isOn;
-      stateLights[1] = toggleLanding.isOn;
-      stateLights[2] = toggleStroble.isOn;
-      stateLights[3] = toggleTransponder.isOn;
-      stateLights[4] = togglePassanger.isOn;
+      stateLights[LIGHT_NAVLIGHT] = toggleNav.isOn;
+      stateLights[LIGHT_LANDING] = toggleLanding.isOn;
+      stateLights[LIGHT_STROBE] = toggleStroble.isOn;
+      stateLights[LIGHT_TRANSPONDER] = toggleTransponder.isOn;
+      stateLights[LIGHT_PASSANGER] = togglePassanger.isOn;
       
-      turnLights(stateLights[0],lstNavLights);
-      turnLights(stateLights[1],lstLanding);
-      turnLights(stateLights[2],lstStrobe);
-      turnLights(stateLights[3],lstTransponder);
+      turnLights(stateLights[LIGHT_NAVLIGHT],lstNavLights);
+      turnLights(stateLights[LIGHT_LANDING],lstLanding);
+      turnLights(stateLights[LIGHT_STROBE],lstStrobe);
+      turnLights(stateLights[LIGHT_TRANSPONDER],lstTransponder);
       updatePassangerLight();
       updateLandingLight();
       
