@@ -13,7 +13,7 @@ public class TGLightManager : MonoBehaviour {
     TGPlaneControl planeControl;
 
     bool landingLights = true;
-    bool passagenrsLights = true;
+    bool passengerLights = true;
     
 
     void Start() {
@@ -32,9 +32,9 @@ public class TGLightManager : MonoBehaviour {
 
     public void updateAirplaneLights() {
         // Passenger light state maps to 1 or 0 for the shader's _Lights value.
-        float sun = passagenrsLights ? 1: 0;
+        float passengerLightsValue = passengerLights ? 1: 0;
 
-        materialAviao.SetFloat ("_Lights", sun);
+        materialAviao.SetFloat ("_Lights", passengerLightsValue);
 
         float landingLightsValue = landingLights ? 1 : 0;
 
@@ -57,11 +57,11 @@ public class TGLightManager : MonoBehaviour {
         }
 
         if (matCabine != null) { 
-            matCabine.SetFloat ("_Lights", sun);
+            matCabine.SetFloat ("_Lights", passengerLightsValue);
         }
 
         if (matCabineLow != null) { 
-            matCabineLow.SetFloat ("_Lights", sun);
+            matCabineLow.SetFloat ("_Lights", passengerLightsValue);
         }
     }
 
@@ -71,7 +71,7 @@ public class TGLightManager : MonoBehaviour {
     }
 
     public void turnPassangerLights(bool state) {
-        passagenrsLights = state;
+        passengerLights = state;
         updateAirplaneLights ();
     }
 
