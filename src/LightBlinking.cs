@@ -132,7 +132,7 @@ public class LightBlinking : MonoBehaviour {
 
     public void setFlareBig(float size) {
         aircraftSize = size;
-        isBigFlare = size > 15 ? true : false;
+        isBigFlare = size > 15;
 
         float val = 2;
         // Sizes above 15 double the object's scale on all axes; 15 or less resets it to 1.
@@ -244,7 +244,7 @@ public class LightBlinking : MonoBehaviour {
 
         if (floorLightMesh != null) {
             // The floor glow shows with each flash only while the light is low enough.
-            floorLightMesh.enabled = updateLightOnFloor ? true : false;
+            floorLightMesh.enabled = updateLightOnFloor;
         }
 
         myRender.enabled = true;

@@ -64,7 +64,7 @@ public class LightManager : MonoBehaviour {
 	public void setFlareBig(float size){
 
 		aircraftSize = size;
-		isBigFlare = size > 15? true : false;
+		isBigFlare = size > 15;
 		float val = 2;
 		transform.localScale = new Vector3( isBigFlare? val : 1,  isBigFlare? val : 1,  isBigFlare? val : 1);
 		
