@@ -66,9 +66,9 @@ public class HUDThrottle : MonoBehaviour {
   }
  	private void Tutorial()
     {
-		int PlayerPrefsInt = PlayerPrefs.GetInt("Tutorial");
-		PlayerPrefsInt++;
-		PlayerPrefs.SetInt("Tutorial",PlayerPrefsInt);
+		int tutorialCount = PlayerPrefs.GetInt("Tutorial");
+		tutorialCount++;
+		PlayerPrefs.SetInt("Tutorial",tutorialCount);
 
 		newPhantom = (GameObject)Instantiate(phantomTuto,phantomTuto.transform.position,Quaternion.identity);
 		newPhantom.transform.SetParent(phantomTuto.transform,true);
@@ -129,8 +129,8 @@ public class HUDThrottle : MonoBehaviour {
 			
 			// Only 1, 2 or 4 engines set up the levers; any other count leaves leversFirstPosition
 			// null, and updateThrottle then does nothing.
-			int lastIndex = turbines.Length;
-      if (lastIndex == 4) {
+			int totalEngines = turbines.Length;
+      if (totalEngines == 4) {
         barLever1[0].enabled = false;
         barLever2[0].enabled = false;
         barLever2[1].enabled = false;
@@ -138,7 +138,7 @@ public class HUDThrottle : MonoBehaviour {
         throttleBkg.sprite = throttle4;
         lever.sprite = lever4;
       }
-      if (lastIndex == 2) {
+      if (totalEngines == 2) {
         barLever1[0].enabled = false;
         barLever4[0].enabled = false;
         barLever4[1].enabled = false;
@@ -148,7 +148,7 @@ public class HUDThrottle : MonoBehaviour {
         throttleBkg.sprite = throttle2;
         lever.sprite = lever2;
       }
-      if (lastIndex == 1) {
+      if (totalEngines == 1) {
         barLever2[0].enabled = false;
         barLever2[1].enabled = false;
         barLever4[0].enabled = false;
@@ -163,13 +163,13 @@ public class HUDThrottle : MonoBehaviour {
       lever.SetNativeSize();
       
       // Horizontal offsets for each lever when at idle, shrinking to zero at full throttle.
-      if (lastIndex == 4) {
+      if (totalEngines == 4) {
         this.valores = new float[]{-20,-10,10,20};
       }
-      if (lastIndex == 2) {
+      if (totalEngines == 2) {
         this.valores = new float[]{-20,10};
       }
-      if (lastIndex == 1) {
+      if (totalEngines == 1) {
         this.valores = new float[]{0};
       }
       
@@ -260,7 +260,7 @@ public class HUDThrottle : MonoBehaviour {
 
   public void changing(int status) {
     // A negative status leaves reverse, putting a negative slider back to zero.
-    bool isReverse = status>=0?true:false;
+    bool isReverse = status>=0;
     if (!isReverse && slider.value < 0) {
       slider.value = 0;
       reverseManager.setReverseStatus(false);
