@@ -140,7 +140,7 @@ public class HUDBotoes : HUDScript {
         var toggle = group.ActiveToggles().GetEnumerator();
         toggle.MoveNext();
         {
-            Toggle t = ((Toggle)toggle.Current);
+            Toggle t = toggle.Current;
             if (t != null)
             {
                 activate(name);

@@ -85,7 +85,7 @@ public class HUDCamera : HUDScript {
         toggle.MoveNext();
         {
             // With no active toggle this is null, and reading its name throws.
-            Toggle t = ((Toggle)toggle.Current);
+            Toggle t = toggle.Current;
 
             int pos = 0;
             for (int j = 0; j < lstCameras.Length; j++)

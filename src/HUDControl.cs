@@ -124,7 +124,7 @@ public class HUDControl : HUDScript {
 	public void flapChangeValue() {
 		float div = 1f / flapManager.flaps.Length;
 		// Slider value maps to a flap index by band; a value of exactly 1 stays on the last one.
-		nextFlap = Mathf.Min((int)((float)flapSlider.value / div), flapManager.flaps.Length - 1);
+		nextFlap = Mathf.Min((int)(flapSlider.value / div), flapManager.flaps.Length - 1);
 	}
 	
 	public void rudderClick() {
