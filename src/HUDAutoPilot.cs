@@ -109,10 +109,10 @@ public class HUDAutoPilot : HUDScript {
         }
     }
 
-    private int roundEasy(float value, int ToRound)
+    private int roundEasy(float value, int toRound)
     {
         // Integer division rounds down toward zero: 1375 to the nearest 100 gives 1300.
-        return ((int)value / ToRound) * ToRound;
+        return ((int)value / toRound) * toRound;
     }
 
 

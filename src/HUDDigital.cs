@@ -78,8 +78,8 @@ public class HUDDigital : MonoBehaviour {
 				if (temp == "-") {
 					digitals[i].sprite = negative;
 				} else {
-					int n = int.Parse(temp);
-					digitals[i].sprite = numbers[n];
+					int digit = int.Parse(temp);
+					digitals[i].sprite = numbers[digit];
 				}
 
 				digitals[i].SetNativeSize();

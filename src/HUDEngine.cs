@@ -345,8 +345,8 @@ public class HUDEngine : HUDScript {
 
 		// Volume divisors are the fraction of engines whose starter is on or that are running,
 		// with 1 when there are none.
-		float temp = 1f / turbines.Length;
-		engineManager.volumeDivisorMinimo = countStarter == 0 ? 1f : (temp * countStarter);
-		engineManager.volumeDivisorMotorLigado = countEngine == 0 ? 1f : (temp * countEngine);
+		float step = 1f / turbines.Length;
+		engineManager.volumeDivisorMinimo = countStarter == 0 ? 1f : (step * countStarter);
+		engineManager.volumeDivisorMotorLigado = countEngine == 0 ? 1f : (step * countEngine);
 	}
 }
