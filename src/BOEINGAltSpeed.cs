@@ -144,7 +144,7 @@ public class BOEINGAltSpeed : PainelCockpit {
             // Rounds altitude down to a multiple of 200, and the labels step by 200. Unlike speed,
             // negative values are shown.
             int t11 = (int) (ctdAltitude / (float) b) * 200;
-            float t22 = (t11 - (400 - i * 200));
+            float t22 = t11 - (400 - i * 200);
             int t33 = (int) t22;
 
             if (!isOnCockpit) {

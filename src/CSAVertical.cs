@@ -42,7 +42,7 @@ public class CSAVertical : PainelCockpit {
         float h = 160;
         // Clamps to ±40, so full scale is ±160 degrees; for example, 10 gives 40 degrees.
         x = x < -max ? -max : x > max ? max : x;
-        float g = (x / max);
+        float g = x / max;
  
         float newZ = h * g;
 

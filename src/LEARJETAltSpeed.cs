@@ -76,8 +76,8 @@ public class LEARJETAltSpeed : PainelCockpit {
         compass.transform.localEulerAngles = desloc;
 
         // Heading is truncated to a whole degree.
-        int t3 = (int) aircraft.transform.eulerAngles.y; 
-        compLabel.text = t3 + ("");
+        int heading = (int) aircraft.transform.eulerAngles.y; 
+        compLabel.text = heading + "";
     }
 
     void updateInclinometer () {
@@ -152,7 +152,7 @@ public class LEARJETAltSpeed : PainelCockpit {
                 // Altitude is rounded down to a multiple of 200 and stepped by 200 per label. For
                 // example, 1250 m gives 800 to 1600.
                 int t11 = (int) (ctdAltitude / (float) b) * 200;
-                float t22 = (t11 - (400 - i * 200));
+                float t22 = t11 - (400 - i * 200);
                 int t33 = (int) t22;
 
                 labelAltitude[i].text = "" + t33;
