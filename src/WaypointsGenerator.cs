@@ -17,10 +17,10 @@ public class WaypointsGenerator : MonoBehaviour
 
 		// The terrain name is compared in lower case and trimmed, as destinationCity already is
 		// (TGGameManager.Awake).
-		bool flag = gameManager.terrain.name.ToLower().Trim().Contains(gameManager.destinationCity);
+		bool terrainIsDestination = gameManager.terrain.name.ToLower().Trim().Contains(gameManager.destinationCity);
 		// Same city, or terrain already showing the destination, means a local flight ending on
 		// the runway; otherwise the chain heads out toward the other city.
-		if (gameManager.destinationCity == gameManager.originCity || flag)
+		if (gameManager.destinationCity == gameManager.originCity || terrainIsDestination)
 		{
 			this.GenerateLandingPath(false);
 			gameManager.CreateDestinationCollider(true);
@@ -54,28 +54,28 @@ public class WaypointsGenerator : MonoBehaviour
 		AgentController agentController = new AgentController(300, 2.665, TGGameManager.currentAirplane.turnRadius);
 		this.ringsPositions = new List<RingPosition>();
 
-		float num = 0f;
+		float runwayHeight = 0f;
 		// The origin runway name has spaces replaced by underscores to match the scene object
 		// name; if no object is found, the next line throws.
 		gameManager.startRunwayStartThreshold = GameObject.Find("Runway_" + TGGameManager.currentMission.originRunway.Replace(" ", "_") + "_Threshold");
-		// num ends as the highest of zero and the runway threshold height, so cruise altitude is
+		// runwayHeight ends as the highest of zero and the runway threshold height, so cruise altitude is
 		// measured from the runway and never from below zero.
-		if (gameManager.startRunwayStartThreshold.transform.position.y > num)
+		if (gameManager.startRunwayStartThreshold.transform.position.y > runwayHeight)
 		{
-			num = gameManager.startRunwayStartThreshold.transform.position.y;
+			runwayHeight = gameManager.startRunwayStartThreshold.transform.position.y;
 		}
 
 		if (gameManager.planeControl.grounded)
 		{
 			// The take-off direction is the other threshold under the same runway parent; if none
-			// exists gameObject stays null and GetQuadMiddle receives null.
-			GameObject gameObject = null;
-			Transform transform = gameManager.startRunwayStartThreshold.transform.parent;
-			for (int i = 0; i < transform.childCount; i++)
+			// exists otherThreshold stays null and GetQuadMiddle receives null.
+			GameObject otherThreshold = null;
+			Transform runway = gameManager.startRunwayStartThreshold.transform.parent;
+			for (int i = 0; i < runway.childCount; i++)
 			{
-				if (transform.GetChild(i).name.Contains("Threshold") && transform.GetChild(i).gameObject != gameManager.startRunwayStartThreshold)
+				if (runway.GetChild(i).name.Contains("Threshold") && runway.GetChild(i).gameObject != gameManager.startRunwayStartThreshold)
 				{
-					gameObject = transform.GetChild(i).gameObject;
+					otherThreshold = runway.GetChild(i).gameObject;
 					break;
 				}
 			}
@@ -84,32 +84,31 @@ public class WaypointsGenerator : MonoBehaviour
 					gameManager.airplaneTransform.position,
 					Vector3.MoveTowards(
 						gameManager.airplaneTransform.position,
-						Util.GetQuadMiddle(gameObject),
+						Util.GetQuadMiddle(otherThreshold),
 						TGGameManager.currentAirplane.distanceToTakeoff),
 					true));
 		}
 
 		// Cruise altitude is runway height plus flyingAltitude; the climb leg is added only while
 		// the airplane is below it.
-		float num2 = num + TGGameManager.currentAirplane.flyingAltitude;
-		if (num2 - gameManager.airplaneTransform.position.y > 0f)
+		float cruiseAltitude = runwayHeight + TGGameManager.currentAirplane.flyingAltitude;
+		if (cruiseAltitude - gameManager.airplaneTransform.position.y > 0f)
 		{
-			Vector3 vector = gameManager.airplaneTransform.position;
+			Vector3 climbStart = gameManager.airplaneTransform.position;
 			if (this.ringsPositions.Count > 0)
 			{
-				vector = this.ringsPositions[this.ringsPositions.Count - 1].position;
+				climbStart = this.ringsPositions[this.ringsPositions.Count - 1].position;
 			}
 
-			float num3 = num + TGGameManager.currentAirplane.flyingAltitude - vector.y;
-			// Horizontal climb distance from height gain and climb angle in degrees (0.017453292
-			// converts to radians); e.g. a 600 gain at 10 degrees needs about 3403 forward.
-			float d = num3 / Mathf.Tan(TGGameManager.currentAirplane.climbRate * 0.017453292f);
+			float climbHeight = runwayHeight + TGGameManager.currentAirplane.flyingAltitude - climbStart.y;
+			// Horizontal climb distance from height gain and climb angle in degrees; e.g. a 600 gain at 10 degrees needs about 3403 forward.
+			float climbDistance = climbHeight / Mathf.Tan(TGGameManager.currentAirplane.climbRate * Mathf.Deg2Rad);
 
 			// Climb runs along the airplane heading, starting at the end of the take-off run when
 			// there is one.
-			Vector3 b = vector + gameManager.airplaneTransform.rotation * new Vector3(0f, num3, d);
+			Vector3 climbEnd = climbStart + gameManager.airplaneTransform.rotation * new Vector3(0f, climbHeight, climbDistance);
 			// The first point is skipped only when it would duplicate the last take-off ring.
-			this.ringsPositions.AddRange(this.GetPointsBetween(vector, b, this.ringsPositions.Count != 0));
+			this.ringsPositions.AddRange(this.GetPointsBetween(climbStart, climbEnd, this.ringsPositions.Count != 0));
 		}
 
 		// Level flight uses the height of the last ring, i.e. the top of the climb, or the current
@@ -145,26 +144,26 @@ public class WaypointsGenerator : MonoBehaviour
 		}
 
 		// The goal is the point where the terrain ends in the direction of the destination city.
-		RingPosition points = GetCityTravelPosition(ringsPositions[ringsPositions.Count -1], angle);
+		RingPosition cityExit = GetCityTravelPosition(ringsPositions[ringsPositions.Count -1], angle);
 
 		Point2d initialPoint;
 		if (this.ringsPositions.Count > 0)
 		{
-			initialPoint = new Point2d((double)this.ringsPositions[this.ringsPositions.Count - 1].position.x, (double)this.ringsPositions[this.ringsPositions.Count - 1].position.z);
+			initialPoint = new Point2d(this.ringsPositions[this.ringsPositions.Count - 1].position.x, this.ringsPositions[this.ringsPositions.Count - 1].position.z);
 		}
 		else
 		{
 			initialPoint = new Point2d(gameManager.airplaneTransform.position.x, gameManager.airplaneTransform.position.z);
 		}
-		double num4 = gameManager.airplaneTransform.rotation.eulerAngles.y;
+		double heading = gameManager.airplaneTransform.rotation.eulerAngles.y;
 		AgentState state = new AgentState();
 		state.pos = initialPoint;
 		// Converts a Unity heading (clockwise from +Z) to the planner's counter-clockwise angle
 		// from +X; e.g. heading 0 gives 450 degrees, which is 90 degrees, pointing along +Z.
-		state.theta = ((360.0 - num4 + 90.0) * Mathf.Deg2Rad);
+		state.theta = (360.0 - heading + 90.0) * Mathf.Deg2Rad;
 		AgentState goal = new AgentState();
-		goal.pos = new Point2d(points.position.x, points.position.z);
-		goal.theta = ((360.0f - points.rotation.eulerAngles.y + 90.0f) * Mathf.Deg2Rad);
+		goal.pos = new Point2d(cityExit.position.x, cityExit.position.z);
+		goal.theta = (360.0f - cityExit.rotation.eulerAngles.y + 90.0f) * Mathf.Deg2Rad;
 		agentController.SetState(state);
 		agentController.SetGoal(goal);
 		Vector2 initialVector = new Vector2((float)state.pos.first, (float)state.pos.second);
@@ -210,8 +209,8 @@ public class WaypointsGenerator : MonoBehaviour
 		}
 		for (int l = 0; l < this.numberOfVisibleRings && l < this.ringsPositions.Count; l++)
 		{
-			GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(gameManager.ringPrefab, this.ringsPositions[l].position, this.ringsPositions[l].rotation);
-			this.rings[l] = gameObject2.GetComponent<Ring>();
+			GameObject ringObject = (GameObject)UnityEngine.Object.Instantiate(gameManager.ringPrefab, this.ringsPositions[l].position, this.ringsPositions[l].rotation);
+			this.rings[l] = ringObject.GetComponent<Ring>();
 			// Rings are parented to the terrain so they move with it.
 			this.rings[l].SetParent(this.terrainTransform);
 		}
@@ -227,9 +226,9 @@ public class WaypointsGenerator : MonoBehaviour
 	{
 		// Starts 10000 out along the bearing; the negated angle turns the map bearing into a Unity
 		// Y rotation.
-		Vector3 positiion = from.position + Quaternion.Euler(0f, angle * -1, 0f) * new Vector3(10000, 0f, 0f);
-		float height = positiion.y;
-		positiion = new Vector3(positiion.x, 20000f, positiion.z);
+		Vector3 position = from.position + Quaternion.Euler(0f, angle * -1, 0f) * new Vector3(10000, 0f, 0f);
+		float height = position.y;
+		position = new Vector3(position.x, 20000f, position.z);
 
 		RaycastHit hitInfo;
 		float offset = 500f;
@@ -238,20 +237,20 @@ public class WaypointsGenerator : MonoBehaviour
 		// stopping below 100.
 		while (true)
 		{
-			while (Physics.Raycast(positiion, Vector3.down, out hitInfo))
+			while (Physics.Raycast(position, Vector3.down, out hitInfo))
 			{
-				positiion += Quaternion.Euler(0f, angle * -1, 0f) * new Vector3(offset, 0f, 0f);
+				position += Quaternion.Euler(0f, angle * -1, 0f) * new Vector3(offset, 0f, 0f);
 			}
 			offset /= -2;
-			positiion += Quaternion.Euler(0f, angle * -1, 0f) * new Vector3(offset, 0f, 0f);
+			position += Quaternion.Euler(0f, angle * -1, 0f) * new Vector3(offset, 0f, 0f);
 
-			while (!Physics.Raycast(positiion, Vector3.down, out hitInfo))
+			while (!Physics.Raycast(position, Vector3.down, out hitInfo))
 			{
-				positiion += Quaternion.Euler(0f, angle * -1, 0f) * new Vector3(offset, 0f, 0f);
+				position += Quaternion.Euler(0f, angle * -1, 0f) * new Vector3(offset, 0f, 0f);
 			}
 
 			offset /= -2;
-			positiion += Quaternion.Euler(0f, angle * -1, 0f) * new Vector3(offset, 0f, 0f);
+			position += Quaternion.Euler(0f, angle * -1, 0f) * new Vector3(offset, 0f, 0f);
 
 			if(offset < 100)
 			{
@@ -261,11 +260,10 @@ public class WaypointsGenerator : MonoBehaviour
 		
 		// hitInfo is from the last successful ray, so the ring sits above the last ground point at
 		// the original height above it.
-		float y = positiion.x;
-		positiion = new Vector3(y, hitInfo.point.y + height, positiion.z);
+		position = new Vector3(position.x, hitInfo.point.y + height, position.z);
 		RingPosition retorno = new RingPosition()
 		{
-			position = positiion,
+			position = position,
 			rotation = Quaternion.Euler(0f, angle * -1 + 90f, 0f)
 		};
 		return retorno;
@@ -279,7 +277,7 @@ public class WaypointsGenerator : MonoBehaviour
 	{
 		AgentController agentController = new AgentController(300, 2.665, TGGameManager.currentAirplane.turnRadius);
 		this.ringsPositions = new List<RingPosition>();
-		float num = 0f;
+		float runwayHeight = 0f;
 		gameManager.startRunwayStartThreshold = GameObject.Find("Runway_" + TGGameManager.currentMission.originRunway.Replace(" ", "_") + "_Threshold");
 		// The FDMK marker is used as the touchdown point when present, else the runway threshold.
 		gameManager.endRunwayStartThreshold = GameObject.Find("Runway_" + TGGameManager.currentMission.destRunway.Replace(" ", "_") + "_FDMK");
@@ -288,31 +286,31 @@ public class WaypointsGenerator : MonoBehaviour
 			gameManager.endRunwayStartThreshold = GameObject.Find("Runway_" + TGGameManager.currentMission.destRunway.Replace(" ", "_") + "_Threshold");
 		}
 		if (gameManager.startRunwayStartThreshold != null) {
-			if (gameManager.startRunwayStartThreshold.transform.position.y > num)
+			if (gameManager.startRunwayStartThreshold.transform.position.y > runwayHeight)
 			{
-                num = gameManager.startRunwayStartThreshold.transform.position.y;
+                runwayHeight = gameManager.startRunwayStartThreshold.transform.position.y;
 			}
         }
-        if (gameManager.endRunwayStartThreshold.transform.position.y > num)
+        if (gameManager.endRunwayStartThreshold.transform.position.y > runwayHeight)
         {
-               num = gameManager.endRunwayStartThreshold.transform.position.y;
+               runwayHeight = gameManager.endRunwayStartThreshold.transform.position.y;
         }
 
         // A take-off run is laid only when starting on the ground at the origin, not when arriving
         // from another city.
         if (!forceLanding && gameManager.planeControl.grounded && !TGGameManager.goToDestinationCity && gameManager.startRunwayStartThreshold != null)
 		{
-			GameObject gameObject = null;
-			Transform transform = gameManager.startRunwayStartThreshold.transform.parent;
-			for (int i = 0; i < transform.childCount; i++)
+			GameObject startOtherThreshold = null;
+			Transform startRunway = gameManager.startRunwayStartThreshold.transform.parent;
+			for (int i = 0; i < startRunway.childCount; i++)
 			{
-				if (transform.GetChild(i).name.Contains("Threshold") && transform.GetChild(i).gameObject != this.gameManager.startRunwayStartThreshold)
+				if (startRunway.GetChild(i).name.Contains("Threshold") && startRunway.GetChild(i).gameObject != this.gameManager.startRunwayStartThreshold)
 				{
-					gameObject = transform.GetChild(i).gameObject;
+					startOtherThreshold = startRunway.GetChild(i).gameObject;
 					break;
 				}
 			}
-			this.ringsPositions.AddRange(this.GetPointsBetween(gameManager.airplaneTransform.position, Vector3.MoveTowards(this.gameManager.airplaneTransform.position, Util.GetQuadMiddle(gameObject), TGGameManager.currentAirplane.distanceToTakeoff), true));
+			this.ringsPositions.AddRange(this.GetPointsBetween(gameManager.airplaneTransform.position, Vector3.MoveTowards(this.gameManager.airplaneTransform.position, Util.GetQuadMiddle(startOtherThreshold), TGGameManager.currentAirplane.distanceToTakeoff), true));
 		}
 
 		if (!forceLanding && TGGameManager.goToDestinationCity)
@@ -325,18 +323,18 @@ public class WaypointsGenerator : MonoBehaviour
 
 		if (!forceLanding)
 		{
-			float num2 = num + TGGameManager.currentAirplane.flyingAltitude;
-			if (num2 - this.gameManager.airplaneTransform.position.y > 0f)
+			float cruiseAltitude = runwayHeight + TGGameManager.currentAirplane.flyingAltitude;
+			if (cruiseAltitude - this.gameManager.airplaneTransform.position.y > 0f)
 			{
-				Vector3 vector = gameManager.airplaneTransform.position;
+				Vector3 climbStart = gameManager.airplaneTransform.position;
 				if (this.ringsPositions.Count > 0)
 				{
-					vector = this.ringsPositions[this.ringsPositions.Count - 1].position;
+					climbStart = this.ringsPositions[this.ringsPositions.Count - 1].position;
 				}
-				float num3 = num + TGGameManager.currentAirplane.flyingAltitude - vector.y;
-				float d = num3 / Mathf.Tan(TGGameManager.currentAirplane.climbRate * 0.017453292f);
-				Vector3 b = vector + gameManager.airplaneTransform.rotation * new Vector3(0f, num3, d);
-				this.ringsPositions.AddRange(this.GetPointsBetween(vector, b, this.ringsPositions.Count != 0));
+				float climbHeight = runwayHeight + TGGameManager.currentAirplane.flyingAltitude - climbStart.y;
+				float climbDistance = climbHeight / Mathf.Tan(TGGameManager.currentAirplane.climbRate * Mathf.Deg2Rad);
+				Vector3 climbEnd = climbStart + gameManager.airplaneTransform.rotation * new Vector3(0f, climbHeight, climbDistance);
+				this.ringsPositions.AddRange(this.GetPointsBetween(climbStart, climbEnd, this.ringsPositions.Count != 0));
 			}
 		}
 
@@ -355,19 +353,19 @@ public class WaypointsGenerator : MonoBehaviour
 			Point2d initialPoint;
 			if (this.ringsPositions.Count > 0)
 			{
-				initialPoint = new Point2d((double)this.ringsPositions[this.ringsPositions.Count - 1].position.x, (double)this.ringsPositions[this.ringsPositions.Count - 1].position.z);
+				initialPoint = new Point2d(this.ringsPositions[this.ringsPositions.Count - 1].position.x, this.ringsPositions[this.ringsPositions.Count - 1].position.z);
 			}
 			else
 			{
-				initialPoint = new Point2d((double)gameManager.airplaneTransform.position.x, (double)gameManager.airplaneTransform.position.z);
+				initialPoint = new Point2d(gameManager.airplaneTransform.position.x, gameManager.airplaneTransform.position.z);
 			}
-			double num4 = (double)gameManager.airplaneTransform.rotation.eulerAngles.y;
+			double heading = gameManager.airplaneTransform.rotation.eulerAngles.y;
 			AgentState state = new AgentState();
 			state.pos = initialPoint;
-			state.theta = ((360.0 - num4 + 90.0) * Mathf.Deg2Rad);
+			state.theta = (360.0 - heading + 90.0) * Mathf.Deg2Rad;
 			AgentState goal = new AgentState();
-			goal.pos = new Point2d((double)finalApproachPosition.position.x, (double)finalApproachPosition.position.z);
-			goal.theta = ((360.0f - finalApproachPosition.rotation.eulerAngles.y + 90.0f) * Mathf.Deg2Rad);
+			goal.pos = new Point2d(finalApproachPosition.position.x, finalApproachPosition.position.z);
+			goal.theta = (360.0f - finalApproachPosition.rotation.eulerAngles.y + 90.0f) * Mathf.Deg2Rad;
 			agentController.SetState(state);
 			agentController.SetGoal(goal);
 			Vector2 initialVector = new Vector2((float)state.pos.first, (float)state.pos.second);
@@ -391,15 +389,15 @@ public class WaypointsGenerator : MonoBehaviour
 				finalApproachPosition.position,
 				Util.GetQuadMiddle(this.gameManager.endRunwayStartThreshold),
 				true));
-		GameObject gameObject2 = null;
-		Transform transform2 = this.gameManager.endRunwayStartThreshold.transform.parent;
-		for (int j = 0; j < transform2.childCount; j++)
+		GameObject endOtherThreshold = null;
+		Transform endRunway = this.gameManager.endRunwayStartThreshold.transform.parent;
+		for (int j = 0; j < endRunway.childCount; j++)
 		{
 			// The other end of the runway is found by name, since endRunwayStartThreshold may be
 			// the FDMK marker rather than the threshold itself.
-			if (transform2.GetChild(j).name.Contains("Threshold") && transform2.GetChild(j).name != "Runway_" + TGGameManager.currentMission.destRunway.Replace(" ", "_") + "_Threshold")
+			if (endRunway.GetChild(j).name.Contains("Threshold") && endRunway.GetChild(j).name != "Runway_" + TGGameManager.currentMission.destRunway.Replace(" ", "_") + "_Threshold")
 			{
-				gameObject2 = transform2.GetChild(j).gameObject;
+				endOtherThreshold = endRunway.GetChild(j).gameObject;
 				break;
 			}
 		}
@@ -409,7 +407,7 @@ public class WaypointsGenerator : MonoBehaviour
 				Util.GetQuadMiddle(this.gameManager.endRunwayStartThreshold),
 				Vector3.MoveTowards(
 					Util.GetQuadMiddle(this.gameManager.endRunwayStartThreshold),
-					Util.GetQuadMiddle(gameObject2),
+					Util.GetQuadMiddle(endOtherThreshold),
 					TGGameManager.currentAirplane.distanceToTakeoff * 2f),
 				true));
 
@@ -428,12 +426,12 @@ public class WaypointsGenerator : MonoBehaviour
 
 
 		this.rings = new Ring[this.numberOfVisibleRings];
-		Transform transform3 = UnityEngine.Object.FindObjectOfType<TerrainScript>().gameObject.GetComponent<Transform>();
+		Transform terrain = UnityEngine.Object.FindObjectOfType<TerrainScript>().gameObject.GetComponent<Transform>();
 		for (int l = 0; l < this.numberOfVisibleRings && l < this.ringsPositions.Count; l++)
 		{
-			GameObject gameObject3 = (GameObject)UnityEngine.Object.Instantiate(gameManager.ringPrefab, this.ringsPositions[l].position, this.ringsPositions[l].rotation);
-			this.rings[l] = gameObject3.GetComponent<Ring>();
-			this.rings[l].SetParent(transform3);
+			GameObject ringObject = (GameObject)UnityEngine.Object.Instantiate(gameManager.ringPrefab, this.ringsPositions[l].position, this.ringsPositions[l].rotation);
+			this.rings[l] = ringObject.GetComponent<Ring>();
+			this.rings[l].SetParent(terrain);
 		}
 
 		this.calculateDistance();
@@ -516,18 +514,18 @@ public class WaypointsGenerator : MonoBehaviour
 	{
 		// Target size grows with altitude and steps by distance band (x1, 5, 10, 15 above 5000,
 		// 10000, 15000); e.g. altitude 900 at 12000 away gives 1000/100*10 = 100.
-		float escalaDesejada = ((this.gameManager.planeControl.transform.position.y * 1f) + 100);
+		float escalaDesejada = this.gameManager.planeControl.transform.position.y + 100;
 		float modifier = 0.1f;
 		Vector3 targetScale = this.target.transform.localScale;
-		int distanceSign = distanceToAirplane > 15000 ? 15 : (distanceToAirplane > 10000 ? 10 : (distanceToAirplane > 5000 ? 5 : 1)); 
-		escalaDesejada = escalaDesejada / 100 * distanceSign;
+		int distanceFactor = distanceToAirplane > 15000 ? 15 : (distanceToAirplane > 10000 ? 10 : (distanceToAirplane > 5000 ? 5 : 1)); 
+		escalaDesejada = escalaDesejada / 100 * distanceFactor;
 		// Scale eases by 0.1 per call toward the target and snaps once within 0.2; never below 1,
 		// with width a quarter of height.
 		float newScale = targetScale.y > escalaDesejada ? targetScale.y - modifier : targetScale.y + modifier;
 		newScale = Mathf.Abs(newScale - escalaDesejada) < (modifier * 2) ? escalaDesejada : newScale;
 
 		distanceToAirplane = distanceToAirplane <= 0 ? 1 : distanceToAirplane;
-		newScale = (newScale <= 1 ? 1 : newScale);
+		newScale = newScale <= 1 ? 1 : newScale;
 		
 		targetScale.x = newScale/4;
 		targetScale.y = newScale;
@@ -540,12 +538,12 @@ public class WaypointsGenerator : MonoBehaviour
 	/// </summary>
 	private void calculateDistance()
 	{
-		float num = 0f;
+		float distanceToEnd = 0f;
 		this.ringsPositions[this.ringsPositions.Count - 1].distance = 0f;
 		for (int i = this.ringsPositions.Count - 2; i > -1; i--)
 		{
-			this.ringsPositions[i].distance = Vector3.Distance(this.ringsPositions[i].position, this.ringsPositions[i + 1].position) + num;
-			num = this.ringsPositions[i].distance;
+			this.ringsPositions[i].distance = Vector3.Distance(this.ringsPositions[i].position, this.ringsPositions[i + 1].position) + distanceToEnd;
+			distanceToEnd = this.ringsPositions[i].distance;
 		}
 		this.updateRingText();
 	}
@@ -565,55 +563,55 @@ public class WaypointsGenerator : MonoBehaviour
 
                 // Label for ring j uses the ring after it, since the visible rings are offset one
                 // ahead of currentRingIndex.
-                int num2 = this.currentRingIndex + 1 + j;
-                if (num2 < this.ringsPositions.Count - 1)
+                int nextIndex = this.currentRingIndex + 1 + j;
+                if (nextIndex < this.ringsPositions.Count - 1)
                 {
-                    if (num2 < 0)
+                    if (nextIndex < 0)
                     {
                         Debug.LogError("nextindex estava menor q 0");
                         continue;
                     }
-                    else if (num2 >= this.ringsPositions.Count)
+                    else if (nextIndex >= this.ringsPositions.Count)
                     {
                         Debug.LogError("nextindex estava maior q o maximo");
                         continue;
                     }
-                    if (this.ringsPositions[num2] == null)
+                    if (this.ringsPositions[nextIndex] == null)
                     {
                         Debug.LogError("ringspositions estava null no nextindex");
                         continue;
                     }
 
-                    int num = (int)(this.ringsPositions[num2].distance / 1000f);
+                    int kilometres = (int)(this.ringsPositions[nextIndex].distance / 1000f);
 
-                    bool b = (j < 2);
+                    bool showLabel = j < 2;
                     // Within 5 km of the airport on a landing path, remaining ring positions move
                     // to y = -1000, parking rings there when slid forward.
-                    if (num <= 5)
+                    if (kilometres <= 5)
                     {
                         if (this.gameManager.destinationCity == gameManager.originCity || TGGameManager.goToDestinationCity)
                         {
-                            this.ringsPositions[num2].position = new Vector3(0f, -1000f, 0f);
+                            this.ringsPositions[nextIndex].position = new Vector3(0f, -1000f, 0f);
                         }
 
                     }
                     // Labels show only on the first two rings, above 50 of corrected altitude, and
                     // further than 1 km.
-                    b = b && this.rings[j].transform.position.y - TGPlaneControl.altimeterCorrection > 50f;
+                    showLabel = showLabel && this.rings[j].transform.position.y - TGPlaneControl.altimeterCorrection > 50f;
 
-                    b = (num > 1 ? b : false);
+                    showLabel = kilometres > 1 && showLabel;
 
-                    RingDescription component = rings[j].GetComponent<RingDescription>();
-                    if (component != null)
+                    RingDescription description = rings[j].GetComponent<RingDescription>();
+                    if (description != null)
                     {
-                        if (b)
+                        if (showLabel)
                         {
-							component.textMeshTitulo.text = "Distance to Airport";
-                            component.textMeshValor.text = num.ToString() + " km";
+							description.textMeshTitulo.text = "Distance to Airport";
+                            description.textMeshValor.text = kilometres.ToString() + " km";
                         } else
                         {
-                            component.textMeshTitulo.text = string.Empty;
-                            component.textMeshValor.text = string.Empty;
+                            description.textMeshTitulo.text = string.Empty;
+                            description.textMeshValor.text = string.Empty;
                         }
 
                     }
@@ -716,28 +714,28 @@ public class WaypointsGenerator : MonoBehaviour
 	/// </summary>
 	private RingPosition[] GetPointsBetween(Vector3 start, Vector3 end, bool ignoreFirst = false)
 	{
-		float num = Vector3.Distance(start, end);
-		// Under ringsDistance num2 is 0, so num3 becomes infinity and MoveTowards jumps straight
+		float length = Vector3.Distance(start, end);
+		// Under ringsDistance steps is 0, so stepLength becomes infinity and MoveTowards jumps straight
 		// to end.
-		int num2 = (int)(num / this.ringsDistance);
-		float num3 = num / (float)num2;
-		num2++;
-		if (num2 < 2)
+		int steps = (int)(length / this.ringsDistance);
+		float stepLength = length / steps;
+		steps++;
+		if (steps < 2)
 		{
-			num2 = 2;
+			steps = 2;
 		}
-		RingPosition[] array = new RingPosition[num2 - (ignoreFirst ? 1 : 0)];
-		Vector3 a = start;
-		for (int i = 0; i < num2; i++)
+		RingPosition[] array = new RingPosition[steps - (ignoreFirst ? 1 : 0)];
+		Vector3 point = start;
+		for (int i = 0; i < steps; i++)
 		{
 			if (i != 0 || (i == 0 && !ignoreFirst))
 			{
 				array[i - (ignoreFirst ? 1 : 0)] = new RingPosition
 				{
-					position = a
+					position = point
 				};
 			}
-			a = Vector3.MoveTowards(a, end, num3);
+			point = Vector3.MoveTowards(point, end, stepLength);
 		}
 		return array;
 	}
@@ -746,8 +744,8 @@ public class WaypointsGenerator : MonoBehaviour
 	{
 		RingPosition ringPositionFinal = new RingPosition();
 		// If the runway is above the current height, the approach begins at the threshold itself.
-		float num = endRunwayStartThreshold.transform.position.y - currentHeight;
-		if (num > 0)
+		float heightDifference = endRunwayStartThreshold.transform.position.y - currentHeight;
+		if (heightDifference > 0)
 		{
 			return new RingPosition()
 			{
@@ -755,17 +753,17 @@ public class WaypointsGenerator : MonoBehaviour
 				rotation = endRunwayStartThreshold.transform.rotation
 			};
 		}
-		num = num * -1f;
+		heightDifference = heightDifference * -1f;
 		Vector3 middleQuad = Util.GetQuadMiddle(endRunwayStartThreshold);
 		Quaternion rotation = Quaternion.Euler(
 				endRunwayStartThreshold.transform.rotation.eulerAngles.x,
 				endRunwayStartThreshold.transform.rotation.eulerAngles.y + 270f,
 				endRunwayStartThreshold.transform.rotation.eulerAngles.z);
 		// Approach uses half the climb angle, giving a longer, shallower descent than the climb.
-		float num2 = num / Mathf.Tan((TGGameManager.currentAirplane.climbRate / 2f) * 0.017453292f);
+		float approachDistance = heightDifference / Mathf.Tan((TGGameManager.currentAirplane.climbRate / 2f) * Mathf.Deg2Rad);
 		// Rotating the heading by 270 degrees places the approach point behind the runway, before
 		// touchdown.
-		Vector3 position = middleQuad + rotation * new Vector3(0f, num, num2);
+		Vector3 position = middleQuad + rotation * new Vector3(0f, heightDifference, approachDistance);
 		ringPositionFinal.position = position;
 		ringPositionFinal.rotation = Quaternion.Euler(
 			endRunwayStartThreshold.transform.rotation.eulerAngles.x,
