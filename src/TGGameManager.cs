@@ -246,13 +246,13 @@ public class TGGameManager : MonoBehaviour
     /// </summary>
     private void CheckStatic(GameObject parent)
     {
-        if (parent.GetComponent<BoxCollider>() != null && parent.GetComponent<Rigidbody>() == null && parent.GetComponent<Rigidbody>() == null)
+        if (parent.GetComponent<BoxCollider>() != null && parent.GetComponent<Rigidbody>() == null)
         {
             Rigidbody rigidbody = parent.AddComponent<Rigidbody>();
             rigidbody.isKinematic = true;
             rigidbody.useGravity = false;
         }
-        if (parent.GetComponent<MeshCollider>() != null && parent.GetComponent<Rigidbody>() == null && parent.GetComponent<Rigidbody>() == null)
+        if (parent.GetComponent<MeshCollider>() != null && parent.GetComponent<Rigidbody>() == null)
         {
             Rigidbody rigidbody2 = parent.AddComponent<Rigidbody>();
             rigidbody2.isKinematic = true;
@@ -287,30 +287,30 @@ public class TGGameManager : MonoBehaviour
 
     public void CreateDestinationCollider(bool airport)
     {
-        float num = 200f;
+        float margin = 200f;
         BoxCollider boxCollider;
         if (airport)
         {
             // The runway object is looked up by the first space-separated word of destRunway. If
             // this object already has a BoxCollider, nothing is added and no FinishMissionCollider
             // is attached.
-            string text = TGGameManager.currentMission.destRunway.Split(new char[]
+            string airportCode = TGGameManager.currentMission.destRunway.Split(new char[]
             {
                 ' '
             })[0];
-            GameObject gameObject = GameObject.Find(text);
-            if (gameObject.GetComponent<BoxCollider>() != null)
+            GameObject airportObject = GameObject.Find(airportCode);
+            if (airportObject.GetComponent<BoxCollider>() != null)
             {
                 return;
             }
-            Transform transform = gameObject.GetComponent<Transform>();
-            float num2 = float.MaxValue;
-            float num3 = float.MinValue;
-            float num4 = float.MaxValue;
-            float num5 = float.MinValue;
-            for (int i = 0; i < transform.childCount; i++)
+            Transform airportTransform = airportObject.GetComponent<Transform>();
+            float minX = float.MaxValue;
+            float maxX = float.MinValue;
+            float minZ = float.MaxValue;
+            float maxZ = float.MinValue;
+            for (int i = 0; i < airportTransform.childCount; i++)
             {
-                Transform child = transform.GetChild(i);
+                Transform child = airportTransform.GetChild(i);
                 MeshFilter component = child.GetComponent<MeshFilter>();
                 // Vertex positions are read only from readable meshes on direct children.
                 // Grandchildren are read without that check.
@@ -319,21 +319,21 @@ public class TGGameManager : MonoBehaviour
                     for (int j = 0; j < component.sharedMesh.vertices.Length; j++)
                     {
                         Vector3 vector = child.TransformPoint(component.sharedMesh.vertices[j]);
-                        if (vector.x < num2)
+                        if (vector.x < minX)
                         {
-                            num2 = vector.x;
+                            minX = vector.x;
                         }
-                        if (vector.x > num3)
+                        if (vector.x > maxX)
                         {
-                            num3 = vector.x;
+                            maxX = vector.x;
                         }
-                        if (vector.z < num4)
+                        if (vector.z < minZ)
                         {
-                            num4 = vector.z;
+                            minZ = vector.z;
                         }
-                        if (vector.z > num5)
+                        if (vector.z > maxZ)
                         {
-                            num5 = vector.z;
+                            maxZ = vector.z;
                         }
                     }
                 }
@@ -346,21 +346,21 @@ public class TGGameManager : MonoBehaviour
                         for (int l = 0; l < component.sharedMesh.vertices.Length; l++)
                         {
                             Vector3 vector2 = child2.TransformPoint(component.sharedMesh.vertices[l]);
-                            if (vector2.x < num2)
+                            if (vector2.x < minX)
                             {
-                                num2 = vector2.x;
+                                minX = vector2.x;
                             }
-                            if (vector2.x > num3)
+                            if (vector2.x > maxX)
                             {
-                                num3 = vector2.x;
+                                maxX = vector2.x;
                             }
-                            if (vector2.z < num4)
+                            if (vector2.z < minZ)
                             {
-                                num4 = vector2.z;
+                                minZ = vector2.z;
                             }
-                            if (vector2.z > num5)
+                            if (vector2.z > maxZ)
                             {
-                                num5 = vector2.z;
+                                maxZ = vector2.z;
                             }
                         }
                     }
@@ -368,15 +368,15 @@ public class TGGameManager : MonoBehaviour
             }
             // Widens the world-space XZ bounds by 200 on each side, and the box is also 200 high.
             // For example, an X span of 0..1000 becomes a box 1400 wide.
-            num2 -= num;
-            num3 += num;
-            num4 -= num;
-            num5 += num;
-            boxCollider = gameObject.AddComponent<BoxCollider>();
-            boxCollider.size = new Vector3(Mathf.Abs(num3 - num2), num, Mathf.Abs(num5 - num4));
+            minX -= margin;
+            maxX += margin;
+            minZ -= margin;
+            maxZ += margin;
+            boxCollider = airportObject.AddComponent<BoxCollider>();
+            boxCollider.size = new Vector3(Mathf.Abs(maxX - minX), margin, Mathf.Abs(maxZ - minZ));
             // The centre is offset by the gap between the padded minimum corner and the box's
             // current world minimum.
-            boxCollider.center = new Vector3(num2 - (boxCollider.bounds.center.x - boxCollider.bounds.extents.x), 0f, num4 - (boxCollider.bounds.center.z - boxCollider.bounds.extents.z));
+            boxCollider.center = new Vector3(minX - (boxCollider.bounds.center.x - boxCollider.bounds.extents.x), 0f, minZ - (boxCollider.bounds.center.z - boxCollider.bounds.extents.z));
         }
         else
         {
@@ -386,15 +386,15 @@ public class TGGameManager : MonoBehaviour
             {
                 Object.Destroy(GameObject.Find("FinishCityCollider"));
             }
-            GameObject gameObject2 = Object.Instantiate<GameObject>(this.finalRingPrefab);
-            gameObject2.name = "FinishCityCollider";
-            gameObject2.layer = LayerMask.NameToLayer("Runway");
-            Transform transform2 = gameObject2.GetComponent<Transform>();
-            transform2.parent = Object.FindObjectOfType<TerrainScript>().gameObject.transform;
-            boxCollider = gameObject2.GetComponent<BoxCollider>();
+            GameObject finishRing = Object.Instantiate<GameObject>(this.finalRingPrefab);
+            finishRing.name = "FinishCityCollider";
+            finishRing.layer = LayerMask.NameToLayer("Runway");
+            Transform finishRingTransform = finishRing.GetComponent<Transform>();
+            finishRingTransform.parent = Object.FindObjectOfType<TerrainScript>().gameObject.transform;
+            boxCollider = finishRing.GetComponent<BoxCollider>();
             // The finish ring sits at the last generated ring position. ringsPositions must be
             // non-empty.
-            transform2.position = this.waypointsGenerator.ringsPositions[this.waypointsGenerator.ringsPositions.Count - 1].position;
+            finishRingTransform.position = this.waypointsGenerator.ringsPositions[this.waypointsGenerator.ringsPositions.Count - 1].position;
             if (Object.FindObjectOfType<RotateGameObject>() != null)
             {
                 Object.FindObjectOfType<RotateGameObject>().gameObject.transform.position = this.waypointsGenerator.ringsPositions[this.waypointsGenerator.ringsPositions.Count - 1].position;
@@ -448,10 +448,10 @@ public class TGGameManager : MonoBehaviour
             return;
         }
         AssetBundle assetBundle = www.assetBundle;
-        GameObject gameObject = null;
+        GameObject terrainPrefab = null;
         try
         {
-            gameObject = (GameObject)assetBundle.LoadAsset(assetName);
+            terrainPrefab = (GameObject)assetBundle.LoadAsset(assetName);
         }
         catch
         {
@@ -470,7 +470,7 @@ public class TGGameManager : MonoBehaviour
         www = null;
         TextAsset textAsset = (TextAsset)assetBundle.LoadAsset(assetName + "_Materials");
         this.minimapTexture = (Texture)assetBundle.LoadAsset(assetName + "_MiniMap");
-        this.terrain = Object.Instantiate<GameObject>(gameObject);
+        this.terrain = Object.Instantiate<GameObject>(terrainPrefab);
         // Unload(false) frees the bundle while keeping loaded assets alive. This only happens
         // after the terrain is instantiated and the material list and minimap are read.
         assetBundle.Unload(false);
@@ -558,33 +558,33 @@ public class TGGameManager : MonoBehaviour
             AssetBundle assetBundle = www.assetBundle;
             www.Dispose();
             www = null;
-            GameObject gameObject = (GameObject)assetBundle.LoadAsset(assetName);
+            GameObject airplanePrefab = (GameObject)assetBundle.LoadAsset(assetName);
             TGGameManager.hud = Object.Instantiate<GameObject>(this.hudPrefab);
-            GameObject gameObject2 = Object.Instantiate<GameObject>(gameObject);
-            GameObject gameObject3 = GameObject.Find("Runway_" + TGGameManager.currentMission.originRunway.Replace(" ", "_") + "_Threshold");
-            Vector3 quadMiddle = Util.GetQuadMiddle(gameObject3);
+            GameObject airplaneObject = Object.Instantiate<GameObject>(airplanePrefab);
+            GameObject originThreshold = GameObject.Find("Runway_" + TGGameManager.currentMission.originRunway.Replace(" ", "_") + "_Threshold");
+            Vector3 quadMiddle = Util.GetQuadMiddle(originThreshold);
             // Half a unit below the threshold quad's centre, so the airplane starts on the runway
             // surface.
             quadMiddle.y -= 0.5f;
             this.startPosition = quadMiddle;
             Texture2D cockpitTexture = this.GetCockpitTexture(TGGameManager.currentAirplane.cockpitTexture);
-            gameObject2.GetComponent<TGAircraftCreator>().install(cockpitTexture);
-            gameObject2.transform.position = quadMiddle;
+            airplaneObject.GetComponent<TGAircraftCreator>().install(cockpitTexture);
+            airplaneObject.transform.position = quadMiddle;
             // The threshold's yaw plus 90 degrees gives the airplane's heading down the runway.
-            gameObject2.transform.rotation = Quaternion.Euler(gameObject3.transform.rotation.eulerAngles.x, gameObject3.transform.rotation.eulerAngles.y + 90f, gameObject3.transform.rotation.eulerAngles.z);
-            this.startRotation = gameObject2.transform.rotation;
+            airplaneObject.transform.rotation = Quaternion.Euler(originThreshold.transform.rotation.eulerAngles.x, originThreshold.transform.rotation.eulerAngles.y + 90f, originThreshold.transform.rotation.eulerAngles.z);
+            this.startRotation = airplaneObject.transform.rotation;
             assetBundle.Unload(false);
-            Transform transform = gameObject2.transform.FindChild("Collider");
-            for (int i = 0; i < transform.childCount; i++)
+            Transform colliders = airplaneObject.transform.FindChild("Collider");
+            for (int i = 0; i < colliders.childCount; i++)
             {
                 // Only the "Corpo" and "Cube" parts under "Collider" get collision tests.
                 // "Collider" must exist, or this throws.
-                if (transform.GetChild(i).name == "Corpo" || transform.GetChild(i).name == "Cube")
+                if (colliders.GetChild(i).name == "Corpo" || colliders.GetChild(i).name == "Cube")
                 {
-                    transform.GetChild(i).gameObject.AddComponent<AirplaneCollisionTest>();
+                    colliders.GetChild(i).gameObject.AddComponent<AirplaneCollisionTest>();
                 }
             }
-            this.InitializeMission(gameObject2);
+            this.InitializeMission(airplaneObject);
         }
         else
         {
@@ -622,19 +622,19 @@ public class TGGameManager : MonoBehaviour
 
     private void CalculateNextTime()
     {
-        int num = -1;
-        int num2 = -1;
+        int originIndex = -1;
+        int destinationIndex = -1;
         for (int i = 0; i < MenuController.citiesDefinitions.Count; i++)
         {
             if (MenuController.citiesDefinitions[i].name.ToLower().Trim() == this.originCity.ToLower().Trim())
             {
-                num = i;
+                originIndex = i;
             }
             else if (MenuController.citiesDefinitions[i].name.ToLower().Trim() == this.destinationCity.ToLower().Trim())
             {
-                num2 = i;
+                destinationIndex = i;
             }
-            if (num != -1 && num2 != -1)
+            if (originIndex != -1 && destinationIndex != -1)
             {
                 break;
             }
@@ -642,11 +642,11 @@ public class TGGameManager : MonoBehaviour
         // Distance in kilometres between the two city centres, each centre being the midpoint of
         // its top/bottom and left/right bounds. If either city name is absent from
         // citiesDefinitions, its index stays -1 and the list access throws.
-        float num3 = this.DistanceTo((MenuController.citiesDefinitions[num].top + MenuController.citiesDefinitions[num].bottom) / 2f, (MenuController.citiesDefinitions[num].left + MenuController.citiesDefinitions[num].right) / 2f, (MenuController.citiesDefinitions[num2].top + MenuController.citiesDefinitions[num2].bottom) / 2f, (MenuController.citiesDefinitions[num2].left + MenuController.citiesDefinitions[num2].right) / 2f, 'K');
+        float distance = this.DistanceTo((MenuController.citiesDefinitions[originIndex].top + MenuController.citiesDefinitions[originIndex].bottom) / 2f, (MenuController.citiesDefinitions[originIndex].left + MenuController.citiesDefinitions[originIndex].right) / 2f, (MenuController.citiesDefinitions[destinationIndex].top + MenuController.citiesDefinitions[destinationIndex].bottom) / 2f, (MenuController.citiesDefinitions[destinationIndex].left + MenuController.citiesDefinitions[destinationIndex].right) / 2f, 'K');
         float hour = Object.FindObjectOfType<TOD_Sky>().Cycle.Hour;
         // Arrival hour is the current sky hour plus distance divided by indicated airspeed. For
         // example, 300 km at IAS 150 added to hour 10 gives 12.
-        TGGameManager.currentTime = hour + num3 / Object.FindObjectOfType<TGPlaneControl>().IAS;
+        TGGameManager.currentTime = hour + distance / Object.FindObjectOfType<TGPlaneControl>().IAS;
         // Brings the hour back into 0..24. For example, 27.5 becomes 3.5. Exactly 24 is left as it
         // is.
         while (TGGameManager.currentTime > 24f)
@@ -684,16 +684,16 @@ public class TGGameManager : MonoBehaviour
         if (success && !TGGameManager.currentMission.name.StartsWith("Mission_00_"))
         {
             PlayerPrefsHelper.SetMissionStatus(TGGameManager.currentAirplane.name, TGGameManager.currentMission.name, MissionStatus.Done);
-            string[] array = TGGameManager.currentMission.name.Split(new char[]
+            string[] nameParts = TGGameManager.currentMission.name.Split(new char[]
             {
                 '_'
             });
             // The next mission number is zero-padded to two digits and capped below 11. For
             // example, "Mission_03_x" unlocks "Mission_04_x", and "Mission_10_x" unlocks nothing.
-            int num = int.Parse(array[1]) + 1;
-            if (num < 11)
+            int nextNumber = int.Parse(nameParts[1]) + 1;
+            if (nextNumber < 11)
             {
-                PlayerPrefsHelper.SetMissionStatus(TGGameManager.currentAirplane.name, array[0] + "_" + ((num >= 10) ? num.ToString() : ("0" + num)) + "_" + array[2], MissionStatus.Unlocked);
+                PlayerPrefsHelper.SetMissionStatus(TGGameManager.currentAirplane.name, nameParts[0] + "_" + ((nextNumber >= 10) ? nextNumber.ToString() : ("0" + nextNumber)) + "_" + nameParts[2], MissionStatus.Unlocked);
             }
         }
 
@@ -916,28 +916,27 @@ public class TGGameManager : MonoBehaviour
     /// </summary>
     public float DistanceTo(double lat1, double lon1, double lat2, double lon2, char unit = 'K')
     {
-        double num = 3.1415926535897931 * lat1 / 180.0;
-        double num2 = 3.1415926535897931 * lat2 / 180.0;
-        double d = lon1 - lon2;
-        double num3 = 3.1415926535897931 * d / 180.0;
-        double d2 = System.Math.Sin(num) * System.Math.Sin(num2) + System.Math.Cos(num) * System.Math.Cos(num2) * System.Math.Cos(num3);
-        double num4 = System.Math.Acos(d2);
-        num4 = num4 * 180.0 / 3.1415926535897931;
-        num4 = num4 * 60.0 * 1.1515;
-        char c = unit;
-        if (c == 'K')
+        double lat1Rad = System.Math.PI * lat1 / 180.0;
+        double lat2Rad = System.Math.PI * lat2 / 180.0;
+        double theta = lon1 - lon2;
+        double thetaRad = System.Math.PI * theta / 180.0;
+        double cosAngle = System.Math.Sin(lat1Rad) * System.Math.Sin(lat2Rad) + System.Math.Cos(lat1Rad) * System.Math.Cos(lat2Rad) * System.Math.Cos(thetaRad);
+        double dist = System.Math.Acos(cosAngle);
+        dist = dist * 180.0 / System.Math.PI;
+        dist = dist * 60.0 * 1.1515;
+        if (unit == 'K')
         {
-            return (float)(num4 * 1.609344);
+            return (float)(dist * 1.609344);
         }
-        if (c == 'N')
+        if (unit == 'N')
         {
-            return (float)(num4 * 0.8684);
+            return (float)(dist * 0.8684);
         }
-        if (c != 'M')
+        if (unit != 'M')
         {
-            return (float)num4;
+            return (float)dist;
         }
-        return (float)num4;
+        return (float)dist;
     }
 
     public void EasyRestoreAirplane()
@@ -964,46 +963,46 @@ public class TGGameManager : MonoBehaviour
         {
             DefinitionCity originCity = MenuController.citiesDefinitions.Where((DefinitionCity c) => c.name.ToLower().Trim() == this.originCity.ToLower().Trim()).First<DefinitionCity>();
             DefinitionCity destinationCity = MenuController.citiesDefinitions.Where((DefinitionCity c) => c.name.ToLower().Trim() == this.destinationCity.ToLower().Trim()).First<DefinitionCity>();
-            float num = (originCity.top + originCity.bottom) / 2f;
-            float num2 = (originCity.left + originCity.right) / 2f;
-            float num3 = (destinationCity.top + destinationCity.bottom) / 2f;
-            float num4 = (destinationCity.left + destinationCity.right) / 2f;
+            float originCityY = (originCity.top + originCity.bottom) / 2f;
+            float originCityX = (originCity.left + originCity.right) / 2f;
+            float destinationCityY = (destinationCity.top + destinationCity.bottom) / 2f;
+            float destinationCityX = (destinationCity.left + destinationCity.right) / 2f;
             // The heading in degrees comes from the differences in midpoint latitude and longitude
             // between the cities.
-            float num5 = Mathf.Atan2(num3 - num, num4 - num2) * 57.29578f;
+            float angle = Mathf.Atan2(destinationCityY - originCityY, destinationCityX - originCityX) * 57.29578f;
             RingPosition point = new RingPosition
             {
                 position = TGGameManager.airplane.transform.position,
                 rotation = TGGameManager.airplane.transform.rotation
             };
-            point = this.waypointsGenerator.GetCityTravelPosition(point, num5);
+            point = this.waypointsGenerator.GetCityTravelPosition(point, angle);
             Vector2 a = new Vector2(TGGameManager.airplane.transform.position.x, TGGameManager.airplane.transform.position.z);
             Vector2 b = new Vector2(point.position.x, point.position.z);
             // MoveTowards with distance minus 5000 stops 5000 short of the target. If the target
             // is nearer than that, it does not move backward.
             Vector2 vector = Vector2.MoveTowards(a, b, Mathf.Max(0f, Vector2.Distance(a, b) - 5000f));
             RaycastHit raycastHit;
-            float num6 = TGGameManager.currentAirplane.flyingAltitude;
+            float travelAltitude = TGGameManager.currentAirplane.flyingAltitude;
             // The ray is cast from height 20000 straight down, so cruising altitude is measured
             // above the ground below. If nothing is hit, it is measured from zero.
             if (Physics.Raycast(new Vector3(vector.x, 20000f, vector.y), Vector3.down, out raycastHit))
             {
-                num6 += raycastHit.point.y;
+                travelAltitude += raycastHit.point.y;
             }
             
-            this.airplaneTransform.position = new Vector3(vector.x, num6, vector.y);
-            this.airplaneTransform.LookAt(new Vector3(b.x, num6, b.y));
+            this.airplaneTransform.position = new Vector3(vector.x, travelAltitude, vector.y);
+            this.airplaneTransform.LookAt(new Vector3(b.x, travelAltitude, b.y));
             this.airplaneTransform.gameObject.GetComponent<Rigidbody>().AddRelativeForce(flyingEngineValues.velocity, ForceMode.VelocityChange);
             this.waypointsGenerator.GenerateRingsPositions();
             return;
         }
         RaycastHit raycastHit2;
-        float num7 = TGGameManager.currentAirplane.flyingAltitude;
+        float approachAltitude = TGGameManager.currentAirplane.flyingAltitude;
         if (Physics.Raycast(new Vector3(this.endRunwayStartThreshold.transform.position.x, 20000f, this.endRunwayStartThreshold.transform.position.z), Vector3.down, out raycastHit2))
         {
-            num7 += raycastHit2.point.y;
+            approachAltitude += raycastHit2.point.y;
         }
-        RingPosition finalApproachPosition = this.waypointsGenerator.GetFinalApproachPosition(this.endRunwayStartThreshold, num7);
+        RingPosition finalApproachPosition = this.waypointsGenerator.GetFinalApproachPosition(this.endRunwayStartThreshold, approachAltitude);
         this.airplaneTransform.position = finalApproachPosition.position;
         this.airplaneTransform.rotation = finalApproachPosition.rotation;
         this.airplaneTransform.Translate(0f, 0f, 500f, Space.Self);
@@ -1060,27 +1059,27 @@ public class TGGameManager : MonoBehaviour
 
     public void StopAutomaticAnimations()
     {
-        Transform transform;
+        Transform pivot;
         // The pivot may have a 001 or 002 suffix. When none of the three exists, the last Find
         // returns null and this throws.
         if (GameObject.Find("[PIVOT_CENTER_OF_GRAVITY]") != null)
         {
-            transform = GameObject.Find("[PIVOT_CENTER_OF_GRAVITY]").transform;
+            pivot = GameObject.Find("[PIVOT_CENTER_OF_GRAVITY]").transform;
         }
         else if (GameObject.Find("[PIVOT_CENTER_OF_GRAVITY]001") != null)
         {
-            transform = GameObject.Find("[PIVOT_CENTER_OF_GRAVITY]001").transform;
+            pivot = GameObject.Find("[PIVOT_CENTER_OF_GRAVITY]001").transform;
         }
         else
         {
-            transform = GameObject.Find("[PIVOT_CENTER_OF_GRAVITY]002").transform;
+            pivot = GameObject.Find("[PIVOT_CENTER_OF_GRAVITY]002").transform;
         }
-        for (int i = 0; i < transform.childCount; i++)
+        for (int i = 0; i < pivot.childCount; i++)
         {
-            Animation component = transform.GetChild(i).gameObject.GetComponent<Animation>();
-            if (component != null)
+            Animation anim = pivot.GetChild(i).gameObject.GetComponent<Animation>();
+            if (anim != null)
             {
-                component.playAutomatically = false;
+                anim.playAutomatically = false;
             }
         }
     }
