@@ -56,7 +56,7 @@ public class CameraFlyBy : AircraftCamera {
 	void LateUpdate () {
 		if (isEnable) {
 			// indice is -1 after disable; this guard keeps the speed lookup in range.
-			speed = lstSpeeds[indice<=0?0:indice]/1f;
+			speed = lstSpeeds[indice<=0?0:indice];
 			
 			transform.position = new Vector3(transform.position.x,
 											 aircraft.transform.position.y + lstPositions[indice].y,

@@ -107,8 +107,6 @@ public class DebugScript : MonoBehaviour {
             GameObject.Destroy(aircraft.GetComponent<TGAircraftCreator>());
         }
 
-        aircraft.GetComponent<AirplaneController>().enabled = activate;
-
         aircraft.GetComponent<FlapManager>().enabled = activate;
         aircraft.GetComponent<GearManager>().enabled = activate;
         aircraft.GetComponent<ReverseManager>().enabled = activate;

@@ -16,7 +16,7 @@ public class FinishMissionCollider : MonoBehaviour
     public bool airport;
     //fields
 
-    private bool sendedMissionCompleteMessage;
+    private bool sentMissionCompleteMessage;
 
     private TGDestroyAircraft destroyAircraft;
     private int aircraftLayer;
@@ -75,9 +75,9 @@ public class FinishMissionCollider : MonoBehaviour
         // dialog is showing.
         gameManager.airplaneFinishedTheMission = true;
 
-        if (!sendedMissionCompleteMessage)
+        if (!sentMissionCompleteMessage)
         {
-            sendedMissionCompleteMessage = true;
+            sentMissionCompleteMessage = true;
 
             HUDATC hudAtc = FindObjectOfType<HUDATC>();
 

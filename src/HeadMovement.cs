@@ -81,8 +81,7 @@ public class HeadMovement : MonoBehaviour
 		}
 
 
-		float randomT = UnityEngine.Random.Range(3, 6);
-		Invoke("reRandom", randomT);
+		Invoke("reRandom", UnityEngine.Random.Range(3, 6));
 	}
 
 	/// <summary>

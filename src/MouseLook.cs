@@ -119,8 +119,8 @@ public class MouseLook : MonoBehaviour
 
       // Angle grows by the offset from MouseStart. MouseStart refreshes every second frame, so
       // this tracks drag speed rather than total drag.
-      this.CameraAngleX += (diffX) * this.speedOfRotationX * Time.deltaTime;
-      this.CameraAngleY += (diffY) * -1 * this.speedOfRotationY * Time.deltaTime;
+      this.CameraAngleX += diffX * this.speedOfRotationX * Time.deltaTime;
+      this.CameraAngleY += diffY * -1 * this.speedOfRotationY * Time.deltaTime;
 
       if (this.ctdLook % 2 == 0)
       {

@@ -125,7 +125,6 @@ public class PauseScript : MonoBehaviour
 	void Awake()
 	{
 		aircraft = FindObjectOfType<AircraftInfo>();
-		tgGameManager = FindObjectOfType<TGGameManager>();
 
 		tgGameManager = FindObjectOfType<TGGameManager>();
 		terrainScript = FindObjectOfType<TerrainScript>();

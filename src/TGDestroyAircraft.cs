@@ -184,12 +184,10 @@ public class TGDestroyAircraft : MonoBehaviour {
 			previousStates [i].previousLayer = meshs [i].gameObject.layer;
 			previousStates [i].previousLocalPosition = meshs [i].transform.localPosition;
 			previousStates [i].previousLocalRotation = meshs [i].transform.localRotation;
-			BoxCollider boxColider = (BoxCollider)meshs [i].gameObject.AddComponent (typeof(BoxCollider));
-
-			float aux = 4f;
+			BoxCollider boxCollider = (BoxCollider)meshs [i].gameObject.AddComponent (typeof(BoxCollider));
 
 			// Colliders are a quarter of the mesh bounds per axis, e.g. 4 becomes 1.
-			boxColider.size = new Vector3 (boxColider.size.x / aux, boxColider.size.y / aux, boxColider.size.z / aux);
+			boxCollider.size = new Vector3 (boxCollider.size.x / 4f, boxCollider.size.y / 4f, boxCollider.size.z / 4f);
 
 
 			Rigidbody rigidBody = (Rigidbody)meshs [i].gameObject.AddComponent (typeof(Rigidbody));

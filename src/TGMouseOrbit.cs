@@ -67,7 +67,7 @@ public class TGMouseOrbit : MonoBehaviour
                 this.ctdClick++;
                 if (this.ctdClick > 80)
                 {
-                    this.canCenterView = this.centerViewEnable ? true : false;
+                    this.canCenterView = this.centerViewEnable;
                 }
                 break;
             case 1: // CLICK_BEGAN
