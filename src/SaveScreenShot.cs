@@ -170,14 +170,14 @@ public class SaveScreenShot : MonoBehaviour
 				float xYOffset = vCenter.y - Mathf.Floor(vCenter.y);
 				// Four neighbours: floor/floor, floor/ceil on x, ceil/floor on y, and ceil/ceil;
 				// on whole-number positions all four are the same pixel.
-				int xSourceIndex = (int)((Mathf.Floor(vCenter.y) * vSourceSize.x) + Mathf.Floor(vCenter.x));
-				int xSourceIndex0 = (int)((Mathf.Floor(vCenter.y) * vSourceSize.x) + Mathf.Ceil(vCenter.x));
-				int xSourceindex1 = (int)((Mathf.Ceil(vCenter.y) * vSourceSize.x) + Mathf.Floor(vCenter.x));
-				int xSourceIndex2 = (int)((Mathf.Ceil(vCenter.y) * vSourceSize.x) + Mathf.Ceil(vCenter.x));
+				int xIndexTL = (int)((Mathf.Floor(vCenter.y) * vSourceSize.x) + Mathf.Floor(vCenter.x));
+				int xIndexTR = (int)((Mathf.Floor(vCenter.y) * vSourceSize.x) + Mathf.Ceil(vCenter.x));
+				int xIndexBL = (int)((Mathf.Ceil(vCenter.y) * vSourceSize.x) + Mathf.Floor(vCenter.x));
+				int xIndexBR = (int)((Mathf.Ceil(vCenter.y) * vSourceSize.x) + Mathf.Ceil(vCenter.x));
 				
 				aColor[i] = Color.Lerp(
-					Color.Lerp(aSourceColor[xSourceIndex], aSourceColor[xSourceIndex0], xXOffset),
-					Color.Lerp(aSourceColor[xSourceindex1], aSourceColor[xSourceIndex2], xXOffset),
+					Color.Lerp(aSourceColor[xIndexTL], aSourceColor[xIndexTR], xXOffset),
+					Color.Lerp(aSourceColor[xIndexBL], aSourceColor[xIndexBR], xXOffset),
 					xYOffset);
 			} else if (pFilterMode == ImageFilterMode.Average) {
 				//*** Average
@@ -202,7 +202,7 @@ public class SaveScreenShot : MonoBehaviour
 				}
 				
 				/*** Average Color ***/
-				aColor[i] = oColorTemp / (float)xGridCount;
+				aColor[i] = oColorTemp / xGridCount;
 			}
 		}
 		

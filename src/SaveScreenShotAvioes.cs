@@ -131,8 +131,8 @@ public class SaveScreenShotAvioes : MonoBehaviour {
 		Vector2 vSourceSize = new Vector2(pSource.width, pSource.height);
 
 		//*** Calculate New Size
-		float xWidth	= (float)(newWidth);
-		float xHeight	= (float)(newHeight);
+		float xWidth	= newWidth;
+		float xHeight	= newHeight;
 		
 		//*** Make New
 		Texture2D oNewTex = new Texture2D((int)xWidth, (int)xHeight, TextureFormat.RGBA32, false);
@@ -224,7 +224,7 @@ public class SaveScreenShotAvioes : MonoBehaviour {
 				}
 				
 				//*** Average Color
-				aColor[i] = oColorTemp / (float)xGridCount;
+				aColor[i] = oColorTemp / xGridCount;
 			}
 
 		}

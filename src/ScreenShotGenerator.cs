@@ -107,22 +107,22 @@ public class ScreenShotGenerator : MonoBehaviour {
 		MeshRenderer[] lstMesh = FindObjectsOfType<MeshRenderer>();
 		if(lstMesh.Length > 0) {
 			p_scale = lstMesh [0].bounds.size.y;
-			foreach(MeshRenderer obj  in lstMesh) {
-				if(obj.bounds.size.y > p_scale) {
-					p_scale = obj.bounds.size.y;
+			foreach(MeshRenderer mesh  in lstMesh) {
+				if(mesh.bounds.size.y > p_scale) {
+					p_scale = mesh.bounds.size.y;
 				}
 			}
-			foreach(MeshRenderer obj  in lstMesh) {
-				if(obj.bounds.size.z > p_scale) {
-					p_scale = obj.bounds.size.z;
+			foreach(MeshRenderer mesh  in lstMesh) {
+				if(mesh.bounds.size.z > p_scale) {
+					p_scale = mesh.bounds.size.z;
 				}
 			}
 		}
 		SkinnedMeshRenderer[] lstSkinnedMesh = FindObjectsOfType<SkinnedMeshRenderer>();
 		if(lstSkinnedMesh.Length > 0) {
-			foreach(SkinnedMeshRenderer obj  in lstSkinnedMesh) {
-				if(obj.bounds.size.y > p_scale) {
-					p_scale = obj.bounds.size.y;
+			foreach(SkinnedMeshRenderer mesh  in lstSkinnedMesh) {
+				if(mesh.bounds.size.y > p_scale) {
+					p_scale = mesh.bounds.size.y;
 				}
 			}
 		}
@@ -249,7 +249,7 @@ public class ScreenShotGenerator : MonoBehaviour {
 		Destroy(rt);
 		string filename = ScreenShotName(foldername, width, height);
 		// Cuts the name at the first "(", so "jet(Clone)" becomes "jet.png".
-		filename = filename.Split(char.Parse("(")) [0] + ".png";
+		filename = filename.Split('(') [0] + ".png";
 		System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(filename));
 		System.IO.File.WriteAllBytes(filename, screenShot.EncodeToPNG());
 	}
@@ -302,14 +302,14 @@ public class ScreenShotGenerator : MonoBehaviour {
 				vCenter.y = Mathf.Min(vCenter.y, vSourceSize.y - 1);
 				float xXOffset = vCenter.x - Mathf.Floor(vCenter.x);
 				float xYOffset = vCenter.y - Mathf.Floor(vCenter.y);
-				int xSourceIndex = (int)((Mathf.Floor(vCenter.y) * vSourceSize.x) + Mathf.Floor(vCenter.x));
-				int xSourceIndex0 = (int)((Mathf.Floor(vCenter.y) * vSourceSize.x) + Mathf.Ceil(vCenter.x));
-				int xSourceindex1 = (int)((Mathf.Ceil(vCenter.y) * vSourceSize.x) + Mathf.Floor(vCenter.x));
-				int xSourceIndex2 = (int)((Mathf.Ceil(vCenter.y) * vSourceSize.x) + Mathf.Ceil(vCenter.x));
+				int xIndexTL = (int)((Mathf.Floor(vCenter.y) * vSourceSize.x) + Mathf.Floor(vCenter.x));
+				int xIndexTR = (int)((Mathf.Floor(vCenter.y) * vSourceSize.x) + Mathf.Ceil(vCenter.x));
+				int xIndexBL = (int)((Mathf.Ceil(vCenter.y) * vSourceSize.x) + Mathf.Floor(vCenter.x));
+				int xIndexBR = (int)((Mathf.Ceil(vCenter.y) * vSourceSize.x) + Mathf.Ceil(vCenter.x));
 				
 				aColor[i] = Color.Lerp(
-					Color.Lerp(aSourceColor[xSourceIndex], aSourceColor[xSourceIndex0], xXOffset),
-					Color.Lerp(aSourceColor[xSourceindex1], aSourceColor[xSourceIndex2], xXOffset),
+					Color.Lerp(aSourceColor[xIndexTL], aSourceColor[xIndexTR], xXOffset),
+					Color.Lerp(aSourceColor[xIndexBL], aSourceColor[xIndexBR], xXOffset),
 					xYOffset);
 			} 
 			else if (pFilterMode == ImageFilterMode.Average) {
@@ -334,7 +334,7 @@ public class ScreenShotGenerator : MonoBehaviour {
 				}
 				
 				/*** Average Color ***/
-				aColor[i] = oColorTemp / (float)xGridCount;
+				aColor[i] = oColorTemp / xGridCount;
 			}
 		}
 		
