@@ -101,7 +101,8 @@ public class WaypointsGenerator : MonoBehaviour
 			}
 
 			float climbHeight = runwayHeight + TGGameManager.currentAirplane.flyingAltitude - climbStart.y;
-			// Horizontal climb distance from height gain and climb angle in degrees; e.g. a 600 gain at 10 degrees needs about 3403 forward.
+			// Horizontal climb distance from height gain and climb angle in degrees; e.g. a 600 gain at
+			// 10 degrees needs about 3403 forward.
 			float climbDistance = climbHeight / Mathf.Tan(TGGameManager.currentAirplane.climbRate * Mathf.Deg2Rad);
 
 			// Climb runs along the airplane heading, starting at the end of the take-off run when
