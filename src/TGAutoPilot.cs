@@ -105,9 +105,11 @@ public class TGAutoPilot : MonoBehaviour {
 		float accStepIn = 0.3f;
 		
 		// When climbing or sinking faster than allowed the step opposes the motion; otherwise it
-		// climbs by 0.15 below target and descends by 0.3 above it.
+		// climbs by 0.15 below target and descends by 0.3 above it. Above target a heavy aircraft
+		// (mass 2000 or more) always steps down: its small nose-down range below could not take
+		// back a nose-up step, which would climb it away from the target.
 		float incIn = aAccIn > lastMaxAccIn ? auxInput > lastMaxAccIn ? -accStepIn : (auxInput < -lastMaxAccIn) ? accStepIn : 0f : speedUpIn ? 0.15f :-accStepIn;
-        autoInput.y += incIn;
+        autoInput.y += speedUpIn || mass < 2000f ? incIn : -Mathf.Abs(incIn);
 
         // Counts consecutive 0.1 s ticks within 10 of the target altitude; any larger gap resets
         // it.

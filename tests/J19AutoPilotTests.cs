@@ -36,7 +36,7 @@ namespace Tests
 		}
 
 		// The week's fighter as a user flies it: the weekly offer's airplane played from the menu, 50 s of climb. At its mass (2000 or
-		// more) the autopilot allows only -0.05 of nose-down input and holds its sink rate, so the seeded altitude comes later: within 90 s, held to 110 s.
+		// more) the autopilot allows only -0.05 of nose-down input, so the seeded altitude comes later: within 90 s, held to 110 s.
 		[Fact]
 		public void TheWeeksFighterFlownFromTheMenuReachesAndHoldsThem()
 		{
@@ -51,12 +51,54 @@ namespace Tests
 			ThreePhases(50f, 90f, 110f);
 		}
 
+		// The airliner as a user flies it after buying it: its group's first airplane, played from the menu, 50 s of climb. Its mass gives
+		// it the week's fighter's deadlines.
+		[Fact]
+		public void TheAirlinerFlownFromTheMenuReachesAndHoldsThem()
+		{
+			const string airliner = "arbus_318_asiaarways";
+			OpenMenu(() => { PlayerPrefs.SetInt("firsttime", 1); InAppManager.SetProductAsOwned(InAppManager.GetProductBundleId(airliner)); Cache(airliner, "cockpit_airbus"); });
+			Send("AirplaneGroupButton_commercial OnClick");
+			Assert.True(RunUntil(() => Play.GetSelectedAirplane() == airliner, 2f));
+			Send("ButtonPlay Play");
+			Loop.Run(3f);
+			Plane = Object.FindObjectOfType<TGPlaneControl>();
+			Assert.Equal(airliner + "(Clone)", Plane.name);
+			ThreePhases(50f, 90f, 110f);
+		}
+
 		// Switched on in a dive above the altitude it seeds, sinking faster than its descent rate allows, it pulls the nose up.
 		[Fact]
 		public void InADiveAboveItsAltitudeTheAutoPilotPullsUp()
 		{
+			PushedDownThenSwitchedOn("cezna_172", "private");
+			Assert.True(Plane.VerticalSpeed < -12f && Plane.altimeterAltitude > Shown("Altitude") + 50f);
+			Loop.Run(2f);
+			Assert.True(Plane.VerticalSpeed > -10f);
+			Assert.Empty(Loop.Exceptions);
+		}
+
+		// The airliner (mass 2000 or more) switched on above the altitude it seeds keeps its nose-down input as it starts to sink faster
+		// than allowed: a nose-up step there would climb it away from its altitude.
+		[Fact]
+		public void AboveItsAltitudeTheAirlinerKeepsItsNoseDownInputWhileItSinks()
+		{
+			PushedDownThenSwitchedOn("arbus_318_asiaarways", "commercial");
+			float sink = 0f;
+			for (int i = 0; i < 20; i++)
+			{
+				Loop.Run(0.1f);
+				sink = Mathf.Min(sink, Plane.VerticalSpeed);
+				Assert.True(Plane.GetComponent<TGAutoPilot>().autoInput.y <= 0f);
+			}
+			Assert.True(sink < -2f && Plane.altimeterAltitude > Shown("Altitude"));
+		}
+
+		/// <summary>60 s of climb at full throttle, the on-screen stick pushed forward for 4 s, then the autopilot switched on.</summary>
+		void PushedDownThenSwitchedOn(string airplane, string group)
+		{
 			PlayerPrefs.SetInt("Control", 1);
-			Fly();
+			Fly(airplane, group);
 			Throttle(1f);
 			Loop.Run(60f);
 			Stick(0f, -1f);
@@ -64,10 +106,6 @@ namespace Tests
 			Stick(0f, 0f);
 			Open("autopilot");
 			Send("PainelAutoPilot autoPilotOnOff");
-			Assert.True(Plane.VerticalSpeed < -12f && Plane.altimeterAltitude > Shown("Altitude") + 50f);
-			Loop.Run(2f);
-			Assert.True(Plane.VerticalSpeed > -10f);
-			Assert.Empty(Loop.Exceptions);
 		}
 
 		void ThreePhases(float climb, float reach = 40f, float end = 60f)
