@@ -33,7 +33,7 @@ public class TGAutoPilot : MonoBehaviour {
     void Start() {
         planeControl = GetComponent<TGPlaneControl>();
 
-        mass = (planeControl.GetComponent<Rigidbody>()).mass;
+        mass = planeControl.GetComponent<Rigidbody>().mass;
 
         throttle = FindObjectOfType<HUDThrottle>();
         InvokeRepeating("updateAcc", 0.1f, 0.5f);
@@ -48,15 +48,13 @@ public class TGAutoPilot : MonoBehaviour {
 
     void updateInputs() {
         int speed = planeControl.IAS;
-        // Holds the altimeter altitude despite the speed-like name; the altitude block below works
-        // on it.
-        int speedIn = (int)planeControl.altimeterAltitude;
+        int altitude = (int)planeControl.altimeterAltitude;
         int heading = (int)transform.eulerAngles.y;
 
         float auxInput = throttle.throttlePosition;
 
         // autoSpeed
-        bool speedUp = speed < autoSpeed ? true : false;
+        bool speedUp = speed < autoSpeed;
 
         int difSpeed = speed - autoSpeed;
         difSpeed = Mathf.Abs(difSpeed);
@@ -86,10 +84,10 @@ public class TGAutoPilot : MonoBehaviour {
         throttle.throttlePosition = throttle.throttlePosition < 0 ? 0: throttle.throttlePosition;
 
         // autoAltitude
-        bool speedUpIn = speedIn < autoAltitude ? true : false;
+        bool altitudeUp = altitude < autoAltitude;
 
-        int difSpeedIn = speedIn - autoAltitude;
-        difSpeedIn = Mathf.Abs(difSpeedIn);
+        int difAltitude = altitude - autoAltitude;
+        difAltitude = Mathf.Abs(difAltitude);
 
         auxInput = planeControl.VerticalSpeed;
 
@@ -100,7 +98,7 @@ public class TGAutoPilot : MonoBehaviour {
 		float maxAccIn = Mathf.Abs(autoVerticalSpeed/100f);
 		int maxDifIn = 100;
 		
-		float lastMaxAccIn = (difSpeedIn < maxDifIn / 6) ? maxAccIn / 10f : (difSpeedIn < maxDifIn / 3) ? maxAccIn / 5f : (difSpeedIn < maxDifIn) ? maxAccIn / 2f : maxAccIn;
+		float lastMaxAccIn = (difAltitude < maxDifIn / 6) ? maxAccIn / 10f : (difAltitude < maxDifIn / 3) ? maxAccIn / 5f : (difAltitude < maxDifIn) ? maxAccIn / 2f : maxAccIn;
 		
 		float accStepIn = 0.3f;
 		
@@ -108,12 +106,12 @@ public class TGAutoPilot : MonoBehaviour {
 		// climbs by 0.15 below target and descends by 0.3 above it. Above target a heavy aircraft
 		// (mass 2000 or more) always steps down: its small nose-down range below could not take
 		// back a nose-up step, which would climb it away from the target.
-		float incIn = aAccIn > lastMaxAccIn ? auxInput > lastMaxAccIn ? -accStepIn : (auxInput < -lastMaxAccIn) ? accStepIn : 0f : speedUpIn ? 0.15f :-accStepIn;
-        autoInput.y += speedUpIn || mass < 2000f ? incIn : -Mathf.Abs(incIn);
+		float incIn = aAccIn > lastMaxAccIn ? auxInput > lastMaxAccIn ? -accStepIn : (auxInput < -lastMaxAccIn) ? accStepIn : 0f : altitudeUp ? 0.15f :-accStepIn;
+        autoInput.y += altitudeUp || mass < 2000f ? incIn : -Mathf.Abs(incIn);
 
         // Counts consecutive 0.1 s ticks within 10 of the target altitude; any larger gap resets
         // it.
-        ctdAltitude = difSpeedIn < 10 ? ctdAltitude + 1 : 0;
+        ctdAltitude = difAltitude < 10 ? ctdAltitude + 1 : 0;
 
         // Heavier aircraft (mass 2000 or more) are allowed much less nose-down input.
         float minY = mass < 2000f ? -0.3f : -0.05f;
@@ -136,12 +134,12 @@ public class TGAutoPilot : MonoBehaviour {
         autoAngle = autoAngle > 180f ? autoAngle - 360f : autoAngle;
 
         // Bank limit in degrees: 4 under 5 degrees off heading, 8 under 20, else 20.
-        float autoRollLeimit = difHeading < 5? 4 : difHeading < 10 ? 8 : difHeading < 20 ? 8 : 20;
+        float autoRollLimit = difHeading < 5? 4 : difHeading < 10 ? 8 : difHeading < 20 ? 8 : 20;
 		float autoRollStep = 0.04f;
 
-		float autoRoll = autoAngle > autoRollLeimit ? headingRight ? autoRollStep : -autoRollStep : autoAngle < -autoRollLeimit ? headingRight ? -autoRollStep : autoRollStep : autoRollStep;
+		float autoRoll = autoAngle > autoRollLimit ? headingRight ? autoRollStep : -autoRollStep : autoAngle < -autoRollLimit ? headingRight ? -autoRollStep : autoRollStep : autoRollStep;
 		// Inside the bank limit the roll step is divided down as the heading gap closes.
-		autoRoll = Mathf.Abs(autoAngle) <= autoRollLeimit ? difHeading < 5? autoRoll / 4f : difHeading < 10 ? autoRoll / 3f : difHeading< 20? autoRoll / 2f : autoRoll : autoRoll;
+		autoRoll = Mathf.Abs(autoAngle) <= autoRollLimit ? difHeading < 5? autoRoll / 4f : difHeading < 10 ? autoRoll / 3f : difHeading< 20? autoRoll / 2f : autoRoll : autoRoll;
 
         float inX = headingRight? autoRoll : -autoRoll;
         autoInput.x = inX;
