@@ -102,19 +102,21 @@ public class TGAutoPilot : MonoBehaviour {
 		
 		float accStepIn = 0.3f;
 		
+		// Heavier aircraft (mass 2000 or more) are allowed much less nose-down input.
+		bool lightAircraft = mass < 2000f;
+
 		// When climbing or sinking faster than allowed the step opposes the motion; otherwise it
 		// climbs by 0.15 below target and descends by 0.3 above it. Above target a heavy aircraft
-		// (mass 2000 or more) always steps down: its small nose-down range below could not take
-		// back a nose-up step, which would climb it away from the target.
+		// always steps down: its small nose-down range below could not take back a nose-up step,
+		// which would climb it away from the target.
 		float incIn = aAccIn > lastMaxAccIn ? auxInput > lastMaxAccIn ? -accStepIn : (auxInput < -lastMaxAccIn) ? accStepIn : 0f : altitudeUp ? 0.15f :-accStepIn;
-        autoInput.y += altitudeUp || mass < 2000f ? incIn : -Mathf.Abs(incIn);
+        autoInput.y += altitudeUp || lightAircraft ? incIn : -Mathf.Abs(incIn);
 
         // Counts consecutive 0.1 s ticks within 10 of the target altitude; any larger gap resets
         // it.
         ctdAltitude = difAltitude < 10 ? ctdAltitude + 1 : 0;
 
-        // Heavier aircraft (mass 2000 or more) are allowed much less nose-down input.
-        float minY = mass < 2000f ? -0.3f : -0.05f;
+        float minY = lightAircraft ? -0.3f : -0.05f;
 
         // After more than 10 ticks near the target altitude, pitch input is held to plus or minus
         // 0.1 to stop oscillation.

@@ -45,10 +45,7 @@ namespace Tests
 			Send("WeekPromotion SelectAirplane");
 			Loop.Run(2f);
 			Send("ButtonPlay Play", "ButtonPlay PlayFromWeeklyOffer");
-			Loop.Run(3f);
-			Plane = Object.FindObjectOfType<TGPlaneControl>();
-			Assert.Equal(jet + "(Clone)", Plane.name);
-			ThreePhases(50f, 90f, 110f);
+			HeavyThreePhases(jet);
 		}
 
 		// The airliner as a user flies it after buying it: its group's first airplane, played from the menu, 50 s of climb. Its mass gives
@@ -61,10 +58,7 @@ namespace Tests
 			Send("AirplaneGroupButton_commercial OnClick");
 			Assert.True(RunUntil(() => Play.GetSelectedAirplane() == airliner, 2f));
 			Send("ButtonPlay Play");
-			Loop.Run(3f);
-			Plane = Object.FindObjectOfType<TGPlaneControl>();
-			Assert.Equal(airliner + "(Clone)", Plane.name);
-			ThreePhases(50f, 90f, 110f);
+			HeavyThreePhases(airliner);
 		}
 
 		// Switched on in a dive above the altitude it seeds, sinking faster than its descent rate allows, it pulls the nose up.
@@ -106,6 +100,15 @@ namespace Tests
 			Stick(0f, 0f);
 			Open("autopilot");
 			Send("PainelAutoPilot autoPilotOnOff");
+		}
+
+		/// <summary>The flight that Play started, of that airplane of mass 2000 or more: 50 s of climb, the seeded altitude within 90 s, held to 110 s.</summary>
+		void HeavyThreePhases(string airplane)
+		{
+			Loop.Run(3f);
+			Plane = Object.FindObjectOfType<TGPlaneControl>();
+			Assert.Equal(airplane + "(Clone)", Plane.name);
+			ThreePhases(50f, 90f, 110f);
 		}
 
 		void ThreePhases(float climb, float reach = 40f, float end = 60f)
